@@ -1,0 +1,6 @@
+namespace AlteTro.Assets.WorkingFormat;
+
+/// <summary>
+/// Optional facing for a clip; a null direction forms its own clip key.
+/// </summary>
+public enum ClipDirection { Up, Right, Down, Left }

@@ -1,0 +1,3 @@
+namespace AlteTro.Assets.WorkingFormat;
+
+public sealed record ResolvedClip(SpriteClip Clip, bool Mirrored);

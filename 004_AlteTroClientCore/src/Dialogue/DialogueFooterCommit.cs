@@ -1,0 +1,63 @@
+using AlteTro.Networking.Protocol;
+
+namespace AlteTro.Client.Core.Dialogue;
+
+/// <summary>
+/// Which halves of the dialogue FOOTER (the slot under the chrome bar — slice 6e) commit
+/// the CURRENT screenplay node. The footer was click-only since 6b; slices 6c-1 added the
+/// number INPUT, 6d-1 the appearance input, and this adds the keyboard — so Enter (and
+/// Escape) act on the staged chrome button, the one trivially-true case of the session
+/// hand roots being chrome + current-node (u131). Pure naming logic; the wiring reads it.
+/// </summary>
+internal static class DialogueFooterCommit
+{
+    /// <summary>The footer's commit halves.</summary>
+    internal enum CommitKind
+    {
+        /// <summary>Nothing commits (no declaration / the prompt-text footer).</summary>
+        None,
+
+        /// <summary>A selectable list: the STAGED option row activates (the same path a
+        /// click takes) — list-first persists on BOTH surfaces (u131 product decision).</summary>
+        ListSelection,
+
+        /// <summary>The INPUT half: the number field submits its bounded value.</summary>
+        NumberSubmit,
+
+        /// <summary>The INPUT half: the text field submits its bounded value.</summary>
+        TextSubmit,
+
+        /// <summary>The picker half: the staged selection submits (6d-1; prices validated
+        /// at 6d-2 — the merchant direction's hard gate).</summary>
+        AppearanceSelect,
+    }
+
+    /// <summary>
+    /// What the footer's Next button or Enter COMMITS on the CURRENT node. Every selectable
+    /// list commits its STAGED row (≥1 option declared, always — REVIEW_FIRST §3); a
+    /// screenplay PROMPT (text / number / text+buttons) holds no selection, so its commit is
+    /// its own half. Input halves carry no meaning while their half is hidden, so a kind is
+    /// named for the half the payload fills.
+    /// </summary>
+    internal static (CommitKind Kind, string Label) For(DialogueScreen.PayloadOneofCase payload)
+        => payload switch
+        {
+            DialogueScreen.PayloadOneofCase.PromptOptions
+                or DialogueScreen.PayloadOneofCase.PromptBuyMenu
+                or DialogueScreen.PayloadOneofCase.PromptItemList
+                or DialogueScreen.PayloadOneofCase.PromptInventoryList
+                or DialogueScreen.PayloadOneofCase.PromptSkillList
+                or DialogueScreen.PayloadOneofCase.PromptSpellList
+                or DialogueScreen.PayloadOneofCase.PromptSayList
+                or DialogueScreen.PayloadOneofCase.PromptListText
+                or DialogueScreen.PayloadOneofCase.PromptPlayerList
+                or DialogueScreen.PayloadOneofCase.PromptPlayerDetails => (CommitKind.ListSelection, "Next"),
+            DialogueScreen.PayloadOneofCase.PromptNumber
+                => (CommitKind.NumberSubmit, "Submit"),
+            DialogueScreen.PayloadOneofCase.PromptText
+                => (CommitKind.TextSubmit, "Submit"),
+            DialogueScreen.PayloadOneofCase.PromptAppearance
+                => (CommitKind.AppearanceSelect, "Next"),
+            _ => (CommitKind.None, string.Empty),
+        };
+}
