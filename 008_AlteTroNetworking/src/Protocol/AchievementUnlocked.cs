@@ -7,7 +7,7 @@ namespace AlteTro.Networking.Protocol;
 #region Designer generated code
 #region Messages
 [DebuggerDisplay("{ToString(),nq}")]
-public sealed class AchievementUnlocked : IMessage<AchievementUnlocked>
+public sealed class AchievementUnlocked : IMessage<AchievementUnlocked>, IBufferMessage
 {
     private static readonly MessageParser<AchievementUnlocked> _parser = new MessageParser<AchievementUnlocked>(() => new AchievementUnlocked());
     private UnknownFieldSet _unknownFields;

@@ -7,7 +7,7 @@ using Google.Protobuf;
 namespace AlteTro.Networking.Protocol
 {
     [DebuggerDisplay("{ToString(),nq}")]
-    public sealed class RequestTrade : IMessage<RequestTrade>
+    public sealed class RequestTrade : IMessage<RequestTrade>, IBufferMessage
     {
         private static readonly MessageParser<RequestTrade> _parser = new MessageParser<RequestTrade>(() => new RequestTrade());
         private Google.Protobuf.UnknownFieldSet? _unknownFields;

@@ -42,11 +42,11 @@ public sealed partial class ServerEvent : pb::IMessage<ServerEvent>
         if (other.InReplyTo != 0U) {
             InReplyTo = other.InReplyTo;
         }
-        // None is treated as the unset value, so it never overwrites. ViewKind and ViewSeq are
+        // Unspecified is treated as the unset value, so it never overwrites. ViewKind and ViewSeq are
         // checked separately. An event with a new ViewKind but ViewSeq 0 takes the new kind and
         // keeps this message's earlier ViewSeq, so the pair can end up coming from two different
         // events.
-        if (other.ViewKind != global::AlteTro.Networking.Protocol.ViewKind.None) {
+        if (other.ViewKind != global::AlteTro.Networking.Protocol.ViewKind.Unspecified) {
             ViewKind = other.ViewKind;
         }
         if (other.ViewSeq != 0UL) {
