@@ -14,4 +14,8 @@ public sealed record SpriteFrame(int Index, int X, int Y, int Width, int Height,
     /// </summary>
     [JsonIgnore]
     public bool IsEmpty => Width == 0 && Height == 0;
+
+    /// <summary>Not serialized. True when the frame claims a region of the packed atlas.</summary>
+    [JsonIgnore]
+    public bool InAtlas => AtlasY is not null;
 }

@@ -5,7 +5,7 @@ namespace AlteTro.Assets.WorkingFormat;
 
 public static class TileAnimationJson
 {
-    private static readonly JsonSerializerOptions Options = new JsonSerializerOptions
+    internal static readonly JsonSerializerOptions Options = new JsonSerializerOptions
     {
         PropertyNamingPolicy = JsonNamingPolicy.CamelCase,
         DefaultIgnoreCondition = JsonIgnoreCondition.WhenWritingNull,
