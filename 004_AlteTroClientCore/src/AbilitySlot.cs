@@ -46,7 +46,7 @@ public sealed class AbilitySlot
 
     [JsonPropertyName("targetType")]
     [JsonConverter(typeof(JsonStringEnumConverter))]
-    public SpellTargetType TargetType { get; init; } = SpellTargetType.None;
+    public SpellTargetType TargetType { get; init; } = SpellTargetType.Unspecified;
 
     [JsonPropertyName("promptKind")]
     [JsonConverter(typeof(JsonStringEnumConverter))]
@@ -93,8 +93,8 @@ public sealed class AbilitySlot
     {
         AbilityLock.None => null,
         AbilityLock.Level => $"{Name} requires level {RequiredLevel}.",
-        AbilityLock.StaleSpecialization => $"{Name} belongs to a specialization you no longer follow.",
-        AbilityLock.StandIn => $"{Name} is covered by another ability while your group is synced.",
+        AbilityLock.Specialization => $"{Name} belongs to a specialization you no longer follow.",
+        AbilityLock.Superseded => $"{Name} is covered by another ability while your group is synced.",
         _ => $"{Name} can't be used right now.",
     };
 
@@ -105,8 +105,8 @@ public sealed class AbilitySlot
     {
         AbilityLock.None => null,
         AbilityLock.Level => $"needs level {RequiredLevel}",
-        AbilityLock.StaleSpecialization => "another specialization",
-        AbilityLock.StandIn => "covered while synced",
+        AbilityLock.Specialization => "another specialization",
+        AbilityLock.Superseded => "covered while synced",
         _ => "unavailable",
     };
 

@@ -14,7 +14,7 @@ public static class ClientView
     /// Apply one wire event to the canonical state. This is the normal play path.
     /// </summary>
     public static void Apply(GameState state, AlteTro.Networking.Protocol.ServerEvent evt, ServerClock clock)
-        => GameStateReducer.Apply(state, evt, twinSwitch: false, clock);
+        => GameStateReducer.Apply(state, evt, isStaleViewEvent: false, clock);
 
     /// <summary>
     /// Render-thread time seam: stamp remaining fields and refresh the client's

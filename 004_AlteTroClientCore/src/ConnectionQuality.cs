@@ -36,7 +36,7 @@ public sealed class ConnectionQuality : IDisposable
     /// <summary>Live status-bar readout: current round trip, its band, and whether the socket is downed.</summary>
     public LiveConnectionStatus Live()
     {
-        var downed = _conn.State != AlteTro.Networking.ConnectionState.Connected;
+        var downed = _conn.State != AlteTro.Networking.ConnectionState.Open;
 
         // The worse of the last measured round trip and the age of the
         // unanswered ping, so a hung socket does not keep a healthy reading.

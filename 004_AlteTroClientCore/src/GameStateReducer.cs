@@ -382,7 +382,7 @@ internal static class GameStateReducer
                 }
                 break;
             }
-            case ServerEvent.PayloadOneofCase.CancelCasting:
+            case ServerEvent.PayloadOneofCase.CastingCancelled:
                 state.Casting = null;
                 break;
             case ServerEvent.PayloadOneofCase.EquipmentChanged:
@@ -512,8 +512,8 @@ internal static class GameStateReducer
             ItemColor = ea.Color,
             AislingDisplay = ea.Aisling,
             AppearanceOrder = appearanceOrder,
-            CurseOverlayTier = ea.CurseTier != CurseTier.None ? ea.CurseTier : null,
-            DefenseElementOverlay = ea.ElementOverlay != DefenseElement.ElementNone ? ea.ElementOverlay : null,
+            CurseOverlayTier = ea.CurseTier != CurseTier.Unspecified ? ea.CurseTier : null,
+            DefenseElementOverlay = ea.ElementOverlay != DefenseElement.None ? ea.ElementOverlay : null,
             CurrentHp = ea.CurrentHp,
             MaxHp = ea.MaxHp,
             ActiveBodyAnimation = previous?.ActiveBodyAnimation,
@@ -838,48 +838,48 @@ internal static class GameStateReducer
 
     private static QuestRewardKind QuestRewardKindOf(AlteTro.Networking.Protocol.QuestRewardKind kind) => kind switch
     {
-        AlteTro.Networking.Protocol.QuestRewardKind.Item => QuestRewardKind.Item,
-        AlteTro.Networking.Protocol.QuestRewardKind.Other => QuestRewardKind.Other,
-        AlteTro.Networking.Protocol.QuestRewardKind.RewardGold => QuestRewardKind.Gold,
-        AlteTro.Networking.Protocol.QuestRewardKind.Experience => QuestRewardKind.Experience,
-        AlteTro.Networking.Protocol.QuestRewardKind.Health => QuestRewardKind.Health,
-        AlteTro.Networking.Protocol.QuestRewardKind.Mana => QuestRewardKind.Mana,
-        AlteTro.Networking.Protocol.QuestRewardKind.Legend => QuestRewardKind.Legend,
-        AlteTro.Networking.Protocol.QuestRewardKind.Spell => QuestRewardKind.Spell,
-        AlteTro.Networking.Protocol.QuestRewardKind.Skill => QuestRewardKind.Skill,
+        AlteTro.Networking.Protocol.QuestRewardKind.QuestRewardItem => QuestRewardKind.Item,
+        AlteTro.Networking.Protocol.QuestRewardKind.QuestRewardOther => QuestRewardKind.Other,
+        AlteTro.Networking.Protocol.QuestRewardKind.QuestRewardGold => QuestRewardKind.Gold,
+        AlteTro.Networking.Protocol.QuestRewardKind.QuestRewardExperience => QuestRewardKind.Experience,
+        AlteTro.Networking.Protocol.QuestRewardKind.QuestRewardHealth => QuestRewardKind.Health,
+        AlteTro.Networking.Protocol.QuestRewardKind.QuestRewardMana => QuestRewardKind.Mana,
+        AlteTro.Networking.Protocol.QuestRewardKind.QuestRewardLegend => QuestRewardKind.Legend,
+        AlteTro.Networking.Protocol.QuestRewardKind.QuestRewardSpell => QuestRewardKind.Spell,
+        AlteTro.Networking.Protocol.QuestRewardKind.QuestRewardSkill => QuestRewardKind.Skill,
         _ => QuestRewardKind.Unspecified,
     };
 
     private static QuestEntryStatus QuestStatusOf(AlteTro.Networking.Protocol.QuestEntryStatus status) => status switch
     {
-        AlteTro.Networking.Protocol.QuestEntryStatus.NotStarted => QuestEntryStatus.NotStarted,
-        AlteTro.Networking.Protocol.QuestEntryStatus.Active => QuestEntryStatus.Active,
-        AlteTro.Networking.Protocol.QuestEntryStatus.Completed => QuestEntryStatus.Completed,
+        AlteTro.Networking.Protocol.QuestEntryStatus.QuestNotStarted => QuestEntryStatus.NotStarted,
+        AlteTro.Networking.Protocol.QuestEntryStatus.QuestActive => QuestEntryStatus.Active,
+        AlteTro.Networking.Protocol.QuestEntryStatus.QuestCompleted => QuestEntryStatus.Completed,
         _ => QuestEntryStatus.Unspecified,
     };
 
     private static QuestEntryCategory QuestCategoryOf(AlteTro.Networking.Protocol.QuestEntryCategory category) => category switch
     {
-        AlteTro.Networking.Protocol.QuestEntryCategory.Main => QuestEntryCategory.Main,
-        AlteTro.Networking.Protocol.QuestEntryCategory.Side => QuestEntryCategory.Side,
-        AlteTro.Networking.Protocol.QuestEntryCategory.Repeatable => QuestEntryCategory.Repeatable,
+        AlteTro.Networking.Protocol.QuestEntryCategory.QuestMain => QuestEntryCategory.Main,
+        AlteTro.Networking.Protocol.QuestEntryCategory.QuestSide => QuestEntryCategory.Side,
+        AlteTro.Networking.Protocol.QuestEntryCategory.QuestRepeatable => QuestEntryCategory.Repeatable,
         _ => QuestEntryCategory.Unspecified,
     };
 
     private static QuestStepState QuestStepStateOf(AlteTro.Networking.Protocol.QuestStepState state) => state switch
     {
-        AlteTro.Networking.Protocol.QuestStepState.Locked => QuestStepState.Locked,
-        AlteTro.Networking.Protocol.QuestStepState.Active => QuestStepState.Active,
-        AlteTro.Networking.Protocol.QuestStepState.Done => QuestStepState.Done,
+        AlteTro.Networking.Protocol.QuestStepState.QuestStepLocked => QuestStepState.Locked,
+        AlteTro.Networking.Protocol.QuestStepState.QuestStepActive => QuestStepState.Active,
+        AlteTro.Networking.Protocol.QuestStepState.QuestStepDone => QuestStepState.Done,
         // A closed branch is distinct from Done.
-        AlteTro.Networking.Protocol.QuestStepState.Excluded => QuestStepState.Excluded,
+        AlteTro.Networking.Protocol.QuestStepState.QuestStepExcluded => QuestStepState.Excluded,
         _ => QuestStepState.Unspecified,
     };
 
     private static HudPanel PanelKindOf(AlteTro.Networking.Protocol.PanelKind pane) => pane switch
     {
-        AlteTro.Networking.Protocol.PanelKind.Skills => HudPanel.Skills,
-        AlteTro.Networking.Protocol.PanelKind.Spells => HudPanel.Spells,
+        AlteTro.Networking.Protocol.PanelKind.SkillBook => HudPanel.Skills,
+        AlteTro.Networking.Protocol.PanelKind.SpellBook => HudPanel.Spells,
         AlteTro.Networking.Protocol.PanelKind.Favorites => HudPanel.Favorites,
         AlteTro.Networking.Protocol.PanelKind.FavoritesCtrl => HudPanel.FavoritesCtrl,
         AlteTro.Networking.Protocol.PanelKind.FavoritesAlt => HudPanel.FavoritesAlt,
@@ -1097,8 +1097,8 @@ internal static class GameStateReducer
         CastLines = m.CastLines,
         ManaCost = m.ManaCost,
         // An unset value (0) decodes as Unspecified; that's never a meaningful target,
-        // so fall back to Self before letting it flow into the model.
-        TargetType = m.TargetType == SpellTargetType.Unspecified ? SpellTargetType.Self : m.TargetType,
+        // so fall back to NoTarget before letting it flow into the model.
+        TargetType = m.TargetType == SpellTargetType.Unspecified ? SpellTargetType.NoTarget : m.TargetType,
         PromptKind = m.PromptKind,
         Lock = m.LockReason,
         RequiredLevel = m.RequiredLevel,

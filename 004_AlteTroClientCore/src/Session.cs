@@ -595,11 +595,6 @@ public sealed class Session : IAsyncDisposable
                     if (evt.EntityTurned.Serial == _gameState.CharacterId)
                         predictionConfirmed = _prediction.OnSelfTurn(evt.InReplyTo, evt.EntityTurned.Facing);
                     break;
-                // A PreMove, denial or item result drops pending predictions without restoring a
-                // position.
-                case ServerEvent.PayloadOneofCase.PreMove:
-                    _prediction.Discard();
-                    break;
                 // A refused self action restores the position recorded before its prediction.
                 case ServerEvent.PayloadOneofCase.CommandRejected:
                     // Only a rejection matched through InReplyTo restores the position. The
@@ -612,8 +607,8 @@ public sealed class Session : IAsyncDisposable
                         _gameState.Facing = facing;
                     }
                     break;
-                case ServerEvent.PayloadOneofCase.ActionDenied:
-                case ServerEvent.PayloadOneofCase.ItemUseResult:
+                // An item result drops pending predictions without restoring a position.
+                case ServerEvent.PayloadOneofCase.UseItemResult:
                     _prediction.Discard();
                     break;
             }

@@ -68,8 +68,8 @@ public sealed class Connection : IAsyncDisposable
 
     /// <summary>
     /// Sends Hello and waits for HelloAccepted. Throws TimeoutException when none arrives within HelloTimeout,
-    /// EndOfStreamException when the stream ends first, InvalidDataException on any other reply. The caller
-    /// disposes the stream on failure.
+    /// EndOfStreamException when the stream ends first, InvalidDataException on any other event, IOException on
+    /// a malformed one. The caller disposes the stream on failure.
     /// </summary>
     public static async Task<Connection> ConnectAsync(Stream stream, ConnectionOptions options, CancellationToken ct)
     {
@@ -101,10 +101,6 @@ public sealed class Connection : IAsyncDisposable
         catch (OperationCanceledException) when (!ct.IsCancellationRequested)
         {
             throw new TimeoutException($"No HelloAccepted within {options.HelloTimeout}.");
-        }
-        catch (InvalidProtocolBufferException ex)
-        {
-            throw new InvalidDataException("Malformed handshake reply.", ex);
         }
         conn._state = (int)ConnectionState.Open;
         conn._keepalive = Task.Run(conn.KeepaliveAsync);
@@ -169,8 +165,9 @@ public sealed class Connection : IAsyncDisposable
                 if (evt.PayloadCase == ServerEvent.PayloadOneofCase.Pong)
                 {
                     OnPong(evt.Pong);
+                    continue;
                 }
-                else if (evt.PayloadCase == ServerEvent.PayloadOneofCase.Disconnected)
+                if (evt.PayloadCase == ServerEvent.PayloadOneofCase.Disconnected)
                 {
                     serverReason = evt.Disconnected.Reason;
                 }

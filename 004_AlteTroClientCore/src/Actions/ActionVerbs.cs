@@ -23,7 +23,7 @@ public readonly record struct SpellCastPlan(
     public string LockDetail { get; init; } = string.Empty;
 
     /// <summary>The local spellbook prompt required before the request is sent.</summary>
-    public SpellPromptKind PromptKind { get; init; } = SpellPromptKind.None;
+    public SpellPromptKind PromptKind { get; init; } = SpellPromptKind.Unspecified;
 
     /// <summary>
     /// Only NotLoggedIn, OnCooldown and Locked have their own wire reason. UnknownSpell,
@@ -60,7 +60,7 @@ public sealed record TradeActionResult
     public string RejectDetail { get; init; }
 
     /// <summary>
-    /// Only a TradeActionResult payload counts as success. Any other unexpected payload becomes a
+    /// Only a TradeAck payload counts as success. Any other unexpected payload becomes a
     /// refusal with no RejectReason, so callers must not assume a reason accompanies Ok being
     /// false.
     /// </summary>
@@ -72,7 +72,7 @@ public sealed record TradeActionResult
             RejectReason = evt.CommandRejected.Reason,
             RejectDetail = VerbRunner.RejectDetail(evt.CommandRejected),
         },
-        ServerEvent.PayloadOneofCase.TradeActionResult => new TradeActionResult { Ok = true },
+        ServerEvent.PayloadOneofCase.TradeAck => new TradeActionResult { Ok = true },
         _ => new TradeActionResult { Ok = false },
     };
 }

@@ -186,7 +186,7 @@ public sealed class CombatPolicy
                 continue;
             }
             // An enemy-targeted cast carries the serial; any other target type sends 0.
-            uint targetSerial = plan.TargetType == SpellTargetType.Enemy ? target : 0u;
+            uint targetSerial = plan.TargetType == SpellTargetType.ChooseTarget ? target : 0u;
 
             // Zero cast lines means an instant use-spell; any positive count starts a channel
             // instead.

@@ -10,7 +10,7 @@ internal static class CommunityListMapper
     /// </summary>
     public static CommunityListsActionResult Map(Session session, ServerEvent evt)
     {
-        if (evt.PayloadCase == ServerEvent.PayloadOneofCase.CommunityLists)
+        if (evt.PayloadCase == ServerEvent.PayloadOneofCase.CommunityListsState)
         {
             return new CommunityListsActionResult
             {

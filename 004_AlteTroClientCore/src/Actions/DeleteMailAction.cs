@@ -5,7 +5,7 @@ namespace AlteTro.Client.Core.Actions;
 public static class DeleteMailAction
 {
     /// <summary>
-    /// VerbRunner sends the message and turns MailDeleted into success; any other event returns
+    /// VerbRunner sends the message and turns DeleteMailResult into success; any other event returns
     /// null so the wait goes on, and a rejection, possibly absent, becomes a failure.
     /// </summary>
     public static Task<DeleteMailActionResult> RunAsync(Session session, ulong postId, CancellationToken ct)
@@ -15,7 +15,7 @@ public static class DeleteMailAction
  "delete_mail",
  (evt, s) =>
  {
-     if (evt.PayloadCase != ServerEvent.PayloadOneofCase.MailDeleted)
+     if (evt.PayloadCase != ServerEvent.PayloadOneofCase.DeleteMailResult)
          return null;
      return new DeleteMailActionResult { Success = true, GameState = s.Snapshot() };
  },

@@ -17,7 +17,7 @@ public static class DropGoldAction
      }
  },
  "dropGold",
- (evt, s) => evt.PayloadCase != ServerEvent.PayloadOneofCase.GoldDropped
+ (evt, s) => evt.PayloadCase != ServerEvent.PayloadOneofCase.DropGoldResult
      ? null
      : new DropGoldActionResult { Dropped = true, GameState = s.Snapshot() },
  (s, cr) => new DropGoldActionResult

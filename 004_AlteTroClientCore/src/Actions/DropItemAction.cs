@@ -18,7 +18,7 @@ public static class DropItemAction
      }
  },
  "drop",
- (evt, s) => evt.PayloadCase != ServerEvent.PayloadOneofCase.ItemDropped
+ (evt, s) => evt.PayloadCase != ServerEvent.PayloadOneofCase.DropItemResult
      ? null
      : new DropItemActionResult { Dropped = true, GameState = s.Snapshot() },
  (s, cr) => new DropItemActionResult

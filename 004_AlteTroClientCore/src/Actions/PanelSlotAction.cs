@@ -35,7 +35,7 @@ public static class PanelSlotAction
         uint          refId,
         CancellationToken ct)
     {
-        return Run(session, new ClientMessage{PlacePanelSlot = new PlacePanelSlot{Pane = pane, Slot = slot, Reference = new PanelRef{Kind = refKind, Id = refId}}}, "panel-place", ServerEvent.PayloadOneofCase.PanelPlaced, ct);
+        return Run(session, new ClientMessage{PlacePanelSlot = new PlacePanelSlot{Pane = pane, Slot = slot, Reference = new PanelRef{Kind = refKind, Id = refId}}}, "panel-place", ServerEvent.PayloadOneofCase.PlacePanelSlotResult, ct);
     }
 
     public static Task<PanelSlotActionResult> MoveAsync(
@@ -45,7 +45,7 @@ public static class PanelSlotAction
         uint      slotDest,
         CancellationToken ct)
     {
-        return Run(session, new ClientMessage{MoveSlot = new MoveSlot{Pane = pane, SlotSrc = slotSrc, SlotDest = slotDest}}, "move-slot", ServerEvent.PayloadOneofCase.SlotMoved, ct);
+        return Run(session, new ClientMessage{MoveSlot = new MoveSlot{Pane = pane, SlotSrc = slotSrc, SlotDest = slotDest}}, "move-slot", ServerEvent.PayloadOneofCase.MoveSlotResult, ct);
     }
 
     public static Task<PanelSlotActionResult> ClearAsync(
@@ -54,7 +54,7 @@ public static class PanelSlotAction
         uint      slot,
         CancellationToken ct)
     {
-        return Run(session, new ClientMessage{ClearPanelSlot = new ClearPanelSlot{Pane = pane, Slot = slot}}, "panel-clear", ServerEvent.PayloadOneofCase.PanelSlotCleared, ct);
+        return Run(session, new ClientMessage{ClearPanelSlot = new ClearPanelSlot{Pane = pane, Slot = slot}}, "panel-clear", ServerEvent.PayloadOneofCase.ClearPanelSlotResult, ct);
     }
 
     /// <summary>

@@ -42,7 +42,7 @@ public static class PickupAction
             session,
             message,
             "pickup",
-            on: (ServerEvent evt, Session s) =>
+            onEvent: (ServerEvent evt, Session s) =>
                 evt.PayloadCase != ServerEvent.PayloadOneofCase.PickupResult ? null :
                     new PickupActionResult
                     {
@@ -51,7 +51,7 @@ public static class PickupAction
                         Gold = evt.PickupResult.Gold,
                         GameState = s.Snapshot(),
                     },
-            rejected: (Session s, CommandRejected? cr) => new PickupActionResult
+            onRejected: (Session s, CommandRejected? cr) => new PickupActionResult
             {
                 Outcome = null,
                 RejectReason = cr?.Reason,

@@ -5,7 +5,7 @@ using AlteTro.Networking.Protocol;
 namespace AlteTro.Client.Core.Actions;
 
 /// <summary>
-/// Raised is true once a StatsChanged event is seen, whatever its content.
+/// Raised is true once a RaiseStatResult event is seen, whatever its content.
 /// </summary>
 public sealed class RaiseStatActionResult
 {
@@ -28,14 +28,14 @@ public static class RaiseStatAction
             session,
             new ClientMessage { RaiseStat = new RaiseStat { Stat = stat } },
             "raise-stat",
-            on: (ServerEvent evt, Session s) =>
-                evt.PayloadCase != ServerEvent.PayloadOneofCase.StatsChanged ? null :
+            onEvent: (ServerEvent evt, Session s) =>
+                evt.PayloadCase != ServerEvent.PayloadOneofCase.RaiseStatResult ? null :
                     new RaiseStatActionResult
                     {
                         Raised = true,
                         GameState = s.Snapshot(),
                     },
-            rejected: (Session s, CommandRejected? cr) =>
+            onRejected: (Session s, CommandRejected? cr) =>
                 new RaiseStatActionResult
                 {
                     Raised = false,

@@ -54,7 +54,7 @@ public static class ReadMailAction
             session,
             message,
             "read_mail",
-            on: (ServerEvent evt, Session s) =>
+            onEvent: (ServerEvent evt, Session s) =>
                 evt.PayloadCase != ServerEvent.PayloadOneofCase.ReadMailResponse ? null :
                     new ReadMailActionResult
                     {
@@ -62,7 +62,7 @@ public static class ReadMailAction
                         Message = evt.ReadMailResponse,
                         GameState = s.Snapshot(),
                     },
-            rejected: (Session s, CommandRejected? cr) =>
+            onRejected: (Session s, CommandRejected? cr) =>
                 new ReadMailActionResult
                 {
                     Success = false,

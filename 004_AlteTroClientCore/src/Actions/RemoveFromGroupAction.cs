@@ -4,20 +4,6 @@ using AlteTro.Networking.Protocol;
 
 namespace AlteTro.Client.Core.Actions;
 
-/// <summary>
-/// Removed is true once any GroupChanged event is seen; the event is not checked against
-/// targetSerial.
-/// </summary>
-public sealed class RemoveFromGroupActionResult
-{
-    public required bool Removed { get; init; }
-
-    public CommandRejected.Types.Reason? RejectReason { get; init; }
-    public string? RejectDetail { get; init; }
-
-    public required GameState GameState { get; init; }
-}
-
 public static class RemoveFromGroupAction
 {
     public static Task<RemoveFromGroupActionResult> RunAsync(
@@ -29,14 +15,14 @@ public static class RemoveFromGroupAction
             session,
             new ClientMessage { RemoveFromGroup = new RemoveFromGroup { TargetSerial = targetSerial } },
             "remove-from-group",
-            on: (ServerEvent evt, Session s) =>
-                evt.PayloadCase != ServerEvent.PayloadOneofCase.GroupChanged ? null :
+            onEvent: (ServerEvent evt, Session s) =>
+                evt.PayloadCase != ServerEvent.PayloadOneofCase.RemoveFromGroupResult ? null :
                     new RemoveFromGroupActionResult
                     {
                         Removed = true,
                         GameState = s.Snapshot(),
                     },
-            rejected: (Session s, CommandRejected? cr) =>
+            onRejected: (Session s, CommandRejected? cr) =>
                 new RemoveFromGroupActionResult
                 {
                     Removed = false,

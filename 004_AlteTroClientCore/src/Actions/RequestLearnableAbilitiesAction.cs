@@ -22,7 +22,7 @@ public static class RequestLearnableAbilitiesAction
             session,
             new ClientMessage { RequestLearnableAbilities = new RequestLearnableAbilities() },
             verb: "request_learnable_abilities",
-            acceptPredicate: (evt, s) =>
+            onEvent: (evt, s) =>
                 evt.PayloadCase == ServerEvent.PayloadOneofCase.LearnableAbilitiesResponse
                     ? new RequestLearnableAbilitiesActionResult
                     {
@@ -31,7 +31,7 @@ public static class RequestLearnableAbilitiesAction
                         GameState = s.Snapshot(),
                     }
                     : null,
-            rejectionShape: (s, cr) => new RequestLearnableAbilitiesActionResult
+            onRejected: (s, cr) => new RequestLearnableAbilitiesActionResult
             {
                 Success = false,
                 RejectReason = cr?.Reason,

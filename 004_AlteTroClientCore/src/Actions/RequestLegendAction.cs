@@ -17,7 +17,7 @@ public static class RequestLegendAction
             session,
             new ClientMessage { RequestLegend = new RequestLegend { Serial = serial } },
             verb: "request_legend",
-            acceptPredicate: (evt, s) =>
+            onEvent: (evt, s) =>
                 evt.PayloadCase == ServerEvent.PayloadOneofCase.LegendResponse
                     ? new RequestLegendActionResult
                     {
@@ -26,7 +26,7 @@ public static class RequestLegendAction
                         GameState = s.Snapshot(),
                     }
                     : null,
-            rejectionShape: (s, cr) => new RequestLegendActionResult
+            onRejected: (s, cr) => new RequestLegendActionResult
             {
                 Success = false,
                 RejectReason = cr?.Reason,

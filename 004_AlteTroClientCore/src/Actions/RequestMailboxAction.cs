@@ -22,7 +22,7 @@ public static class RequestMailboxAction
             session,
             new ClientMessage { RequestMailbox = new RequestMailbox { Folder = folder } },
             verb: "request_mailbox",
-            acceptPredicate: (evt, s) =>
+            onEvent: (evt, s) =>
                 evt.PayloadCase == ServerEvent.PayloadOneofCase.MailboxResponse
                     ? new RequestMailboxActionResult
                     {
@@ -31,7 +31,7 @@ public static class RequestMailboxAction
                         GameState = s.Snapshot(),
                     }
                     : null,
-            rejectionShape: (s, cr) => new RequestMailboxActionResult
+            onRejected: (s, cr) => new RequestMailboxActionResult
             {
                 Success = false,
                 RejectReason = cr?.Reason,

@@ -19,7 +19,7 @@ public static class RequestOnlinePlayersAction
             session,
             new ClientMessage { RequestOnlineList = new RequestOnlineList() },
             verb: "request_online_list",
-            acceptPredicate: (evt, s) =>
+            onEvent: (evt, s) =>
                 evt.PayloadCase == ServerEvent.PayloadOneofCase.OnlinePlayersList
                     ? new RequestOnlinePlayersActionResult
                     {
@@ -28,7 +28,7 @@ public static class RequestOnlinePlayersAction
                         GameState = s.Snapshot(),
                     }
                     : null,
-            rejectionShape: (s, cr) => new RequestOnlinePlayersActionResult
+            onRejected: (s, cr) => new RequestOnlinePlayersActionResult
             {
                 Success = false,
                 RejectReason = cr?.Reason,

@@ -27,7 +27,7 @@ public static class RequestProfileAction
             session,
             new ClientMessage { RequestProfile = new RequestProfile { Serial = serial } },
             verb: "request_profile",
-            acceptPredicate: (evt, s) =>
+            onEvent: (evt, s) =>
                 evt.PayloadCase == ServerEvent.PayloadOneofCase.ProfileResponse
                     ? new RequestProfileActionResult
                     {
@@ -36,7 +36,7 @@ public static class RequestProfileAction
                         GameState = s.Snapshot(),
                     }
                     : null,
-            rejectionShape: (s, cr) => new RequestProfileActionResult
+            onRejected: (s, cr) => new RequestProfileActionResult
             {
                 Success = false,
                 RejectReason = cr?.Reason,

@@ -20,18 +20,19 @@ public static class RequestSnapshotAction
     /// </summary>
     private static bool MatchesSnapshotKind(ServerEvent.PayloadOneofCase payload, ViewKind kind) => (payload, kind) switch
     {
-        (ServerEvent.PayloadOneofCase.ClanResponse, ViewKind.Clan) => true,
-        (ServerEvent.PayloadOneofCase.ScriptProcess, ViewKind.ScriptProcess) => true,
-        (ServerEvent.PayloadOneofCase.ExportsList, ViewKind.Exports) => true,
-        (ServerEvent.PayloadOneofCase.LoggedCheckBoardList, ViewKind.LoggedCheckBoard) => true,
-        (ServerEvent.PayloadOneofCase.PersonalBoardList, ViewKind.PersonalBoard) => true,
-        (ServerEvent.PayloadOneofCase.AdminBoardList, ViewKind.AdminBBoard) => true,
-        (ServerEvent.PayloadOneofCase.MailboxStatus, ViewKind.MailboxStatus) => true,
-        (ServerEvent.PayloadOneofCase.GroupStatus, ViewKind.GroupStatus) => true,
-        (ServerEvent.PayloadOneofCase.ExchangeStatus, ViewKind.Exchange) => true,
-        (ServerEvent.PayloadOneofCase.QuestLog, ViewKind.QuestLog) => true,
-        (ServerEvent.PayloadOneofCase.LearnableAbilitiesSnapshot, ViewKind.LearnableAbilities) => true,
-        (ServerEvent.PayloadOneofCase.CharacterStats, ViewKind.CharacterStats) => true,
+        (ServerEvent.PayloadOneofCase.CharacterSnapshot, ViewKind.Character) => true,
+        (ServerEvent.PayloadOneofCase.StatsSnapshot, ViewKind.Stats) => true,
+        (ServerEvent.PayloadOneofCase.InventorySnapshot, ViewKind.Inventory) => true,
+        (ServerEvent.PayloadOneofCase.EquipmentSnapshot, ViewKind.Equipment) => true,
+        (ServerEvent.PayloadOneofCase.SkillsSnapshot, ViewKind.Skills) => true,
+        (ServerEvent.PayloadOneofCase.SpellsSnapshot, ViewKind.Spells) => true,
+        (ServerEvent.PayloadOneofCase.ViewportSnapshot, ViewKind.Viewport) => true,
+        (ServerEvent.PayloadOneofCase.EffectsSnapshot, ViewKind.Effects) => true,
+        (ServerEvent.PayloadOneofCase.CastingSnapshot, ViewKind.Casting) => true,
+        (ServerEvent.PayloadOneofCase.GroupState, ViewKind.Social) => true,
+        (ServerEvent.PayloadOneofCase.StatusIndicators, ViewKind.Status) => true,
+        (ServerEvent.PayloadOneofCase.PanelsSnapshot, ViewKind.Panels) => true,
+        (ServerEvent.PayloadOneofCase.QuestLog, ViewKind.Quests) => true,
         _ => false,
     };
 

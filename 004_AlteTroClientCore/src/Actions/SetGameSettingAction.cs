@@ -9,7 +9,7 @@ public static class SetGameSettingAction
         VerbRunner.RunAsync(
             session, new ClientMessage { SetGameSetting = new SetGameSetting { Setting = setting, Enabled = enabled } },
             "set-game-setting",
-            (evt, s) => evt.PayloadCase != ServerEvent.PayloadOneofCase.SetGameSettingResult ? null :
+            (evt, s) => evt.PayloadCase != ServerEvent.PayloadOneofCase.GameSettingsState ? null :
                 new SetGameSettingActionResult { Success = true, GameState = s.Snapshot() },
             (s, cr) => new SetGameSettingActionResult
             {

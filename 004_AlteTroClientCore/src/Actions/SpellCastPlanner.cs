@@ -25,14 +25,14 @@ public static class SpellCastPlanner
         // false; passing false only skips the LoggedIn flag check.
         if (snapshot is null || (requireLoggedIn && !snapshot.LoggedIn))
         {
-            return new SpellCastPlan(SpellCastRefusal.NotLoggedIn, string.Empty, 0, SpellTargetType.SelfOrNone, 0);
+            return new SpellCastPlan(SpellCastRefusal.NotLoggedIn, string.Empty, 0, SpellTargetType.NoTarget, 0);
         }
         // Checks run in a fixed order, so only the first failing reason is reported. A spell that
         // is both locked and cooling down is reported as Locked.
         if (!snapshot.Spells.TryGetValue(abilityId, out AbilitySlot? slot))
         {
             // No snapshot slot for this id: refused without a name.
-            return new SpellCastPlan(SpellCastRefusal.UnknownSpell, string.Empty, 0, SpellTargetType.SelfOrNone, 0);
+            return new SpellCastPlan(SpellCastRefusal.UnknownSpell, string.Empty, 0, SpellTargetType.NoTarget, 0);
         }
         // The target type is only compared when the caller names one; null accepts any target
         // type.

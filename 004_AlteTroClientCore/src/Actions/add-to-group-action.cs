@@ -8,7 +8,7 @@ namespace AlteTro.Client.Core.Actions;
 /// waits for the gateway's answer.
 /// </summary>
 /// <remarks>
-/// The terminal is <c>GroupMembershipChanged</c> on success. Any
+/// The terminal is <c>AddToGroupResult</c> on success. Any
 /// <see cref="CommandRejected"/> along the way projects to a refusal the caller
 /// renders verbatim — the gateway already populated the human-readable reason.
 /// </remarks>
@@ -18,7 +18,7 @@ public static class AddToGroupAction
     /// Runs one add-to-group round-trip against the given target.
     /// <list type="number">
     ///   <item><description>Sends <c>ClientMessage.AddToGroup{target_serial}</c>.</description></item>
-    ///   <item><description>On the gateway's <c>GroupMembershipChanged</c> event, reports
+    ///   <item><description>On the gateway's <c>AddToGroupResult</c> event, reports
     ///   <see cref="AddToGroupActionResult.Added"/>.</description></item>
     ///   <item><description>Otherwise projects the terminal <c>CommandRejected</c>
     ///   into a refusal with the reason code <i>and</i> its human-readable gateway
@@ -33,7 +33,7 @@ public static class AddToGroupAction
             verb: "add-to-group",
             onEvent: static (evt, s) => evt.PayloadCase switch
             {
-                ServerEvent.PayloadOneofCase.GroupMembershipChanged => new AddToGroupActionResult
+                ServerEvent.PayloadOneofCase.AddToGroupResult => new AddToGroupActionResult
                 {
                     Added = true,
                     GameState = s.Snapshot(),

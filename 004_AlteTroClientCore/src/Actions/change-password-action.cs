@@ -51,7 +51,7 @@ public static class ChangePasswordAction
             reader,
             static evt => evt.PayloadCase == ServerEvent.PayloadOneofCase.ChangePasswordResult,
             TerminalTimeout,
-            verb: "change-password",
+            label: "change-password",
             ct: ct);
 
         // A failed change still returns normally: Success is false and FailureReason carries the

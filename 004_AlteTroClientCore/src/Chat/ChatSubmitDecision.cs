@@ -24,6 +24,20 @@ public enum ChatSubmitKind
     SetLook,
 
     BoundingBox,
+
+    Exit,
+
+    ConfirmTarget,
+
+    SendPublic,
+
+    SendShout,
+
+    SendGroup,
+
+    SendGuild,
+
+    SendTeam,
 }
 
 /// <summary>

@@ -244,7 +244,7 @@ public sealed class WhisperComposer
     /// </summary>
     public static ChatReceived.Types.ChatChannel? ChannelFor(ChatSubmitKind kind) => kind switch
     {
-        ChatSubmitKind.SendGroup => ChatReceived.Types.ChatChannel.Group,
+        ChatSubmitKind.SendGroup => ChatReceived.Types.ChatChannel.Party,
         ChatSubmitKind.SendGuild => ChatReceived.Types.ChatChannel.Guild,
         ChatSubmitKind.SendTeam => ChatReceived.Types.ChatChannel.Team,
         _ => null,

@@ -16,12 +16,12 @@ public static class CurrencyFormat
     public static string Unit(CurrencyType currency) => currency switch
     {
         CurrencyType.Gold => "gold",
-        CurrencyType.Erp => "ERP",
-        CurrencyType.Wrp => "WRP",
-        CurrencyType.Frp => "FRP",
-        CurrencyType.Warp => "WaRP",
-        CurrencyType.Srp => "SRP",
-        CurrencyType.AncientCoins => "Ancient Coins",
+        CurrencyType.EarthRaidPoints => "ERP",
+        CurrencyType.WindRaidPoints => "WRP",
+        CurrencyType.FireRaidPoints => "FRP",
+        CurrencyType.WaterRaidPoints => "WaRP",
+        CurrencyType.SpiritRaidPoints => "SRP",
+        CurrencyType.GamePoints => "Ancient Coins",
         CurrencyType.Lazulite => "Lazulite",
         _ => string.Empty,
     };

@@ -15,7 +15,7 @@ internal static class DialogueChromeLabel
     /// <summary>The caption for a chrome action; empty for anything unmapped.</summary>
     internal static string For(ChromeAction action) => action switch
     {
-        ChromeAction.Return => "Return to Top",
+        ChromeAction.ReturnToTop => "Return to Top",
         ChromeAction.Cancel => "Cancel",
         ChromeAction.Close => "Close",
         _ => string.Empty,

@@ -42,21 +42,22 @@ internal static class DialogueFooterCommit
     internal static (CommitKind Kind, string Label) For(DialogueScreen.PayloadOneofCase payload)
         => payload switch
         {
-            DialogueScreen.PayloadOneofCase.PromptOptions
-                or DialogueScreen.PayloadOneofCase.PromptBuyMenu
-                or DialogueScreen.PayloadOneofCase.PromptItemList
-                or DialogueScreen.PayloadOneofCase.PromptInventoryList
-                or DialogueScreen.PayloadOneofCase.PromptSkillList
-                or DialogueScreen.PayloadOneofCase.PromptSpellList
-                or DialogueScreen.PayloadOneofCase.PromptSayList
-                or DialogueScreen.PayloadOneofCase.PromptListText
-                or DialogueScreen.PayloadOneofCase.PromptPlayerList
-                or DialogueScreen.PayloadOneofCase.PromptPlayerDetails => (CommitKind.ListSelection, "Next"),
-            DialogueScreen.PayloadOneofCase.PromptNumber
+            DialogueScreen.PayloadOneofCase.TextChoice
+                or DialogueScreen.PayloadOneofCase.Buy
+                or DialogueScreen.PayloadOneofCase.Sell
+                or DialogueScreen.PayloadOneofCase.Withdraw
+                or DialogueScreen.PayloadOneofCase.Deposit
+                or DialogueScreen.PayloadOneofCase.Repair
+                or DialogueScreen.PayloadOneofCase.LearnSkill
+                or DialogueScreen.PayloadOneofCase.ForgetSkill
+                or DialogueScreen.PayloadOneofCase.LearnSpell
+                or DialogueScreen.PayloadOneofCase.ForgetSpell
+                or DialogueScreen.PayloadOneofCase.PlayerPicker => (CommitKind.ListSelection, "Next"),
+            DialogueScreen.PayloadOneofCase.NumberInput
                 => (CommitKind.NumberSubmit, "Submit"),
-            DialogueScreen.PayloadOneofCase.PromptText
+            DialogueScreen.PayloadOneofCase.TextInput
                 => (CommitKind.TextSubmit, "Submit"),
-            DialogueScreen.PayloadOneofCase.PromptAppearance
+            DialogueScreen.PayloadOneofCase.Appearance
                 => (CommitKind.AppearanceSelect, "Next"),
             _ => (CommitKind.None, string.Empty),
         };

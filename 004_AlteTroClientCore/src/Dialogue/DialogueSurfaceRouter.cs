@@ -9,11 +9,11 @@ namespace AlteTro.Client.Core.Dialogue;
 public static class DialogueSurfaceRouter
 {
     /// <summary>The surface a payload must render in: <see cref="DialogueSurface.Hud"/> for an
-    /// empty payload and a screenplay; <see cref="DialogueSurface.Modal"/> for every other
+    /// empty payload and a screenplay (text choice); <see cref="DialogueSurface.Modal"/> for every other
     /// payload shape.</summary>
     public static DialogueSurface ForPayload(DialogueScreen.PayloadOneofCase payload)
         => payload == DialogueScreen.PayloadOneofCase.None ||
-           payload == DialogueScreen.PayloadOneofCase.Screenplay
+           payload == DialogueScreen.PayloadOneofCase.TextChoice
             ? DialogueSurface.Hud
             : DialogueSurface.Modal;
 }

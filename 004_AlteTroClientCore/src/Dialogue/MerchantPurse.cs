@@ -14,12 +14,12 @@ public readonly record struct PurseReadout(string Label, string Text);
 ///
 /// <list type="bullet">
 ///   <item><see cref="CurrencyType.Gold"/> → <see cref="AttributesSnapshot.Gold"/></item>
-///   <item><see cref="CurrencyType.Erp"/> → <see cref="RaidTokensSnapshot.Earth"/></item>
-///   <item><see cref="CurrencyType.Wrp"/> → <see cref="RaidTokensSnapshot.Wind"/></item>
-///   <item><see cref="CurrencyType.Frp"/> → <see cref="RaidTokensSnapshot.Fire"/></item>
-///   <item><see cref="CurrencyType.Warp"/> → <see cref="RaidTokensSnapshot.Water"/></item>
-///   <item><see cref="CurrencyType.Srp"/> → <see cref="RaidTokensSnapshot.Spirit"/></item>
-///   <item><see cref="CurrencyType.AncientCoins"/> → <see cref="AttributesSnapshot.GamePoints"/></item>
+///   <item><see cref="CurrencyType.EarthRaidPoints"/> → <see cref="RaidTokensSnapshot.Earth"/></item>
+///   <item><see cref="CurrencyType.WindRaidPoints"/> → <see cref="RaidTokensSnapshot.Wind"/></item>
+///   <item><see cref="CurrencyType.FireRaidPoints"/> → <see cref="RaidTokensSnapshot.Fire"/></item>
+///   <item><see cref="CurrencyType.WaterRaidPoints"/> → <see cref="RaidTokensSnapshot.Water"/></item>
+///   <item><see cref="CurrencyType.SpiritRaidPoints"/> → <see cref="RaidTokensSnapshot.Spirit"/></item>
+///   <item><see cref="CurrencyType.GamePoints"/> → <see cref="AttributesSnapshot.GamePoints"/></item>
 ///   <item><see cref="CurrencyType.Lazulite"/> → <see cref="AttributesSnapshot.Lazulite"/></item>
 /// </list>
 /// </summary>
@@ -40,13 +40,13 @@ public static class MerchantPurse
         return currency switch
         {
             CurrencyType.Gold => attributes.Gold,
-            CurrencyType.AncientCoins => attributes.GamePoints,
+            CurrencyType.GamePoints => attributes.GamePoints,
             CurrencyType.Lazulite => attributes.Lazulite,
-            CurrencyType.Erp => attributes.RaidTokens.Earth,
-            CurrencyType.Wrp => attributes.RaidTokens.Wind,
-            CurrencyType.Frp => attributes.RaidTokens.Fire,
-            CurrencyType.Warp => attributes.RaidTokens.Water,
-            CurrencyType.Srp => attributes.RaidTokens.Spirit,
+            CurrencyType.EarthRaidPoints => attributes.RaidTokens?.Earth ?? 0,
+            CurrencyType.WindRaidPoints => attributes.RaidTokens?.Wind ?? 0,
+            CurrencyType.FireRaidPoints => attributes.RaidTokens?.Fire ?? 0,
+            CurrencyType.WaterRaidPoints => attributes.RaidTokens?.Water ?? 0,
+            CurrencyType.SpiritRaidPoints => attributes.RaidTokens?.Spirit ?? 0,
             _ => null,
         };
     }

@@ -22,14 +22,10 @@ public static class EventSignalRouter
     {
         return evt.PayloadCase switch
         {
-            ServerEvent.PayloadOneofCase.MapInfo or
-            ServerEvent.PayloadOneofCase.NoticeBoard or
-            ServerEvent.PayloadOneofCase.NoticeBoardContents or
-            ServerEvent.PayloadOneofCase.WorldObject or
-            ServerEvent.PayloadOneofCase.DestroyObject or
-            ServerEvent.PayloadOneofCase.FightAnimation or
-            ServerEvent.PayloadOneofCase.NpcIdentity or
-            ServerEvent.PayloadOneofCase.ShowEvent
+            ServerEvent.PayloadOneofCase.MapChanged or
+            ServerEvent.PayloadOneofCase.EntityAppeared or
+            ServerEvent.PayloadOneofCase.EntityDisappeared or
+            ServerEvent.PayloadOneofCase.Animation
                 => StateChangedOnly,
             ServerEvent.PayloadOneofCase.CastingCancelled => [UiSignalEmission.Of(UiSignal.CastingCancelled), UiSignalEmission.Of(UiSignal.StateChanged)],
             ServerEvent.PayloadOneofCase.HealthBar => [UiSignalEmission.Of(UiSignal.HealthBarChanged, evt.HealthBar.Serial, evt.HealthBar.CurrentHp, evt.HealthBar.MaxHp), UiSignalEmission.Of(UiSignal.StateChanged)],
@@ -37,44 +33,39 @@ public static class EventSignalRouter
                 => [UiSignalEmission.Of(UiSignal.DamageNumberReceived, evt.DamageNumber.Serial, evt.DamageNumber.Amount, evt.DamageNumber.IsCritical ? 1 : 0, evt.DamageNumber.Passive ? 1 : 0)],
             ServerEvent.PayloadOneofCase.ChatReceived
                 => [UiSignalEmission.Of(UiSignal.ChatReceived, evt.ChatReceived.FromSerial, evt.ChatReceived.FromCharacter, evt.ChatReceived.Channel.ToString(), evt.ChatReceived.Text, evt.ChatReceived.ToCharacter, evt.ChatReceived.Shout)],
-            ServerEvent.PayloadOneofCase.NoticeBoards or
-            ServerEvent.PayloadOneofCase.Cooldown or
-            ServerEvent.PayloadOneofCase.FlashingState
-                => StateChangedOnly,
-            ServerEvent.PayloadOneofCase.EffectArrived
+            ServerEvent.PayloadOneofCase.Effect
                 => [UiSignalEmission.Of(UiSignal.EffectArrived, evt.Effect.Icon, evt.Effect.Color)],
-            ServerEvent.PayloadOneofCase.InventorySlotAssignment or
-            ServerEvent.PayloadOneofCase.InventoryQuantity or
-            ServerEvent.PayloadOneofCase.GoldUpdate
+            ServerEvent.PayloadOneofCase.InventorySlotAdded or
+            ServerEvent.PayloadOneofCase.InventorySlotRemoved
                 => [UiSignalEmission.Of(UiSignal.InventoryChanged)],
             ServerEvent.PayloadOneofCase.EquipmentChanged
                 => [UiSignalEmission.Of(UiSignal.EquipmentChanged, evt.EquipmentChanged.Slot)],
-            ServerEvent.PayloadOneofCase.EquipmentCleared
+            ServerEvent.PayloadOneofCase.EquipmentSnapshot
                 => [UiSignalEmission.Of(UiSignal.EquipmentChanged, 0u)],
-            ServerEvent.PayloadOneofCase.SkillSlotAssignment or
+            ServerEvent.PayloadOneofCase.SkillAdded or
             ServerEvent.PayloadOneofCase.SkillCooldown or
-            ServerEvent.PayloadOneofCase.SkillSlotRemoval or
-            ServerEvent.PayloadOneofCase.SkillsCleared
+            ServerEvent.PayloadOneofCase.SkillRemoved or
+            ServerEvent.PayloadOneofCase.SkillsSnapshot
                 => [UiSignalEmission.Of(UiSignal.SkillsChanged)],
-            ServerEvent.PayloadOneofCase.SpellSlotAssignment or
+            ServerEvent.PayloadOneofCase.SpellAdded or
             ServerEvent.PayloadOneofCase.SpellCooldown or
-            ServerEvent.PayloadOneofCase.SpellSlotRemoval or
-            ServerEvent.PayloadOneofCase.SpellsCleared
+            ServerEvent.PayloadOneofCase.SpellRemoved or
+            ServerEvent.PayloadOneofCase.SpellsSnapshot
                 => [UiSignalEmission.Of(UiSignal.SpellsChanged)],
-            ServerEvent.PayloadOneofCase.HotkeyTable
+            ServerEvent.PayloadOneofCase.PanelsSnapshot
                 => [UiSignalEmission.Of(UiSignal.PanelsChanged)],
-            ServerEvent.PayloadOneofCase.QuestState
+            ServerEvent.PayloadOneofCase.QuestLog
                 => [UiSignalEmission.Of(UiSignal.QuestsChanged)],
-            ServerEvent.PayloadOneofCase.AttributesUpdate or
-            ServerEvent.PayloadOneofCase.ExperienceUpdate
+            ServerEvent.PayloadOneofCase.Attributes or
+            ServerEvent.PayloadOneofCase.StatsSnapshot
                 => [UiSignalEmission.Of(UiSignal.AttributesChanged), UiSignalEmission.Of(UiSignal.StateChanged)],
-            ServerEvent.PayloadOneofCase.GroupStatus
+            ServerEvent.PayloadOneofCase.GroupState
                 => [UiSignalEmission.Of(UiSignal.GroupChanged), UiSignalEmission.Of(UiSignal.StateChanged)],
             ServerEvent.PayloadOneofCase.BackgroundMusic
                 => [UiSignalEmission.Of(UiSignal.BackgroundMusic, evt.BackgroundMusic.SoundId)],
             ServerEvent.PayloadOneofCase.SoundEffect
                 => [UiSignalEmission.Of(UiSignal.SoundEffect, evt.SoundEffect.SoundId, evt.SoundEffect.Serial)],
-            ServerEvent.PayloadOneofCase.StatusIndicatorsChanged
+            ServerEvent.PayloadOneofCase.StatusIndicators
                 => [UiSignalEmission.Of(UiSignal.StatusIndicatorsChanged)],
             ServerEvent.PayloadOneofCase.WorldMapOpened
                 => [UiSignalEmission.Of(UiSignal.WorldMapOpenedReceived)],
@@ -86,7 +77,7 @@ public static class EventSignalRouter
                 => [UiSignalEmission.Of(UiSignal.DialogueInviteReceived)],
             ServerEvent.PayloadOneofCase.DialogueInviteClosed
                 => [UiSignalEmission.Of(UiSignal.DialogueInviteClosed)],
-            ServerEvent.PayloadOneofCase.TradeUpdated
+            ServerEvent.PayloadOneofCase.TradeSnapshot
                 => [UiSignalEmission.Of(UiSignal.TradeUpdated)],
             ServerEvent.PayloadOneofCase.TradeClosed
                 => [UiSignalEmission.Of(UiSignal.TradeClosed, (int)evt.TradeClosed.Reason)],

@@ -53,7 +53,7 @@ public static class AislingCompositor {
     /// </summary>
     public static uint ResolveBodyId(AislingDisplay? display) {
         // A null display is never treated as dead and gets the default body.
-        if (display?.BodyForm == BodyForm.Death) {
+        if (display?.BodyForm == BodyForm.Ghost) {
             return GhostBodyId;
         }
 

@@ -163,9 +163,9 @@ public static class EntityDrawListBuilder
     /// </summary>
     public static DrawableKind? ClassifyEntityType(EntityType type) => type switch
     {
-        EntityType.Unknown or EntityType.Aisling => DrawableKind.Aisling,
+        EntityType.Unspecified or EntityType.Aisling => DrawableKind.Aisling,
         _ when IsMonsterLike(type) => DrawableKind.Monster,
-        EntityType.ObjectA or EntityType.ObjectB => DrawableKind.Item,
+        EntityType.Item or EntityType.Money => DrawableKind.Item,
         _ => null,
     };
 
@@ -175,7 +175,7 @@ public static class EntityDrawListBuilder
     /// routes through this so both share one source of truth.
     /// </summary>
     public static bool IsMonsterLike(EntityType type) =>
-        type is EntityType.Creature or EntityType.Mundane or EntityType.DownedPlayer or EntityType.Monster or EntityType.MerchantItem;
+        type is EntityType.SummonedCreature or EntityType.Mundane or EntityType.DownedPlayer or EntityType.Monster;
 
     /// <summary>
     /// Layer-order tiebreak for the depth sort (<see cref="CompareDepth"/>).
@@ -259,7 +259,7 @@ public static class EntityDrawListBuilder
                 y: anchor.TileY.GetValueOrDefault(),
                 facing: Direction.South,
                 name: null,
-                type: EntityType.Unknown,
+                type: EntityType.Unspecified,
                 spriteId: 0,
                 foregroundTileId: 0,
                 foregroundSide: ForegroundSide.Left,
@@ -282,7 +282,7 @@ public static class EntityDrawListBuilder
             y: y,
             facing: Direction.South,
             name: null,
-            type: EntityType.Unknown,
+            type: EntityType.Unspecified,
             spriteId: 0,
             foregroundTileId: id,
             foregroundSide: side,

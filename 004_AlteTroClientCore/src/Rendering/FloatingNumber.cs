@@ -188,15 +188,12 @@ public sealed class FloatingNumberStack
         Math.Clamp((float)(nowMs - number.CreatedAtMs) / number.LifetimeMs, 0f, 1f);
 
     /// <summary>
-    /// Number string: damage reads "-3210" (the magnitude for non-positive amounts),
+    /// Number string: damage reads "-3210",
     /// heals are signed "+220", and a critical hit appends "!".
     /// </summary>
     public static string FormatText(int amount, bool isCritical)
     {
-        var magnitude = Math.Abs(amount);
-        // Negative amounts drop their sign, so "-3210" style text only comes from a caller that
-        // adds it.
-        var text = amount > 0 ? $"+{magnitude}" : magnitude.ToString();
+        var text = amount > 0 ? $"+{amount}" : amount.ToString();
         return isCritical ? text + '!' : text;
     }
 }

@@ -118,9 +118,9 @@ public static class AbilityRequirementDisplay
         // attributes are.
         if (required == 0)
         {
-            return new AbilityStatCell(string.Empty, IsRule: false, IsMet: true);
+            return new AbilityStatCell(string.Empty, Required: false, Met: true);
         }
         // A lifted comparison with a null current yields false, so the rule reads unmet, not met.
-        return new AbilityStatCell(required.ToString(), IsRule: true, IsMet: current >= required);
+        return new AbilityStatCell(required.ToString(), Required: true, Met: current >= required);
     }
 }

@@ -33,9 +33,9 @@ public static class ClickableHitTest
             && snap.CharacterId != 0
             && snap.X == tileX
             && snap.Y == tileY
-            && eligible(EntityType.Player))
+            && eligible(EntityType.Aisling))
         {
-            selfHit = new ClickableHit(snap.CharacterId, EntityType.Player);
+            selfHit = new ClickableHit(snap.CharacterId, EntityType.Aisling);
             selfHitOrder = 0L;
         }
 
@@ -47,7 +47,7 @@ public static class ClickableHitTest
             if (entity.X != tileX || entity.Y != tileY) continue;
 
             // An entity of unknown type is treated as a player.
-            var resolved = entity.Type == EntityType.Unknown ? EntityType.Player : entity.Type;
+            var resolved = entity.Type == EntityType.Unspecified ? EntityType.Aisling : entity.Type;
             if (!eligible(resolved)) continue;
 
             // Strictly greater keeps the first entity seen when two share the same order, so a tie

@@ -5,7 +5,7 @@ namespace AlteTro.Client.Core.UI
     /// <summary>
     /// A readonly struct, so each assignment copies all six fields.
     /// </summary>
-    public readonly record struct ProgressNoticeView(string Header, string Banner, string Done, string Bright, bool Chevron, bool Finished);
+    public readonly record struct ProgressNoticeView(string Header, string Banner, string Done, string Bright, bool Centred, bool Splash);
 
     public sealed record QuantityPrompt(string Title, string Question, string Detail, string Note, uint Max, string ConfirmLabel);
 

@@ -30,7 +30,7 @@ public static class CurrencyLedger
     public static IReadOnlyList<CurrencySection> Build(AttributesSnapshot attributes)
     {
         // Raid tokens are read once and reused for the five raid rows.
-        var tokens = attributes.RaidTokens;
+        var tokens = attributes.RaidTokens ?? new RaidTokensSnapshot(0, 0, 0, 0, 0);
         return new[]
         {
             new CurrencySection(AccountSection, new[]

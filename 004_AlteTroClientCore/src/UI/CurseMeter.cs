@@ -21,17 +21,17 @@ public static class CurseMeter
         // A null tier, tier zero or any unlisted value falls to the default and draws no meter.
         switch (tier)
         {
-            case CurseTier.CurseTier1:
+            case CurseTier.Beag:
                 // The filled-pip count equals the tier number, so tier 5 fills all PipCount pips.
                 // Colour channels run 0 to 1 and darken toward red as the tier rises.
                 return new CurseMeterStyle(1, new ElementRgb(0.918f, 0.761f, 0.227f));
-            case CurseTier.CurseTier2:
+            case CurseTier.Normal:
                 return new CurseMeterStyle(2, new ElementRgb(0.910f, 0.569f, 0.180f));
-            case CurseTier.CurseTier3:
+            case CurseTier.Mor:
                 return new CurseMeterStyle(3, new ElementRgb(0.875f, 0.369f, 0.110f));
-            case CurseTier.CurseTier4:
+            case CurseTier.Ard:
                 return new CurseMeterStyle(4, new ElementRgb(0.800f, 0.133f, 0.133f));
-            case CurseTier.CurseTier5:
+            case CurseTier.Danaan:
                 return new CurseMeterStyle(5, new ElementRgb(0.557f, 0.063f, 0.063f));
             default:
                 return null;

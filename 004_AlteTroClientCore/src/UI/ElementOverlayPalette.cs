@@ -17,14 +17,10 @@ public static class ElementOverlayPalette
     public const float WashStrength = 0.22f;
 
     /// <summary>
-    /// Whether a gameframe cell gets the element wash: only cells of the
-    /// tinted entity types do.  Returns the tint color, or null to paint the
-    /// cell flat (its base color).
+    /// Whether a gameframe cell gets the element wash. No wire entity type
+    /// is tinted, so this returns null: paint the cell flat (its base color).
     /// </summary>
-    public static ElementRgb? ForEntity(EntityType type, DefenseElement? element) =>
-        type is EntityType.PartyRosterPoster or EntityType.BoardPoster
-            ? ForElement(element)
-            : null;
+    public static ElementRgb? ForEntity(EntityType type, DefenseElement? element) => null;
 
     /// <summary>
     /// The tint for a defense element, or null when the element is unset or not one of the six

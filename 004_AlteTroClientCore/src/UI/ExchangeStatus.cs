@@ -27,24 +27,24 @@ public static class ExchangeStatus
         // The room warning is shown only while the player has not accepted.
         string warning = RoomWarningFor(view, partner);
 
-        // WarnsVisible needs both a non-empty warning and the player not having accepted. The
-        // Warning text is still filled in after acceptance, so shells should gate on WarnsVisible
+        // AcceptButtonDisabled needs both a non-empty warning and the player not having accepted. The
+        // RoomWarning text is still filled in after acceptance, so shells should gate on AcceptButtonDisabled
         // rather than on the text.
         return new ExchangeStatusState(
-            Partner: view.Partner.Accepted ? partner + " accepted" : "Waiting for " + partner + "…",
+            PartnerStatusText: view.Partner.Accepted ? partner + " accepted" : "Waiting for " + partner + "…",
             PartnerAccepted: view.Partner.Accepted,
-            Self: view.Self.Accepted ? "You accepted" : "You haven't accepted",
+            SelfStatusText: view.Self.Accepted ? "You accepted" : "You haven't accepted",
             SelfAccepted: view.Self.Accepted,
-            Button: view.Self.Accepted ? "Accepted ✓" : "Accept Trade",
-            ButtonPressed: view.Self.Accepted,
-            WarnsVisible: warning.Length > 0 && !view.Self.Accepted,
+            AcceptButtonText: view.Self.Accepted ? "Accepted ✓" : "Accept Trade",
+            AcceptButtonRetracts: view.Self.Accepted,
+            AcceptButtonDisabled: warning.Length > 0 && !view.Self.Accepted,
             Stage: bothAccepted
                 ? ExchangeStage.Executing
                 : ExchangeStage.Negotiating,
-            StageText: bothAccepted
+            CenterCaption: bothAccepted
                 ? "Both accepted"
                 : "Pending",
-            Warning: warning);
+            RoomWarning: warning);
     }
 
     /// <summary>

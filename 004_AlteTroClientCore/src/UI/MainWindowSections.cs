@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using AlteTro.Protocol;
 
 namespace AlteTro.Client.Core.UI;
 

@@ -8,7 +8,7 @@ public static class SpecializationResourceDisplay
     {
         // Hidden when there is no resource, when its kind is None, or when Max is not positive.
         return resource is not null
-            && resource.Value.Kind != SpecializationResourceKind.None
+            && resource.Value.Kind != SpecializationResourceKind.Unspecified
             && resource.Value.Max > 0;
     }
 

@@ -22,10 +22,10 @@ public static class TradeQuantity
     {
         return new QuantityPrompt(
             Title: "Offer Item",
-            Prompt: "How many do you want to offer?",
-            Available: Available(itemName, stackCount),
-            Hint: null,
+            Question: "How many do you want to offer?",
+            Detail: Available(itemName, stackCount),
+            Note: null,
             Max: Max(stackCount),
-            Action: "Offer");
+            ConfirmLabel: "Offer");
     }
 }

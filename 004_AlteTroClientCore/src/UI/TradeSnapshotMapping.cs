@@ -21,8 +21,8 @@ public static class TradeSnapshotMapping
     {
         if (participant is null)
         {
-            // A missing side shows as an empty offer that is not accepted and is in range.
-            return new ExchangeOfferView(Array.Empty<ExchangeItemView>(), 0, false, IsInRange: true);
+            // A missing side shows as an empty offer that is not accepted and has room.
+            return new ExchangeOfferView(Array.Empty<ExchangeItemView>(), 0, false, CanReceive: true);
         }
 
         var items = new List<ExchangeItemView>(participant.Items.Count);
@@ -35,7 +35,7 @@ public static class TradeSnapshotMapping
                 item.Sprite,
                 item.Color));
         }
-        // The view stores whether the participant is in range, the inverse of OutOfRoom.
+        // The view stores whether the participant has room to receive, the inverse of OutOfRoom.
         return new ExchangeOfferView(items, participant.Gold, participant.Accepted, !participant.OutOfRoom);
     }
 }

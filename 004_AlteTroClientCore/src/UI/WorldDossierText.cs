@@ -12,8 +12,8 @@ public static class WorldDossierText
     /// </summary>
     public static string MasteryMark(MasteryStage stage) => stage switch
     {
-        MasteryStage.Ascended => "Master",
-        MasteryStage.GrandMastered => "Grand Master",
+        MasteryStage.Master => "Master",
+        MasteryStage.GrandMaster => "Grand Master",
         _ => string.Empty,
     };
 

@@ -86,7 +86,7 @@ public class ConnectionTests
 
         Assert.Equal("eof", reason);
         Assert.Contains(events, e => e.InReplyTo == 7 && e.ServerNotice.Text == "ok");
-        Assert.Contains(events, e => e.PayloadCase == ServerEvent.PayloadOneofCase.Pong);
+        Assert.DoesNotContain(events, e => e.PayloadCase == ServerEvent.PayloadOneofCase.Pong);
         Assert.True(samples >= 1 && conn.Latency > TimeSpan.Zero);
         Assert.Contains(cmd, tapped);
         Assert.Equal(ConnectionState.Closed, conn.State);

@@ -1,0 +1,7 @@
+namespace AlteTro.Client.Core.Assets;
+
+public enum TileLayer
+{
+    Background,
+    Foreground,
+}

@@ -1,0 +1,7 @@
+namespace AlteTro.Client.Core.Chat;
+
+public enum TargetConfirmation
+{
+    Cancelled,
+    Confirmed,
+}

@@ -1,0 +1,8 @@
+namespace AlteTro.Client.Core.Rendering;
+
+/// <summary>Which half of a map cell a foreground tile covers.</summary>
+public enum ForegroundSide
+{
+    Left,
+    Right,
+}

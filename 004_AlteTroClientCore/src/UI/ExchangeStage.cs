@@ -1,0 +1,7 @@
+namespace AlteTro.Client.Core.UI;
+
+public enum ExchangeStage
+{
+    Negotiating,
+    Executing,
+}

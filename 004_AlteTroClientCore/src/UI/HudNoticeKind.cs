@@ -1,0 +1,8 @@
+namespace AlteTro.Client.Core.UI;
+
+public enum HudNoticeKind
+{
+    Help,
+    QuestComplete,
+    AchievementUnlocked,
+}

@@ -1,0 +1,7 @@
+namespace AlteTro.Client.Core.UI;
+
+public enum RowDensity
+{
+    Compact,
+    Comfortable,
+}

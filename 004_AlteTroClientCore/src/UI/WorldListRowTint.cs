@@ -1,0 +1,10 @@
+namespace AlteTro.Client.Core.UI;
+
+public enum WorldListRowTint
+{
+    Normal,
+    InRange,
+    Friend,
+    Ignored,
+    GameMaster,
+}
