@@ -33,7 +33,7 @@ internal static class BodyShiftAnchors
     /// <summary>The GROUP anchor for <paramref name="facing"/>: the side-on (right) face for
     /// Left/Right facings, the up face otherwise.</summary>
     internal static FrameBounds GroupAnchor(BodyAnchor a, Direction facing) =>
-        facing is Direction.Left or Direction.Right ? a.Right : a.Up;
+        facing is Direction.West or Direction.East ? a.Right : a.Up;
 
     /// <summary>
     /// The anchor a layer's frame keeps: the axis-selected group anchor, returned as is for any
@@ -63,8 +63,8 @@ internal static class BodyShiftAnchors
             // that sex and not an exception.
             SpritePieceLoader.PieceData? piece = SpritePieceLoader.LoadPiece(BodyPieces.PieceDir(d, sex, 1u));
             if (piece is null) return null;
-            ResolvedClip? up = SpritePieceLoader.ResolveClip(piece.Manifest, "idle", Direction.Up);
-            ResolvedClip? right = SpritePieceLoader.ResolveClip(piece.Manifest, "idle", Direction.Right);
+            ResolvedClip? up = SpritePieceLoader.ResolveClip(piece.Manifest, "idle", Direction.North);
+            ResolvedClip? right = SpritePieceLoader.ResolveClip(piece.Manifest, "idle", Direction.East);
             // Both facings are needed; an anchor with only one face would leave GroupAnchor
             // without bounds for the other axis.
             if (up is null || right is null) return null;

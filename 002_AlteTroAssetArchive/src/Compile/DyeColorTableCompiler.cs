@@ -11,7 +11,7 @@ using AlteTro.AssetArchive.Format;
 /// Compiles the authored <c>dyes/&lt;id&gt;.json</c> color entries (each 1–64 RGB colors in
 /// ramp order) into the archive's sparse <see cref="DyeColorTablePayload"/>.
 ///
-/// <para>Validation: duplicate ids, ids out of [0, 255], and ramps whose length leaves
+/// <para>Validation: duplicate ids, ids out of [1, 255] (0 is "no dye"), and ramps whose length leaves
 /// 1..64 are hard failures.</para>
 /// </summary>
 public static class DyeColorTableCompiler
@@ -53,11 +53,11 @@ public static class DyeColorTableCompiler
                 throw new InvalidDataException($"{file}: JSON parse failed — {ex.Message}", ex);
             }
 
-            // The id must fit one byte; it is checked before the duplicate test, so an
-            // out-of-range id never enters the set.
-            if (entry.Id is < byte.MinValue or > byte.MaxValue)
+            // Id 0 means "no dye" to the client and the table holds at most 255 entries, so ids are
+            // 1..255; checked before the duplicate test, so an out-of-range id never enters the set.
+            if (entry.Id is < 1 or > byte.MaxValue)
                 throw new InvalidDataException(
-                    $"{file}: dye id {entry.Id} out of [0, 255].");
+                    $"{file}: dye id {entry.Id} out of [1, 255].");
             // The first file to claim an id wins. Because file enumeration order is not fixed, the
             // file named in the error can vary.
             if (!ids.Add(entry.Id))

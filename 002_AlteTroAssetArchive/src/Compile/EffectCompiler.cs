@@ -1,4 +1,5 @@
 using AlteTro.AssetArchive.Format;
+using AlteTro.AssetArchive.Writer;
 using AlteTro.Assets.WorkingFormat;
 using AlteTro.Assets.WorkingFormat.Validation;
 

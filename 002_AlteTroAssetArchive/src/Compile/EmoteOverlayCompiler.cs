@@ -84,11 +84,11 @@ public static class EmoteOverlayCompiler
                 CompilerPixelOps.MirrorHorizontallyInPlace(right, 111, height);
 
                 writer.AddEmoteOverlay(
-                    (uint)index, sex, Direction.E,
+                    (uint)index, sex, Direction.East,
                     new AnchoredSprite(111, height, 55, 70, rgba));
 
                 writer.AddEmoteOverlay(
-                    (uint)index, sex, Direction.W,
+                    (uint)index, sex, Direction.West,
                     new AnchoredSprite(111, height, 55, 70, right));
 
                 // Two records per frame and sex: east as composited, west mirrored.

@@ -16,13 +16,13 @@ internal static class EquipmentLayerDirectories
     /// </summary>
     private static readonly Dictionary<string, LayerSpec> ByDirName = new(StringComparer.Ordinal)
     {
-        ["head"] = new(EquipmentLayer.HeadMain, MaleArtSharedAcrossSexes: false),
-        ["head-front"] = new(EquipmentLayer.HeadFront, MaleArtSharedAcrossSexes: false),
-        ["head-back"] = new(EquipmentLayer.HeadBack, MaleArtSharedAcrossSexes: false),
+        ["head"] = new(EquipmentLayer.Head, MaleArtSharedAcrossSexes: false),
+        ["head-front"] = new(EquipmentLayer.HeadFrontDetail, MaleArtSharedAcrossSexes: false),
+        ["head-back"] = new(EquipmentLayer.HeadBackDetail, MaleArtSharedAcrossSexes: false),
         ["boots"] = new(EquipmentLayer.Boots, MaleArtSharedAcrossSexes: false),
-        ["armor"] = new(EquipmentLayer.Coat, MaleArtSharedAcrossSexes: false),
+        ["armor"] = new(EquipmentLayer.ArmorTorso, MaleArtSharedAcrossSexes: false),
         ["overcoat"] = new(EquipmentLayer.Overcoat, MaleArtSharedAcrossSexes: false),
-        ["arms"] = new(EquipmentLayer.Arms, MaleArtSharedAcrossSexes: false),
+        ["arms"] = new(EquipmentLayer.ArmorArms, MaleArtSharedAcrossSexes: false),
         ["overcoat-arms"] = new(EquipmentLayer.OvercoatArms, MaleArtSharedAcrossSexes: false),
         ["weapon"] = new(EquipmentLayer.Weapon, MaleArtSharedAcrossSexes: false),
         ["weapon-parry"] = new(EquipmentLayer.WeaponParry, MaleArtSharedAcrossSexes: false),

@@ -100,8 +100,7 @@ public static class EquipmentSpriteCompiler
             // otherwise each frame anchors on its clip's bounds.
             var anchorOverride = bodyAnchor.HasValue ? BodyShiftAnchors.AnchorFor(bodyAnchor.Value, dir, shiftMode) : null;
 
-            // Five phases: 0 is idle frame 0, and 1 to 4 are walk frames at the same index; walk
-            // frame 0 is used only as an anchor.
+            // Five phases: 0 is idle frame 0, and 1 to 4 are walk frames 0 to 3, as for the body.
             for (var phase = 0; phase < 5; phase++)
             {
                 if (!TryResolveFrame(piece, idle, walk, phase, shiftMode, anchorOverride,
@@ -139,8 +138,8 @@ public static class EquipmentSpriteCompiler
     }
 
     /// <summary>
-    /// Resolves one pose slot for a piece: the idle clip's first frame for phase 0, the walk clip's frame at
-    /// the same index for phases 1..4. A walk clip shorter than phase+1 frames, or no resolvable frame at all,
+    /// Resolves one pose slot for a piece: the idle clip's first frame for phase 0, walk frame phase-1 for
+    /// phases 1..4. A walk clip shorter than phase frames, or no resolvable frame at all,
     /// yields no art. Sets <paramref name="flip"/> for mirrored clips.
     /// </summary>
     private static bool TryResolveFrame(
@@ -170,13 +169,13 @@ public static class EquipmentSpriteCompiler
         }
         else
         {
-            // A walk clip of 3 frames gives phases 1 and 2 only; phases 3 and 4 are skipped.
-            if (walk is null || phase >= walk.Clip.Frames.Count)
+            // A walk clip of 3 frames gives phases 1 to 3 only; phase 4 is skipped.
+            if (walk is null || phase - 1 >= walk.Clip.Frames.Count)
             {
                 return false;
             }
 
-            rowFrame = walk.Clip.Frames[phase];
+            rowFrame = walk.Clip.Frames[phase - 1];
             // Walk frames anchor on the walk clip's first frame.
             anchorSource = anchorOverride ?? piece.Frames[walk.Clip.Frames[0]].Bounds;
             flip = walk.Mirrored;
@@ -196,5 +195,5 @@ public static class EquipmentSpriteCompiler
     /// The order sets the emission order per piece; west is listed as its own direction, so
     /// mirrored art comes from clip resolution.
     /// </summary>
-    internal static readonly Direction[] AllDirections = { Direction.N, Direction.E, Direction.W, Direction.S };
+    internal static readonly Direction[] AllDirections = { Direction.North, Direction.East, Direction.West, Direction.South };
 }

@@ -1,12 +1,13 @@
 using System.Text.RegularExpressions;
 using AlteTro.AssetArchive.Format;
 using AlteTro.AssetArchive.Writer;
+using AlteTro.Assets.WorkingFormat.Validation;
 
 namespace AlteTro.AssetArchive.Compile;
 
 // Adds item icon sprites as per-ID archive entries: source subdir 'items/<itemId>.png'. Dye masks
 // are optional SIBLING files: source subdir 'items/masks/<itemId>.png' is 8-bit grayscale
-// (0=uncolorable, 255=full tint) and must have the same footprint as the sprite.
+// (0=uncolorable, 1..64=dye ramp slot) and must have the same footprint as the sprite.
 // Every sprite is anchored at floor(W/2), floor(H/2): the EQPIC TDF frame is 0×0, so the archive
 // entry IS the frame and image-center is the client's HandleEQPIC rule.
 public static class ItemSpriteCompiler
@@ -57,6 +58,11 @@ public static class ItemSpriteCompiler
                 if (maskWidth != width || maskHeight != height)
                 {
                     throw new InvalidDataException($"{maskPath}: dye mask is {maskWidth}x{maskHeight} but sprite {path} is {width}x{height}.");
+                }
+
+                if (gray.Any(v => v > SpritePieceValidator.MaxDyeSlot))
+                {
+                    throw new InvalidDataException($"{maskPath}: dye mask values must be 0..{SpritePieceValidator.MaxDyeSlot} (ramp slots).");
                 }
 
                 mask = gray;

@@ -51,11 +51,11 @@ public readonly record struct AssetKey
         AssetFamily Family,
         uint Id,
         Sex Sex = Sex.Male,
-        Direction Direction = Direction.Up,
+        Direction Direction = Direction.North,
         byte Phase = 0,
         MonsterAnim Anim = MonsterAnim.Standing,
         TileLayer Layer = TileLayer.Background,
-        EquipmentLayer EquipmentLayer = EquipmentLayer.ShieldLeft,
+        EquipmentLayer EquipmentLayer = EquipmentLayer.Shield,
         BodyAnim BodyAnim = BodyAnim.Assail,
         byte Theme = 0)
     {

@@ -74,6 +74,52 @@ public sealed record Map(
     public override int GetHashCode() => HashCode.Combine(
         Width, Height, Tiles.Length, Lights.Length, Walls.Length);
 
+    /// <summary>Serialises the v2 layout that <see cref="ReadFrom"/> reads.</summary>
+    public void WriteTo(Stream stream)
+    {
+        if (Tiles.Length != (long)Width * Height)
+            throw new InvalidOperationException($"Map {Width}x{Height} has {Tiles.Length} tiles.");
+        var buf = new byte[10 + Tiles.Length * 7 + 2 + Lights.Length * LightRecordBytes + 2 + Walls.Length * WallRecordBytes];
+        var s = buf.AsSpan();
+        BinaryPrimitives.WriteUInt16LittleEndian(s, SchemaVersion);
+        BinaryPrimitives.WriteUInt32LittleEndian(s[2..], checked((uint)Width));
+        BinaryPrimitives.WriteUInt32LittleEndian(s[6..], checked((uint)Height));
+        var o = 10;
+        foreach (var t in Tiles)
+        {
+            BinaryPrimitives.WriteUInt16LittleEndian(s[o..], t.Background);
+            BinaryPrimitives.WriteUInt16LittleEndian(s[(o + 2)..], t.LeftForeground);
+            BinaryPrimitives.WriteUInt16LittleEndian(s[(o + 4)..], t.RightForeground);
+            s[o + 6] = t.Flags;
+            o += 7;
+        }
+        BinaryPrimitives.WriteUInt16LittleEndian(s[o..], checked((ushort)Lights.Length));
+        o += 2;
+        foreach (var l in Lights)
+        {
+            BinaryPrimitives.WriteUInt16LittleEndian(s[o..], l.TileX);
+            BinaryPrimitives.WriteUInt16LittleEndian(s[(o + 2)..], l.TileY);
+            BinaryPrimitives.WriteSingleLittleEndian(s[(o + 4)..], l.RadiusTiles);
+            s[o + 8] = l.ColorR;
+            s[o + 9] = l.ColorG;
+            s[o + 10] = l.ColorB;
+            BinaryPrimitives.WriteSingleLittleEndian(s[(o + 11)..], l.Intensity);
+            s[o + 15] = (byte)(l.Flicker ? 1 : 0);
+            o += LightRecordBytes;
+        }
+        BinaryPrimitives.WriteUInt16LittleEndian(s[o..], checked((ushort)Walls.Length));
+        o += 2;
+        foreach (var w in Walls)
+        {
+            BinaryPrimitives.WriteUInt16LittleEndian(s[o..], w.Ax);
+            BinaryPrimitives.WriteUInt16LittleEndian(s[(o + 2)..], w.Ay);
+            BinaryPrimitives.WriteUInt16LittleEndian(s[(o + 4)..], w.Bx);
+            BinaryPrimitives.WriteUInt16LittleEndian(s[(o + 6)..], w.By);
+            o += WallRecordBytes;
+        }
+        stream.Write(buf);
+    }
+
     /// <summary>
     /// Deserialises a <see cref="Map"/> payload from a read-only byte span. Read-only so a caller
     /// can hand this a slice of a larger block's payload without copy or mutation.

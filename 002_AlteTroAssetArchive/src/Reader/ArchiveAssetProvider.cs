@@ -555,7 +555,7 @@ public sealed class ArchiveAssetProvider : IAssetProvider, IDisposable
                 EffectFramePayload src = payload.Frames[i];
                 frames[i] = new EffectFrame(src.Width, src.Height, src.RgbaPixels, src.CenterX, src.CenterY);
             }
-            EffectBlendMode blend = payload.BlendMode;
+            EffectBlendMode blend = (EffectBlendMode)payload.BlendMode;
             return Task.FromResult<EffectAnimationData?>(new EffectAnimationData(
                 frames,
                 payload.FrameIntervalMs,
@@ -627,8 +627,8 @@ public sealed class ArchiveAssetProvider : IAssetProvider, IDisposable
         {
             return Task.FromResult<SpriteData?>(null);
         }
-        // Only the South and West facings carry emote overlay frames.
-        if (facing is not (Direction.South or Direction.West))
+        // Only the East and West facings carry emote overlay frames.
+        if (facing is not (Direction.East or Direction.West))
         {
             return Task.FromResult<SpriteData?>(null);
         }

@@ -4,6 +4,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using AlteTro.AssetArchive.Format;
 using AlteTro.Client.Core.Assets;
+using TileLayer = AlteTro.Client.Core.Assets.TileLayer;
 
 namespace AlteTro.AssetArchive.Reader;
 
