@@ -1,4 +1,5 @@
 using System.Globalization;
+using System.Reflection;
 
 namespace AlteTro.Launcher;
 
@@ -25,6 +26,17 @@ public static class AppConfig
     public static string ReleaseManifestUrl => ContentBaseUrl.TrimEnd('/') + "/release-manifest.json";
 
     public static string LauncherManifestUrl => ContentBaseUrl.TrimEnd('/') + "/launcher/launcher-manifest.json";
+
+    /// <summary>The account service's token endpoints (see <see cref="Utilities.Token"/>).</summary>
+    public static string TokenRefreshUrl => ServiceApiBaseUrl.TrimEnd('/') + "/auth/token";
+
+    public static string TokenRevokeUrl => ServiceApiBaseUrl.TrimEnd('/') + "/auth/revoke";
+
+    public static string TokenRevokeAllUrl => ServiceApiBaseUrl.TrimEnd('/') + "/auth/revoke-all";
+
+    /// <summary>"v" + the csproj Version, e.g. "v3.3.0".</summary>
+    public static string LauncherVersion { get; } = "v" + (typeof(AppConfig).Assembly
+        .GetCustomAttribute<AssemblyInformationalVersionAttribute>()?.InformationalVersion.Split('+')[0] ?? "0.0.0");
 
     /// <summary>
     /// The user's culture overrides are ignored, so formatting is the same on every machine.

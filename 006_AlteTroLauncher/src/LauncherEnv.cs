@@ -57,5 +57,9 @@ public static class LauncherEnv
         public string ApiHostname { get; set; } = "backend.example";
 
         public string ContentHostname { get; set; } = "content.example";
+
+        /// <summary>Base64 DER SubjectPublicKeyInfo of each operator key a release manifest may be signed with.
+        /// None configured: every release manifest is refused.</summary>
+        public List<string> ReleasePublicKeys { get; set; } = [];
     }
 }

@@ -150,7 +150,7 @@ public sealed class ErrorDialogViewModel : ViewModelBase
                 () => ErrorReport.ReadLogTail(logPath, 60)).ConfigureAwait(true);
             report = ErrorReport.Compose(
                 error,
-                "v3.3.0",
+                AppConfig.LauncherVersion,
                 RuntimeInformation.OSDescription + " (" + RuntimeInformation.OSArchitecture.ToString() + ")",
                 _occurredAt,
                 tail);

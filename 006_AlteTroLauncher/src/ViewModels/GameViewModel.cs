@@ -10,7 +10,7 @@ using System.IO;
 using Avalonia.Threading;
 using CommunityToolkit.Mvvm.Input;
 using AlteTro.Launcher.Utilities;
-using AlteTro.Launcher.Utilities.RemoteUserProfile;
+using static AlteTro.Launcher.Utilities.RemoteUserProfile;
 using AlteTro.Launcher.Pipeline;
 using AlteTro.Launcher.Services;
 using AlteTro.Launcher.Observables;
@@ -773,7 +773,7 @@ namespace AlteTro.Launcher.ViewModels
             // did not confirm the token revocation.
             if (!revoked)
                 await ErrorMessageBox.ShowAsync(PlayerFacingError.Of(
-                    FailureKind.Transport,
+                    FailureKind.SignOutIncomplete,
                     ErrorSites.SignOutNotConfirmed,
                     "refresh-token revocation was not confirmed by the server"));
         }
@@ -833,7 +833,7 @@ namespace AlteTro.Launcher.ViewModels
             {
                 App.Logger.Log("Client executable not found! Aborting.", LogLevel.Error);
                 await ErrorMessageBox.ShowAsync(PlayerFacingError.Of(
-                    FailureKind.MissingExecutable,
+                    FailureKind.InstallDamaged,
                     ErrorSites.LaunchExecutableMissing,
                     $"client executable not found at {launch.ExecutablePath}"));
                 return;

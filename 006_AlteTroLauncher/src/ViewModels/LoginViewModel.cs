@@ -159,7 +159,7 @@ namespace AlteTro.Launcher.ViewModels
             {
                 Status = SignupStatus.Error;
                 await ErrorMessageBox.ShowAsync(PlayerFacingError.Of(
-                    FailureKind.ProtectedFolder,
+                    FailureKind.PermissionDenied,
                     ErrorSites.SignInProtectedDirectory,
                     $"{nameof(UnauthorizedAccessException)} while writing the refresh token"));
                 // Returning true stops polling, because retrying cannot fix a folder the launcher

@@ -5,9 +5,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using Avalonia.Controls;
 using Avalonia.Threading;
-using AlteTro.Launcher.Configuration;
 using AlteTro.Launcher.Core;
-using AlteTro.Launcher.Interfaces;
 using AlteTro.Launcher.Models;
 using AlteTro.Launcher.Pipeline;
 using AlteTro.Launcher.Services;
@@ -288,7 +286,7 @@ namespace AlteTro.Launcher.ViewModels
                     // this path and the network-error path no view replaces the startup view.
                     Token.DeleteRefreshToken();
                     await ErrorMessageBox.ShowAsync(PlayerFacingError.Of(
-                        FailureKind.SessionInvalid,
+                        FailureKind.SessionExpired,
                         ErrorSites.StartupSessionExpired,
                         "stored refresh token was rejected by the account server"));
                 }

@@ -197,8 +197,8 @@ public sealed class SettingsViewModel : ViewModelBase {
                 // Each status maps to one label and exactly one of three flags for the view, for
                 // example Warn gives "CHECK" with only the middle flag true.
                 CheckResults.Add(new SystemCheckRow(result.Name, result.Detail,
-                    result.Status == CheckStatus.Ok ? "OK" : result.Status == CheckStatus.Warn ? "CHECK" : "PROBLEM",
-                    result.Status == CheckStatus.Ok, result.Status == CheckStatus.Warn, result.Status == CheckStatus.Problem));
+                    result.Status == CheckStatus.Pass ? "OK" : result.Status == CheckStatus.Warn ? "CHECK" : "PROBLEM",
+                    result.Status == CheckStatus.Pass, result.Status == CheckStatus.Warn, result.Status == CheckStatus.Fail));
                 App.Logger.Log($"[system-check] {result.Status}: {result.Name} — {result.Detail}", LogLevel.Info);
             }
             HasCheckResults = CheckResults.Count > 0;
@@ -206,7 +206,7 @@ public sealed class SettingsViewModel : ViewModelBase {
             // Counts Warn and Problem alike. For example, one Warn and one Problem give "2 item(s)
             // need attention".
             foreach (CheckResult result in results) {
-                if (result.Status != CheckStatus.Ok) {
+                if (result.Status != CheckStatus.Pass) {
                     issues++;
                 }
             }

@@ -3,7 +3,7 @@ using Avalonia.Markup.Xaml;
 
 namespace AlteTro.Launcher.Views;
 
-public class AchievementsView : UserControl
+public partial class AchievementsView : UserControl
 {
     public AchievementsView()
     {

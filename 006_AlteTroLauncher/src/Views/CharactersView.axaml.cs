@@ -2,7 +2,7 @@ using Avalonia.Controls;
 
 namespace AlteTro.Launcher.Views;
 
-public class CharactersView : UserControl
+public partial class CharactersView : UserControl
 {
     public CharactersView()
     {

@@ -7,7 +7,7 @@ namespace AlteTro.Launcher.Views
     /// Read-only view of the Legends: Age of Chaos End User License Agreement,
     /// shown as a scrollable list of styled headings, paragraphs and list items.
     /// </summary>
-    public class EulaView : UserControl
+    public partial class EulaView : UserControl
     {
         public EulaView()
         {

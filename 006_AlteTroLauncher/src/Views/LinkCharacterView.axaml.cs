@@ -3,7 +3,7 @@ using Avalonia.Markup.Xaml;
 
 namespace AlteTro.Launcher.Views
 {
-    public class LinkCharacterView : UserControl
+    public partial class LinkCharacterView : UserControl
     {
         public LinkCharacterView()
         {

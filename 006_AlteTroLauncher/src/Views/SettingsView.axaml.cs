@@ -6,7 +6,7 @@ namespace AlteTro.Launcher.Views;
 /// <summary>
 /// Code-behind for the Settings view.
 /// </summary>
-public class SettingsView : UserControl
+public partial class SettingsView : UserControl
 {
     public SettingsView()
     {

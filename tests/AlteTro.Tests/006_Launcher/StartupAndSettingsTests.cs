@@ -1,0 +1,72 @@
+using AlteTro.Launcher;
+using AlteTro.Launcher.Pipeline;
+using AlteTro.Launcher.Utilities;
+using AlteTro.Launcher.ViewModels;
+using AlteTro.Launcher.Views;
+
+namespace AlteTro.Tests.Launcher;
+
+[Collection("Launcher")]
+public class StartupAndSettingsTests
+{
+    [Fact]
+    public Task Without_a_stored_sign_in_the_splash_gives_way_to_the_sign_in_screen() => LauncherUi.Run(async () =>
+    {
+        Token.DeleteRefreshToken();
+        var main = new MainWindowViewModel();
+        Assert.IsType<StartupView>(new ViewLocator().Build(main.CurrentView));
+
+        await LauncherUi.Until(() => main.CurrentView is LoginViewModel);
+        Assert.IsType<LoginView>(new ViewLocator().Build(main.CurrentView));
+        Assert.False(ErrorDialogViewModel.Instance.Open);
+    });
+
+    [Fact]
+    public Task System_check_gives_each_row_one_status() => LauncherUi.Run(async () =>
+    {
+        var settings = new SettingsViewModel(() => true, () => { }, () => { }, _ => { });
+        await settings.RunSystemCheckCommand.ExecuteAsync(null);
+
+        Assert.True(settings.HasCheckResults);
+        Assert.All(settings.CheckResults, row =>
+        {
+            Assert.Equal(1, new[] { row.IsPassed, row.IsWarning, row.IsFailed }.Count(flag => flag));
+            Assert.Equal(row.IsPassed ? "OK" : row.IsWarning ? "CHECK" : "PROBLEM", row.StatusLabel);
+        });
+        // Nothing is downloaded and no server answers here, so some checks fail and the summary says so.
+        Assert.Contains(settings.CheckResults, row => row.IsFailed);
+        Assert.EndsWith("need attention — see below.", settings.Status);
+    });
+
+    [Fact]
+    public Task Repair_asks_first_then_deletes_only_the_downloaded_game_data() => LauncherUi.Run(async () =>
+    {
+        Directory.CreateDirectory(LauncherPaths.CacheDir);
+        var archive = Path.Combine(LauncherPaths.CacheDir, AssembledLaunchPipeline.ContentArchiveFileName);
+        var playerFile = Path.Combine(LauncherPaths.CacheDir, "notes.txt");
+        File.WriteAllBytes(archive, new byte[2048]);
+        File.WriteAllText(playerFile, "mine");
+        var canMutate = false;
+        var refreshes = 0;
+        var settings = new SettingsViewModel(() => canMutate, () => refreshes++, () => { }, _ => { });
+
+        settings.BeginRepairCommand.Execute(null);
+        Assert.False(settings.RepairConfirmVisible);
+        Assert.StartsWith("Close the game", settings.Status);
+
+        canMutate = true;
+        settings.BeginRepairCommand.Execute(null);
+        Assert.True(settings.RepairConfirmVisible);
+        Assert.Contains("2.0 KB", settings.RepairPrompt);
+        Assert.True(File.Exists(archive));
+
+        await settings.ConfirmRepairCommand.ExecuteAsync(null);
+        Assert.False(File.Exists(archive));
+        Assert.True(File.Exists(playerFile));
+        Assert.Equal(1, refreshes);
+
+        settings.BeginRepairCommand.Execute(null);
+        Assert.False(settings.RepairConfirmVisible);
+        Assert.StartsWith("Nothing to repair", settings.Status);
+    });
+}
