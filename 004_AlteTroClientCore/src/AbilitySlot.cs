@@ -46,7 +46,7 @@ public sealed class AbilitySlot
 
     [JsonPropertyName("targetType")]
     [JsonConverter(typeof(JsonStringEnumConverter))]
-    public SpellTargetType TargetType { get; init; } = SpellTargetType.Unspecified;
+    public SpellTargetType TargetType { get; init; } = SpellTargetType.NoTarget;
 
     [JsonPropertyName("promptKind")]
     [JsonConverter(typeof(JsonStringEnumConverter))]

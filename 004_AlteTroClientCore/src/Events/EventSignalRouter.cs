@@ -25,7 +25,8 @@ public static class EventSignalRouter
             ServerEvent.PayloadOneofCase.MapChanged or
             ServerEvent.PayloadOneofCase.EntityAppeared or
             ServerEvent.PayloadOneofCase.EntityDisappeared or
-            ServerEvent.PayloadOneofCase.Animation
+            ServerEvent.PayloadOneofCase.Animation or
+            ServerEvent.PayloadOneofCase.EntityBodyAnimation
                 => StateChangedOnly,
             ServerEvent.PayloadOneofCase.CastingCancelled => [UiSignalEmission.Of(UiSignal.CastingCancelled), UiSignalEmission.Of(UiSignal.StateChanged)],
             ServerEvent.PayloadOneofCase.HealthBar => [UiSignalEmission.Of(UiSignal.HealthBarChanged, evt.HealthBar.Serial, evt.HealthBar.CurrentHp, evt.HealthBar.MaxHp), UiSignalEmission.Of(UiSignal.StateChanged)],

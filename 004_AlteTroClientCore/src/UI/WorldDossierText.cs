@@ -8,7 +8,7 @@ namespace AlteTro.Client.Core.UI;
 public static class WorldDossierText
 {
     /// <summary>
-    /// The mastery mark as the document spells it, empty below Ascended.
+    /// The mastery mark as the document spells it, empty below Master.
     /// </summary>
     public static string MasteryMark(MasteryStage stage) => stage switch
     {

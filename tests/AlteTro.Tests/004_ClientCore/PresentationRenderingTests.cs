@@ -120,6 +120,20 @@ public class PresentationRenderingTests
     }
 
     [Theory]
+    [InlineData(BodyAnimationType.BlowKiss, BodyAnimationKind.BlowKiss)]
+    [InlineData(BodyAnimationType.Wave, BodyAnimationKind.Wave)]
+    [InlineData(BodyAnimationType.TwoHandAtk, BodyAnimationKind.TwoHandAtk)]
+    [InlineData(BodyAnimationType.Ouch, null)]
+    public void BodyAnimation_PosesWireEmotesOverlaysTheRestAndMapsAttacks(BodyAnimationType wire, BodyAnimationKind? pose)
+    {
+        var state = new GameState();
+        state.VisibleEntities[4] = new VisibleEntity { Serial = 4, Name = "a" };
+        ClientView.Apply(state, new ServerEvent { EntityBodyAnimation = new EntityBodyAnimation { Serial = 4, Animation = wire } }, new ServerClock());
+        Assert.Equal(pose, state.VisibleEntities[4].ActiveBodyAnimation?.Kind);
+        Assert.Equal(pose is null, state.VisibleEntities[4].ActiveEmote is not null);
+    }
+
+    [Theory]
     [InlineData("plain [x]", "plain [lb]x]")]
     [InlineData("{=bHot{=cWarm", "[color=#ff3c52]Hot[/color][color=#ffe73b]Warm[/color]")]
     [InlineData("{=bRed{=zoff", "[color=#ff3c52]Red[/color]off")]

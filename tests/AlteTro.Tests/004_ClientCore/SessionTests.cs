@@ -50,6 +50,7 @@ public class SessionTests
 
         var refused = AssailAction.RunAsync(session, CancellationToken.None);
         msg = await peer.NextAsync();
+        await peer.SendAsync(new ServerEvent { InReplyTo = msg.RequestId + 100, AssailResult = new AssailResult() });
         await peer.SendAsync(new ServerEvent
         {
             InReplyTo = msg.RequestId,
