@@ -48,12 +48,14 @@ internal sealed class MapMetaTorch
     [JsonPropertyName("flicker")] public bool Flicker { get; init; }
 }
 
+[JsonUnmappedMemberHandling(JsonUnmappedMemberHandling.Disallow)]
 internal sealed class MapMetaWall
 {
     [JsonPropertyName("a")] public required MapMetaPoint A { get; init; }
     [JsonPropertyName("b")] public required MapMetaPoint B { get; init; }
 }
 
+[JsonUnmappedMemberHandling(JsonUnmappedMemberHandling.Disallow)]
 internal sealed class MapMetaPoint
 {
     [JsonPropertyName("x")] public required int X { get; init; }

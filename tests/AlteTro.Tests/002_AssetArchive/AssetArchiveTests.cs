@@ -27,9 +27,12 @@ public sealed class AssetArchiveTests(AssetTree tree) : IClassFixture<AssetTree>
     }
 
     [Fact]
-    public void Compile_WritesArchiveAndSkeletonIntoMissingFolder()
+    public void Compile_WritesArchiveAndSkeletonIntoMissingFolder_WithOrWithoutMaps()
     {
         Assert.Equal(0, tree.CompileExit);
+        var bare = Path.Combine(tree.Dir, "bare");
+        AssetTree.Piece(Path.Combine(bare, "effects/7"), false, ("play", null, 1));
+        Assert.Equal(0, CompileCommand.Run(["--source-dir", bare, "--output", Path.Combine(bare, "o/x.lrar")]));
         var skel = ArchiveSkeleton.FromSkelFile(tree.Archive + ".skel");
         Assert.Equal(ArchiveKind.Base, skel.Header.Kind);
         Assert.Contains(skel.Entries, e => e.Key == AssetKey.Map(1));
@@ -40,11 +43,17 @@ public sealed class AssetArchiveTests(AssetTree tree) : IClassFixture<AssetTree>
     [InlineData("maps/lod2.tem", """{"version":2,"dims":{"width":1,"height":1},"tiles":[]}""")]
     [InlineData("dyes/zero.json", """{"id":0,"colors":[[1,2,3]]}""")]
     [InlineData("effects/8/sprite.json", "{}")]
+    [InlineData("items/masks/0001.png", "65")]
     public void Compile_FailsWithoutArchiveOnBadInput(string file, string text)
     {
         var src = Path.Combine(tree.Dir, "bad-" + Path.GetFileName(file));
         AssetTree.Piece(Path.Combine(src, "effects/7"), false, ("play", null, 1));
-        AssetTree.File(src, file, text);
+        if (file.EndsWith(".png"))
+        {
+            AssetTree.Png(Path.Combine(src, "items/0001.png"), 1, 1, 1);
+            AssetTree.Mask(Path.Combine(src, file), 1, 1, byte.Parse(text)); // dye slots are 1..64
+        }
+        else AssetTree.File(src, file, text);
         var output = Path.Combine(src, "x.lrar");
         Assert.Equal(1, CompileCommand.Run(["--source-dir", src, "--output", output]));
         Assert.False(File.Exists(output));
@@ -86,7 +95,11 @@ public sealed class AssetArchiveTests(AssetTree tree) : IClassFixture<AssetTree>
     [Fact]
     public void Diff_ComparesTwoArchives()
     {
-        Assert.Equal(0, DiffCommand.Run([tree.Archive, Subset("diff.lrar", AssetKey.Map(1))]));
+        var subset = Subset("diff.lrar", AssetKey.Map(1));
+        Assert.Equal(0, DiffCommand.Run([tree.Archive, subset]));
+        var report = ArchiveComparison.Compare(ArchiveSkeleton.FromLrarFile(tree.Archive), ArchiveSkeleton.FromLrarFile(subset));
+        Assert.Equal((1, 0), (report.SharedBlobCount, report.OnlyInB.Count));
+        Assert.NotEmpty(report.OnlyInA);
     }
 
     [Fact]

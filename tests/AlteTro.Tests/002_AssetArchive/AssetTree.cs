@@ -48,7 +48,7 @@ public sealed class AssetTree : IDisposable
         System.IO.File.WriteAllText(path, text);
     }
 
-    private static void Png(string path, int w, int h, byte red)
+    public static void Png(string path, int w, int h, byte red)
     {
         Directory.CreateDirectory(Path.GetDirectoryName(path)!);
         var px = new byte[w * h * 4];
@@ -57,7 +57,7 @@ public sealed class AssetTree : IDisposable
         image.SaveAsPng(path);
     }
 
-    private static void Mask(string path, int w, int h, byte slot)
+    public static void Mask(string path, int w, int h, byte slot)
     {
         Directory.CreateDirectory(Path.GetDirectoryName(path)!);
         using var image = Image.LoadPixelData<L8>(Enumerable.Repeat(slot, w * h).ToArray(), w, h);
