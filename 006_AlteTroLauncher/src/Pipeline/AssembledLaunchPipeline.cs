@@ -67,6 +67,8 @@ public sealed class AssembledLaunchPipeline : ILaunchPipeline
         }
         catch (Exception ex)
         {
+            // What the last prepare left may be gone (a repair deletes it), so the update poll retries.
+            _prepared = null;
             progress.Error("prepare failed: " + ex);
             throw new LaunchPipelineException(PlayerFacingError.From(ex, ErrorSites.ContentPrepareFailed, terminal: false), ex);
         }

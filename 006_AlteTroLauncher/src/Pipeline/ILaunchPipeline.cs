@@ -12,7 +12,7 @@ public interface ILaunchPipeline
     /// <summary>Whether the published release differs from the one last prepared.</summary>
     Task<bool> UpdateAvailableAsync();
 
-    /// <summary>The launch of the last successful prepare; throws <see cref="LaunchPipelineException"/> when there is none.</summary>
+    /// <summary>The launch of the last prepare, when it succeeded; throws <see cref="LaunchPipelineException"/> when there is none.</summary>
     LaunchSpec ResolveLaunch();
 }
 

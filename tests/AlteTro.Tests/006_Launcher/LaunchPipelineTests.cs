@@ -70,6 +70,20 @@ public sealed class LaunchPipelineTests : IDisposable
         Assert.False(await pipeline.UpdateAvailableAsync());
     }
 
+    [Fact]
+    public async Task A_failed_prepare_leaves_the_release_to_prepare_again()
+    {
+        var pipeline = Pipeline();
+        await PublishAsync(1, [Blob(1)], _operator);
+        await pipeline.PrepareAsync(new LaunchProgress(_ => { }));
+        lock (_files)
+            _files.Remove("/r1.skel");
+
+        await Assert.ThrowsAsync<LaunchPipelineException>(() => pipeline.PrepareAsync(new LaunchProgress(_ => { })));
+
+        Assert.True(await pipeline.UpdateAvailableAsync());
+    }
+
     private static byte[] Blob(int seed)
     {
         var bytes = new byte[200_000];
