@@ -1,3 +1,5 @@
+// Stand-in for the game's server, which is not in this repository: one client's session on it, answered from the
+// in-memory World in Program.cs, for local runs of the client.
 using AlteTro.Networking.Protocol;
 using Google.Protobuf;
 using Google.Protobuf.Reflection;
@@ -313,13 +315,19 @@ sealed class Player(World w)
         Me = c!;
         Me.LastPlayed = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
         _token = Guid.NewGuid().ToString("N");
-        Send(WorldState());
-        Send(Attributes());
-        foreach (var kind in new[] { ViewKind.Inventory, ViewKind.Equipment, ViewKind.Skills, ViewKind.Spells, ViewKind.Viewport }) Send(Snapshot(kind)!, null, kind);
+        SendState();
         ToOthers(() => Appearance(c!));
     }
 
-    /// <summary>Takes over a session dropped within the window and replays what it missed.</summary>
+    /// <summary>The character, its attributes, inventory, equipment and abilities, and what is in view: sent on login and on resume.</summary>
+    private void SendState()
+    {
+        Send(WorldState());
+        Send(Attributes());
+        foreach (var kind in new[] { ViewKind.Inventory, ViewKind.Equipment, ViewKind.Skills, ViewKind.Spells, ViewKind.Viewport }) Send(Snapshot(kind)!, null, kind);
+    }
+
+    /// <summary>Takes over a session dropped within the window, replays what it missed and sends its state as a login does.</summary>
     private void Resume(Resume req)
     {
         var old = w.Players.FirstOrDefault(p => p != this && p._token.Length > 0 && p._token == req.ResumeToken && (p.Link is not null || DateTime.UtcNow - p.DetachedAt <= Window));
@@ -330,6 +338,7 @@ sealed class Player(World w)
         old._seq = Math.Max(old._seq, _seq);
         var missed = old._sent.Where(e => e.ServerSeq > req.LastServerSeq).ToList();
         foreach (var e in missed) Link.Out.Writer.TryWrite(e);
+        old.SendState();
         old.Send(new ResumeAccepted { ReplayedFromSeq = req.LastServerSeq + 1, ReplayedCount = (uint)missed.Count }, _replyTo);
         old.ToOthers(() => Appearance(old.Me!));
     }
@@ -447,14 +456,14 @@ sealed class Player(World w)
         var c = Me!;
         var (x, y) = dest is null ? (c.X, c.Y) : (dest.X, dest.Y);
         var held = c.Inventory.GetValueOrDefault(slot);
-        if (Fail(!Close(c, x, y, 2) || (x, y) != (c.X, c.Y) && w.Blocked(c.MapId, x, y) || (gold > 0 ? gold > c.Gold : count > held?.Count), "cannot drop that there")) return;
+        if (Fail(!Close(c, x, y, 2) || (x, y) != (c.X, c.Y) && w.Blocked(c.MapId, x, y) || (held is null ? gold == 0 || gold > c.Gold : count > held.Count), "cannot drop that there")) return;
         var item = held is null ? new Item("Gold", 1, 140) : held with { Count = count == 0 ? held.Count : count };
         if (held is null) { c.Gold -= gold; Send(Attributes()); }
         else Take(slot, item.Count);
         var g = new Ground(w.NextSerial++, c.MapId, x, y, item, gold);
         w.Ground.Add(g);
         ToAll(() => GroundAppearance(g));
-        Send(gold > 0 ? new DropGoldResult() : new DropItemResult());
+        Send(held is null ? new DropGoldResult() : new DropItemResult());
     }
 
     // ---- social ----

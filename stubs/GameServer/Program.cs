@@ -64,12 +64,12 @@ sealed class Trade
 /// <summary>Everything the stand-in knows; every request is handled under a lock on this object.</summary>
 sealed class World
 {
-    public static readonly MapInfo[] Maps = [new(1, "Mileth", 16), new(2, "Abel", 12), new(3, "Rucesion", 12)];
+    public static readonly MapInfo[] Maps = [new(1, "Town One", 16), new(2, "Harbour", 12), new(3, "Hill Town", 12)];
     public const uint NpcSerial = 0x100;
     public const int NpcX = 5, NpcY = 5;
     // Cost is mana for a spell and cooldown milliseconds for a skill.
     public static readonly (AbilityKind Kind, uint Id, string Name, uint Level, uint Cost, uint Heal)[] Abilities =
-        [(AbilityKind.Spell, 1, "beag ioc", 1, 10, 20), (AbilityKind.Spell, 2, "ioc", 10, 30, 60), (AbilityKind.Skill, 1, "Kick", 1, 3000, 0), (AbilityKind.Skill, 2, "Double Punch", 5, 6000, 0)];
+        [(AbilityKind.Spell, 1, "small mend", 1, 10, 20), (AbilityKind.Spell, 2, "mend", 10, 30, 60), (AbilityKind.Skill, 1, "Kick", 1, 3000, 0), (AbilityKind.Skill, 2, "Double Punch", 5, 6000, 0)];
 
     public readonly Dictionary<string, Character> Characters = new(StringComparer.OrdinalIgnoreCase);
     public readonly List<string> Accounts = [];

@@ -11,7 +11,7 @@ public static class ChannelMessageAction
 {
     /// <summary>
     /// There is no onRejected callback here. Rejections, rate limits and notices all go through
-    /// ChatActionResult.Map, so every event becomes a result, not only the channel echo.
+    /// ChatActionResult.Map, so every reply to this request becomes a result, not only the channel echo.
     /// </summary>
     public static Task<ChatActionResult> RunAsync(
         Session session, ChatReceived.Types.ChatChannel channel, string text, CancellationToken ct) =>

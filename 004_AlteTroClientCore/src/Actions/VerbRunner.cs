@@ -5,13 +5,15 @@ namespace AlteTro.Client.Core.Actions;
 
 /// <summary>
 /// Sends one verb with a fresh request id and waits for its terminal event. Events that reply to
-/// another request (in_reply_to set to a different id) are skipped.
+/// another request (in_reply_to set to a different id) are skipped; the one-callback form also skips
+/// events with no in_reply_to.
 /// </summary>
 public static class VerbRunner
 {
     internal static readonly TimeSpan TerminalTimeout = TimeSpan.FromSeconds(10);
 
-    /// <summary>Resolves on the first event that is not another request's reply; throws TimeoutException after the deadline.</summary>
+    /// <summary>Resolves on the first reply to this request (in_reply_to equal to its request id); events with no
+    /// in_reply_to are skipped. Throws TimeoutException after the deadline.</summary>
     public static async Task<T> RunAsync<T>(
         Session session, ClientMessage message, string verb, Func<ServerEvent, T> onEvent, CancellationToken ct)
     {
@@ -21,7 +23,7 @@ public static class VerbRunner
         message.RequestId = rid;
         await session.SendAsync(message, ct).ConfigureAwait(false);
         var evt = await SessionEventStream.AwaitFirstAsync(
-            reader, e => e.InReplyTo == 0 || e.InReplyTo == rid, TerminalTimeout, verb, ct).ConfigureAwait(false);
+            reader, e => e.InReplyTo == rid, TerminalTimeout, verb, ct).ConfigureAwait(false);
         return onEvent(evt);
     }
 

@@ -18,16 +18,13 @@ namespace AlteTro.Client.Core.Actions;
 ///   the action surfaces <see cref="ChatActionResult.NoticeText"/> so the shell renders
 ///   the gateway's own words instead of swallowing them.</description></item>
 /// </list>
-/// The echo carries no account of its sender, so the shell caller is responsible for
-/// telling its own echo from someone else's via <c>FromSerial</c> vs. the character's
-/// own serial if needed.
+/// Only a reply to this request ends the wait, so another speaker's line does not.
 /// </summary>
 public static class ChatAction
 {
     /// <summary>
     /// The shout parameter defaults to false, which makes a plain say. Because Map returns a result
-    /// for every event, the first event of any kind resolves the call, even one unrelated to this
-    /// message.
+    /// for every event, the first reply to this request resolves the call, whatever its kind.
     /// </summary>
     public static Task<ChatActionResult> RunAsync(
         Session session, string text, CancellationToken ct, bool shout = false) =>
@@ -41,7 +38,7 @@ public static class ChatAction
 
 /// <summary>
 /// Outcome of a <c>chat</c> round-trip. Terminal shapes:
-/// echoed (someone said something and it landed on your console), rateLimited (your own
+/// echoed (your line came back on your console), rateLimited (your own
 /// speech bucket refused — back off <see cref="RetryAfterMs"/>), rejected (hard
 /// refusal), or a notice from the gateway.
 /// </summary>
@@ -133,9 +130,7 @@ public sealed class ChatActionResult
             }
             case ServerEvent.PayloadOneofCase.ChatReceived:
             {
-                // This is any ChatReceived event, including another speaker's line that happens to
-                // arrive first. Callers compare FromSerial with their own serial to tell their
-                // echo apart.
+                // The ChatReceived that replies to this request: the speaker's own echo.
                 var cr = evt.ChatReceived;
                 return new ChatActionResult
                 {

@@ -36,7 +36,7 @@ public class SessionPlannerTests
         var state = new GameState { LoggedIn = true, CharacterId = 1, CurrentMp = 100 };
         state.Spells[5] = new AbilitySlot
         {
-            AbilityId = 5, Name = "ard srad", Sprite = 1, Lock = lockReason, CooldownRemainingMs = cooldownMs,
+            AbilityId = 5, Name = "spark", Sprite = 1, Lock = lockReason, CooldownRemainingMs = cooldownMs,
             TargetType = SpellTargetType.ChooseTarget, CastLines = castLines,
         };
         return state;

@@ -25,13 +25,13 @@ public class SessionTests
         await peer.SendAsync(new ServerEvent { InReplyTo = msg.RequestId, LoginResult = new LoginResult { Success = true } });
         await peer.SendAsync(new ServerEvent
         {
-            WorldState = new WorldState { CharacterId = 7, CharacterName = "Aisling", MapName = "Mileth", Position = new Position { X = 3, Y = 4 }, ResumeToken = "tok" },
+            WorldState = new WorldState { CharacterId = 7, CharacterName = "Aisling", MapName = "Town One", Position = new Position { X = 3, Y = 4 }, ResumeToken = "tok" },
         });
         var result = await login;
 
         Assert.True(result.Success);
         Assert.True(result.GameState.LoggedIn);
-        Assert.Equal(("Aisling", "Mileth", 3, 4), (result.GameState.CharacterName, result.GameState.MapName, result.GameState.X, result.GameState.Y));
+        Assert.Equal(("Aisling", "Town One", 3, 4), (result.GameState.CharacterName, result.GameState.MapName, result.GameState.X, result.GameState.Y));
         Assert.Equal("tok", session.ResumeToken);
     }
 
@@ -60,6 +60,19 @@ public class SessionTests
         Assert.False(result.Used);
         Assert.Equal(CommandRejected.Types.Reason.OnCooldown, result.RejectReason);
         Assert.Equal("Too soon.", result.RejectDetail);
+    }
+
+    [Fact]
+    public async Task One_callback_verb_skips_an_event_with_no_in_reply_to()
+    {
+        await using var peer = new FramedPeer();
+        await using var session = await Session.ConnectAsync("127.0.0.1", peer.Port);
+
+        var accept = SetTradeAcceptedAction.RunAsync(session, 1, 2, true, CancellationToken.None);
+        var msg = await peer.NextAsync();
+        await peer.SendAsync(new ServerEvent { TradeSnapshot = new TradeSnapshot { TradeId = 1, Revision = 2 } });
+        await peer.SendAsync(new ServerEvent { InReplyTo = msg.RequestId, TradeAck = new TradeAck() });
+        Assert.True((await accept).Ok);
     }
 
     [Fact]

@@ -6,8 +6,8 @@ public class TextTests
 {
     [Fact]
     public void HelperWrapsTextInItsSemanticTag() =>
-        Assert.Equal("Meet [name]Ember[/name] in [place]Mileth[/place].",
-            $"Meet {Text.Name("Ember")} in {Text.Place("Mileth")}.");
+        Assert.Equal("Meet [name]Ember[/name] in [place]Town One[/place].",
+            $"Meet {Text.Name("Ember")} in {Text.Place("Town One")}.");
 
     [Theory]
     [InlineData(null)]
