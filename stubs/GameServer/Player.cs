@@ -412,7 +412,7 @@ sealed class Player(World w)
             ViewKind.Spells => new SpellsSnapshot { Slots = { mine.Where(a => a.Kind == AbilityKind.Spell).Select(a =>
                 new SpellAdded { AbilityId = a.Id, Name = a.Name, ManaCost = a.Cost, CastLines = 1, TargetType = SpellTargetType.NoTarget }) } },
             ViewKind.Viewport => new ViewportSnapshot { Entities = {
-                c.MapId == 1 ? [new() { Serial = World.NpcSerial, Name = "Riona", Position = new() { X = World.NpcX, Y = World.NpcY }, Type = EntityType.Mundane, SpriteId = 7 }] : [],
+                c.MapId == 1 ? [new() { Serial = World.NpcSerial, Name = "Herbalist", Position = new() { X = World.NpcX, Y = World.NpcY }, Type = EntityType.Mundane, SpriteId = 7 }] : [],
                 Near.Select(p => Appearance(p.Me!)), w.Ground.Where(g => g.MapId == c.MapId).Select(GroundAppearance) } },
             ViewKind.Effects => new EffectsSnapshot(),
             ViewKind.Casting => new CastingSnapshot { IsCasting = _chant > 0, LinesRemaining = _chant },
@@ -631,13 +631,13 @@ sealed class Player(World w)
         Send(m.PlacePanelSlot is not null ? new PlacePanelSlotResult() : m.MoveSlot is not null ? new MoveSlotResult() : new ClearPanelSlotResult());
     }
 
-    // ---- dialogue with Riona the herbalist ----
+    // ---- dialogue with the herbalist ----
 
     private void Screen(string node, string body, params (string Id, string Label)[] options)
     {
         _node = node;
         Send(new DialogueScreen { ScreenToken = ++_screen, ConversationId = _talk, Body = body, Chrome = { ChromeAction.Close },
-            Npc = new() { Id = World.NpcSerial, Name = "Riona", Sprite = new() { Kind = SpriteKind.Npc, Id = 7 } },
+            Npc = new() { Id = World.NpcSerial, Name = "Herbalist", Sprite = new() { Kind = SpriteKind.Npc, Id = 7 } },
             TextChoice = new() { Options = { options.Select((o, i) => new Option { Id = o.Id, Label = o.Label, Hotkey = (uint)i + 1 }) } } });
     }
 

@@ -69,7 +69,7 @@ sealed class World
     public const int NpcX = 5, NpcY = 5;
     // Cost is mana for a spell and cooldown milliseconds for a skill.
     public static readonly (AbilityKind Kind, uint Id, string Name, uint Level, uint Cost, uint Heal)[] Abilities =
-        [(AbilityKind.Spell, 1, "small mend", 1, 10, 20), (AbilityKind.Spell, 2, "mend", 10, 30, 60), (AbilityKind.Skill, 1, "Kick", 1, 3000, 0), (AbilityKind.Skill, 2, "Double Punch", 5, 6000, 0)];
+        [(AbilityKind.Spell, 1, "small mend", 1, 10, 20), (AbilityKind.Spell, 2, "mend", 10, 30, 60), (AbilityKind.Skill, 1, "Kick", 1, 3000, 0), (AbilityKind.Skill, 2, "Two Jabs", 5, 6000, 0)];
 
     public readonly Dictionary<string, Character> Characters = new(StringComparer.OrdinalIgnoreCase);
     public readonly List<string> Accounts = [];
@@ -79,7 +79,7 @@ sealed class World
     public uint NextSerial = 0x1000, NextTrade;
     public ulong NextMail, NextInvite;
 
-    public World() => Ground.Add(new(NextSerial++, 1, 9, 8, new("Red Rose", 1, 120), 0));
+    public World() => Ground.Add(new(NextSerial++, 1, 9, 8, new("Flower", 1, 120), 0));
 
     public IEnumerable<Player> Online => Players.Where(p => p.Me is not null && p.Link is not null);
 
