@@ -29,9 +29,16 @@ public sealed class LauncherUpdateService
 {
     private static readonly JsonSerializerOptions Json = new() { PropertyNameCaseInsensitive = true };
 
-    private readonly UpdateTarget _target = UpdateTarget.For(Environment.ProcessPath ?? "");
+    private readonly UpdateTarget _target;
     private int _checking;
     private bool _relaunch;
+
+    public LauncherUpdateService() : this(UpdateTarget.For(Environment.ProcessPath ?? ""))
+    {
+    }
+
+    /// <summary>Updates the install at <paramref name="target"/> instead of the running one (for tests).</summary>
+    internal LauncherUpdateService(UpdateTarget target) => _target = target;
 
     public string AvailableTag { get; private set; } = "";
 

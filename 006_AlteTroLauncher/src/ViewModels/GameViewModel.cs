@@ -407,6 +407,7 @@ namespace AlteTro.Launcher.ViewModels
                 () => 
                 {
                     SettingsOpen = false;
+                    EndSession();
                     onLogout?.Invoke();
                 },
                 tag =>
@@ -432,10 +433,10 @@ namespace AlteTro.Launcher.ViewModels
         }
 
         /// <summary>
-        /// Loads initial data in parallel.
+        /// Loads initial data in parallel, and again for each later sign-in.
         /// Characters and achievements load together, news loads independently.
         /// </summary>
-        private async Task LoadInitialDataAsync()
+        public async Task LoadInitialDataAsync()
         {
             await ExecuteWithLoadingAsync(async () =>
             {
@@ -751,7 +752,11 @@ namespace AlteTro.Launcher.ViewModels
             this.onContentRefreshRequested = onContentRefreshRequested;
         }
 
-        private async Task ExecuteLogoutAsync()
+        /// <summary>
+        /// Both sign-outs end the session the same way: refreshes stop, modals close and the
+        /// account's characters and achievements are dropped.
+        /// </summary>
+        private void EndSession()
         {
             // Clean up timers before logout
             _characterUpdateSubscription?.Dispose();
@@ -762,6 +767,14 @@ namespace AlteTro.Launcher.ViewModels
             ResetLinkingForm();
             LinkOpen = false;
             EulaOpen = false;
+            Characters.Clear();
+            Achievements.Clear();
+            FilteredAchievements.Clear();
+        }
+
+        private async Task ExecuteLogoutAsync()
+        {
+            EndSession();
 
             // Revoke the refresh token on the server and delete it locally.
             var revoked = await Token.RevokeAndDeleteRefreshTokenAsync();

@@ -70,9 +70,13 @@ namespace AlteTro.Launcher.ViewModels
         }
         private void InitGameView(RemoteUserProfile.UserProfile profile)
         {
-            // This runs once. Later sign-ins reuse the same view, and polling is started only
-            // once.
-            if (gameView != null) return;
+            // The view is built once. Later sign-ins reuse it and load the new account's data, and
+            // polling is started only once.
+            if (gameView != null)
+            {
+                _ = gameView.LoadInitialDataAsync();
+                return;
+            }
 
             App.Logger.Log("Initializing game view", LogLevel.Info);
             gameView = new GameViewModel(profile, _pipeline);

@@ -5,12 +5,16 @@ using System.Security.Cryptography;
 using System.Text;
 using AlteTro.AssetArchive.Format;
 using AlteTro.AssetArchive.Writer;
+using AlteTro.Launcher;
 using AlteTro.Launcher.Core;
 using AlteTro.Launcher.Pipeline;
+using AlteTro.Launcher.Utilities;
+using AlteTro.Launcher.ViewModels;
 
 namespace AlteTro.Tests.Launcher;
 
 /// <summary>AssembledLaunchPipeline against a release served from a loopback listener.</summary>
+[Collection("Launcher")]
 public sealed class LaunchPipelineTests : IDisposable
 {
     private readonly string _root = Directory.CreateTempSubdirectory("pipeline-").FullName;
@@ -84,6 +88,29 @@ public sealed class LaunchPipelineTests : IDisposable
         Assert.True(await pipeline.UpdateAvailableAsync());
     }
 
+    [Fact]
+    public Task Play_starts_the_client_with_its_log_file_and_environment_and_reports_its_exit() => LauncherUi.Run(async () =>
+    {
+        var pipeline = Pipeline();
+        await PublishAsync(1, [Blob(1)], _operator);
+        await pipeline.PrepareAsync(new LaunchProgress(_ => { }));
+        var game = new GameViewModel(new RemoteUserProfile.UserProfile("1", "tester"), pipeline);
+        var closed = false;
+        game.SetClientClosedHandler(() => closed = true);
+
+        await game.LaunchGameCommand.ExecuteAsync(null);
+        await LauncherUi.Until(() => closed);
+
+        var clientLog = Directory.GetFiles(App.Logger.LogDirectory, "client-*.log").Max()!;
+        var written = File.ReadAllLines(clientLog);
+        Assert.Equal("--log-file " + clientLog, written[0]);
+        Assert.Contains($"{LaunchEnvironment.ArchivePathVar}={Path.Combine(_root, "cache", AssembledLaunchPipeline.ContentArchiveFileName)}", written);
+        var log = File.ReadAllText(App.Logger.LogFilePath);
+        var report = log[log.LastIndexOf("[client] exited")..];
+        Assert.StartsWith("[client] exited with code 7 ", report);
+        Assert.Contains($"[client] last lines of {clientLog}:", report);
+    });
+
     private static byte[] Blob(int seed)
     {
         var bytes = new byte[200_000];
@@ -103,8 +130,13 @@ public sealed class LaunchPipelineTests : IDisposable
         ArchiveSkeleton.FromLrarFile(lrarPath).WriteTo(skel);
         using var zip = new MemoryStream();
         using (var archive = new ZipArchive(zip, ZipArchiveMode.Create, leaveOpen: true))
-        using (var entry = new StreamWriter(archive.CreateEntry("game.sh").Open()))
-            entry.Write("#!/bin/sh\n");
+        {
+            // A client that writes its arguments and LR_* environment to its log file and exits at once.
+            var game = archive.CreateEntry("game.sh");
+            game.ExternalAttributes = Convert.ToInt32("755", 8) << 16;
+            using var entry = new StreamWriter(game.Open());
+            entry.Write("#!/bin/sh\necho \"$@\" > \"$2\"\nenv | grep ^LR_ >> \"$2\"\nexit 7\n");
+        }
         var lrar = File.ReadAllBytes(lrarPath);
         Serve($"r{release}.lrar", lrar);
         Serve($"r{release}.skel", skel.ToArray());

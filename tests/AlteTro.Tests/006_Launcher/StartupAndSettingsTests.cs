@@ -1,5 +1,10 @@
+using System.Security.Cryptography;
+using System.Text.Json;
+using AlteTro.ContentManifest;
 using AlteTro.Launcher;
+using AlteTro.Launcher.Core;
 using AlteTro.Launcher.Pipeline;
+using AlteTro.Launcher.Services;
 using AlteTro.Launcher.Utilities;
 using AlteTro.Launcher.ViewModels;
 using AlteTro.Launcher.Views;
@@ -68,5 +73,40 @@ public class StartupAndSettingsTests
         settings.BeginRepairCommand.Execute(null);
         Assert.False(settings.RepairConfirmVisible);
         Assert.StartsWith("Nothing to repair", settings.Status);
+    });
+
+    [Fact]
+    public Task A_newer_launcher_build_is_staged_and_applied_on_restart_and_the_same_version_stages_nothing() => LauncherUi.Run(async () =>
+    {
+        var running = Path.Combine(Directory.CreateTempSubdirectory("self-update-").FullName, "launcher");
+        File.WriteAllText(running, "running build");
+        byte[] build = [1, 2, 3];
+        LauncherUi.Files["/" + ContentChannelPaths.LauncherBinaryPrefix + "launcher-99"] = build;
+        void Publish(string version) => LauncherUi.Files["/launcher/launcher-manifest.json"] = JsonSerializer.SerializeToUtf8Bytes(new
+        {
+            version,
+            builds = new Dictionary<string, object> { [GodotClientDownloader.ResolveRid()] = new { file = "launcher-99", size = 3, sha256 = Convert.ToHexStringLower(SHA256.HashData(build)) } },
+        });
+        var updates = new LauncherUpdateService(UpdateTarget.Raw(running));
+        try
+        {
+            Publish(AppConfig.LauncherVersion.TrimStart('v'));
+            Assert.Equal(SelfUpdateCheckResult.UpToDate, await updates.CheckAsync());
+            Assert.False(File.Exists(running + UpdateTarget.StagedSuffix));
+
+            Publish("99.0.0");
+            Assert.Equal(SelfUpdateCheckResult.Staged, await updates.CheckAsync());
+            Assert.Equal("v99.0.0", updates.AvailableTag);
+            Assert.Equal("running build", File.ReadAllText(running));
+        }
+        finally
+        {
+            // The launcher's own update service may check later in this run; it must find nothing newer.
+            LauncherUi.Files.Remove("/launcher/launcher-manifest.json");
+        }
+
+        updates.ApplyIfStaged();
+        Assert.Equal(build, File.ReadAllBytes(running));
+        Assert.Equal("running build", File.ReadAllText(running + UpdateTarget.SupersededSuffix));
     });
 }
