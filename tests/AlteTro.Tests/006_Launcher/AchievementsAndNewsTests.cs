@@ -13,7 +13,7 @@ public class AchievementsAndNewsTests
     public Task Achievement_search_matches_name_or_description_and_keeps_the_sort() => LauncherUi.Run(async () =>
     {
         var game = new GameViewModel(new RemoteUserProfile.UserProfile("1", "tester"), new AssembledLaunchPipeline());
-        // The first load finds no account service here and leaves the lists empty.
+        // The first load finds no achievements here and leaves the list empty.
         await LauncherUi.Until(() => !game.IsLoading);
         game.Achievements.Add(new AchievementItem { Id = 1, Name = "Dragon Slayer", Description = "Defeat the old wyrm", CurrentProgress = 1, TotalProgress = 4, DisplayOrder = 1 });
         game.Achievements.Add(new AchievementItem { Id = 2, Name = "Angler", Description = null, CurrentProgress = 3, TotalProgress = 4, DisplayOrder = 2 });
