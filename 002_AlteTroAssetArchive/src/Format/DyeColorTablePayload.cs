@@ -44,7 +44,9 @@ public sealed record DyeColorTablePayload(
         // The uint cast folds negative indices into the rejected range: -1 becomes 4294967295 and
         // returns null.
         if ((uint)colorIndex >= 256) return null;
-        var idx = _byIndex ??= BuildIndex();
+        var idx = _byIndex is not null && ReferenceEquals(_indexedEntries, Entries)
+            ? _byIndex
+            : BuildIndex();
         // The array returned is the entry's own PackedRgb, not a copy.
         return idx[colorIndex];
     }
@@ -52,14 +54,19 @@ public sealed record DyeColorTablePayload(
     // Lazy index built on first lookup (cheap; 256-element array).
     private byte[][]? _byIndex;
 
+    // The Entries array the cached index was built from.
+    private DyeColorTableEntry[]? _indexedEntries;
+
     private byte[][] BuildIndex()
     {
         // With duplicate color indices the later entry wins. Indices outside 0..255 are skipped.
+        var entries = Entries;
         var arr = new byte[256][];
-        foreach (var e in Entries)
+        foreach (var e in entries)
             if ((uint)e.ColorIndex < 256)
                 arr[e.ColorIndex] = e.PackedRgb;
         _byIndex = arr;
+        _indexedEntries = entries;
         return arr;
     }
 
