@@ -29,7 +29,7 @@ internal static class GameStateReducer
                     state.LoggedIn = true;
                 break;
             case ServerEvent.PayloadOneofCase.WorldState:
-                newResumeToken = ApplyWorldState(state, evt.WorldState);
+                if (!isStaleViewEvent) newResumeToken = ApplyWorldState(state, evt.WorldState);
                 break;
             case ServerEvent.PayloadOneofCase.CharacterSnapshot:
                 // A character snapshot reuses the world-state path, so it also sets LoggedIn and

@@ -100,10 +100,13 @@ public class SessionTests
 
         await peer.SendAsync(Equipment(2, "Sword"));
         await peer.SendAsync(Equipment(1, "Shield"));
+        await peer.SendAsync(new ServerEvent { ViewKind = ViewKind.Character, ViewSeq = 2, WorldState = new WorldState { MapName = "Harbour", ResumeToken = "new" } });
+        await peer.SendAsync(new ServerEvent { ViewKind = ViewKind.Character, ViewSeq = 1, WorldState = new WorldState { MapName = "Hill Town", ResumeToken = "old" } });
         var last = peer.LastSeq;
         await WaitUntil(() => session.LastServerSeq >= last);
 
         Assert.Equal("Sword", Assert.Single(session.Snapshot().Equipment.Values).Name);
+        Assert.Equal(("Harbour", "new"), (session.Snapshot().MapName, session.ResumeToken));
         Assert.Equal(0, session.GapsObserved);
     }
 
