@@ -301,13 +301,25 @@ namespace AlteTro.Launcher.ViewModels
         public string LinkUsername
         {
             get => _linkUsername;
-            set => SetProperty(ref _linkUsername, value);
+            set
+            {
+                if (SetProperty(ref _linkUsername, value))
+                {
+                    OnPropertyChanged(nameof(CanVerifyCredentials));
+                }
+            }
         }
 
         public string LinkPassword
         {
             get => _linkPassword;
-            set => SetProperty(ref _linkPassword, value);
+            set
+            {
+                if (SetProperty(ref _linkPassword, value))
+                {
+                    OnPropertyChanged(nameof(CanVerifyCredentials));
+                }
+            }
         }
 
         public string LinkStatusMessage
