@@ -107,7 +107,8 @@ namespace AlteTro.Launcher.ViewModels
                 // returns true on success and on any handled failure. A non-OK response returns
                 // false and keeps the loop polling, with no other limit on how long it waits.
                 await Observable.Interval(TimeSpan.FromSeconds(2))
-                    .SelectMany(_ => Observable.FromAsync(() => CheckAuthStatus(state)))
+                    .Select(_ => Observable.FromAsync(() => CheckAuthStatus(state)))
+                    .Concat()
                     .TakeUntil(result => result)
                     .LastOrDefaultAsync();
             }
