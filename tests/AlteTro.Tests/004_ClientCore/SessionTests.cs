@@ -18,20 +18,20 @@ public class SessionTests
         await using var peer = new FramedPeer();
         await using var session = await Session.ConnectAsync("127.0.0.1", peer.Port);
 
-        var login = LoginAction.RunAsync(session, "Aisling", "secret", CancellationToken.None);
+        var login = LoginAction.RunAsync(session, "Tester", "secret", CancellationToken.None);
         var msg = await peer.NextAsync();
-        Assert.Equal("Aisling", msg.Login.CharacterName);
+        Assert.Equal("Tester", msg.Login.CharacterName);
         Assert.Equal("secret", msg.Login.Password.Password);
         await peer.SendAsync(new ServerEvent { InReplyTo = msg.RequestId, LoginResult = new LoginResult { Success = true } });
         await peer.SendAsync(new ServerEvent
         {
-            WorldState = new WorldState { CharacterId = 7, CharacterName = "Aisling", MapName = "Town One", Position = new Position { X = 3, Y = 4 }, ResumeToken = "tok" },
+            WorldState = new WorldState { CharacterId = 7, CharacterName = "Tester", MapName = "Town One", Position = new Position { X = 3, Y = 4 }, ResumeToken = "tok" },
         });
         var result = await login;
 
         Assert.True(result.Success);
         Assert.True(result.GameState.LoggedIn);
-        Assert.Equal(("Aisling", "Town One", 3, 4), (result.GameState.CharacterName, result.GameState.MapName, result.GameState.X, result.GameState.Y));
+        Assert.Equal(("Tester", "Town One", 3, 4), (result.GameState.CharacterName, result.GameState.MapName, result.GameState.X, result.GameState.Y));
         Assert.Equal("tok", session.ResumeToken);
     }
 
