@@ -55,7 +55,7 @@ sealed class Player(World w)
 
     private void ToAll(Func<IMessage> make) { Send(make()); ToOthers(make); }
 
-    private static bool Close(Character c, int x, int y, int d) => Math.Abs(c.X - x) + Math.Abs(c.Y - y) <= d;
+    private static bool InReach(Character c, int x, int y, int reach) => Math.Abs(c.X - x) + Math.Abs(c.Y - y) <= reach;
 
     /// <summary>Everything sent to this player while handling its request answers that request.</summary>
     public void Handle(ClientMessage m)
@@ -191,7 +191,7 @@ sealed class Player(World w)
                 break;
             case Case.Pickup:
                 var at = m.Pickup.Source;
-                var g = w.Ground.FirstOrDefault(g => g.MapId == c.MapId && g.X == at?.X && g.Y == at?.Y && Close(c, g.X, g.Y, 1));
+                var g = w.Ground.FirstOrDefault(g => g.MapId == c.MapId && g.X == at?.X && g.Y == at?.Y && InReach(c, g.X, g.Y, 1));
                 uint slot = 0;
                 if (Fail(g is null || g.Gold == 0 && (slot = Give(g.Item)) == 0, "nothing to pick up")) break;
                 c.Gold += g!.Gold;
@@ -456,7 +456,7 @@ sealed class Player(World w)
         var c = Me!;
         var (x, y) = dest is null ? (c.X, c.Y) : (dest.X, dest.Y);
         var held = c.Inventory.GetValueOrDefault(slot);
-        if (Fail(!Close(c, x, y, 2) || (x, y) != (c.X, c.Y) && w.Blocked(c.MapId, x, y) || (held is null ? gold == 0 || gold > c.Gold : count > held.Count), "cannot drop that there")) return;
+        if (Fail(!InReach(c, x, y, 2) || (x, y) != (c.X, c.Y) && w.Blocked(c.MapId, x, y) || (held is null ? gold == 0 || gold > c.Gold : count > held.Count), "cannot drop that there")) return;
         var item = held is null ? new Item("Gold", 1, 140) : held with { Count = count == 0 ? held.Count : count };
         if (held is null) { c.Gold -= gold; Send(Attributes()); }
         else Take(slot, item.Count);
@@ -648,7 +648,7 @@ sealed class Player(World w)
     {
         if (m.OpenDialogue is { } open)
         {
-            if (Fail(open.NpcSerial != World.NpcSerial || c.MapId != 1 || !Close(c, World.NpcX, World.NpcY, 3), "nobody to talk to there", Verb.OpenDialogue)) return;
+            if (Fail(open.NpcSerial != World.NpcSerial || c.MapId != 1 || !InReach(c, World.NpcX, World.NpcY, 3), "nobody to talk to there", Verb.OpenDialogue)) return;
             _talk++;
             Top();
             return;
