@@ -24,8 +24,7 @@ internal sealed class FrameReader
     /// </summary>
     public async ValueTask<byte[]?> ReadAsync(CancellationToken ct)
     {
-        var hasLen = await ReadExactAsync(_lengthBuffer, ct);
-        if (!hasLen)
+        if (!await ReadExactAsync(_lengthBuffer, ct))
         {
             return null;
         }
