@@ -9,6 +9,6 @@ public partial class ElixirTheme : Styles
     public ElixirTheme()
     {
         AvaloniaXamlLoader.Load(this);
-        CompiledAvaloniaXaml.cc.age(null!, this);
+        CompiledAvaloniaXaml.ElixirThemeStyles.Populate(null!, this);
     }
 }

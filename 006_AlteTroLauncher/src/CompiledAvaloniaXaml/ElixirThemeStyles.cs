@@ -12,14 +12,14 @@ using Avalonia.Styling;
 
 namespace CompiledAvaloniaXaml
 {
-    public partial class cc
+    public partial class ElixirThemeStyles
     {
         /// <summary>
         /// Registers every launcher style in one pass. Order matters: for equally specific
         /// selectors the style added later wins, so class and state styles follow the base type
         /// style they refine.
         /// </summary>
-        public static void age(IServiceProvider serviceProvider, Styles styles)
+        public static void Populate(IServiceProvider serviceProvider, Styles styles)
         {
             // Text
             styles.Add(Build(x => x.OfType<TextBlock>(),
