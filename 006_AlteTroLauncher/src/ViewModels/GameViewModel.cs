@@ -587,7 +587,7 @@ namespace AlteTro.Launcher.ViewModels
 
         private void FilterAchievements()
         {
-            var db2Filtered = SortAchievements(
+            var filtered = SortAchievements(
                 Achievements.Where(achievement =>
                 {
                     // Apply search filter if there's any search text
@@ -600,7 +600,7 @@ namespace AlteTro.Launcher.ViewModels
                     return true;
                 }));
 
-            var newFilteredList = db2Filtered.ToList();
+            var newFilteredList = filtered.ToList();
             var currentIds = FilteredAchievements.Select(a => a.Id).ToList();
             var newIds = newFilteredList.Select(a => a.Id).ToList();
 
