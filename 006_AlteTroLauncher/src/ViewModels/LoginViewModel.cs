@@ -142,12 +142,12 @@ namespace AlteTro.Launcher.ViewModels
                     {
                         if (onLogin != null) { await onLogin(); }
                     }
-                    catch (Exception connect)
+                    catch (Exception ex)
                     {
                         // The account was verified and a session is stored; only
                         // the profile step failed.
-                        App.Logger?.Log($"Profile loading failed during login, but authentication succeeded: {connect}", LogLevel.Warning);
-                        await ErrorMessageBox.ShowAsync(connect, ErrorSites.SignInProfileFailed, false);
+                        App.Logger?.Log($"Profile loading failed during login, but authentication succeeded: {ex}", LogLevel.Warning);
+                        await ErrorMessageBox.ShowAsync(ex, ErrorSites.SignInProfileFailed, false);
                     }
                     // Counts as done even when the profile step failed, since the account itself
                     // is verified.
