@@ -48,15 +48,14 @@ namespace AlteTro.Launcher.Utilities
             // A non-success HTTP status throws HttpRequestException here, before any body is read.
             response.EnsureSuccessStatusCode();
 
-            var result = await response.Content.ReadAsStringAsync();
+            var json = await response.Content.ReadAsStringAsync();
             // Case-insensitive matching lets camelCase JSON fields fill PascalCase properties that
             // have no JsonPropertyName attribute.
             var options = new System.Text.Json.JsonSerializerOptions { PropertyNameCaseInsensitive = true };
-            var result2 = System.Text.Json.JsonSerializer.Deserialize<T>(result, options);
 
             // GraphQL errors that come back with HTTP 200 are not inspected. They appear as null
             // data in the result.
-            return result2;
+            return System.Text.Json.JsonSerializer.Deserialize<T>(json, options);
         }
     }
 }
