@@ -46,7 +46,7 @@ namespace AlteTro.Launcher.ViewModels
 
         public MainWindowViewModel()
         {
-            InitializeAsync();
+            Initialize();
         }
 
         private void InitLoginView()
@@ -235,7 +235,7 @@ namespace AlteTro.Launcher.ViewModels
 
         private void ClearProgressText() => UiInvoke(gameView!.ClearProgressText);
 
-        private void InitializeAsync()
+        private void Initialize()
         {
             App.Logger.Log("Activating startup view while we check what state the launcher is in.", LogLevel.Info);
             CurrentView = new StartupViewModel();
