@@ -66,7 +66,7 @@ public static class GodotClientDownloader
         // Everything below reads and replaces one directory (and the download
         // zip), and none of it is safe against a second instance doing the same.
         // The claim is released however this method leaves.
-        using var writer = await InstallLock.AcquireAsync(
+        using var claim = await InstallLock.AcquireAsync(
             clientRoot, InstallClaimTimeout, reporter, ct).ConfigureAwait(false);
 
         // Platform resolution up front, on the already-verified manifest, so an
