@@ -83,7 +83,7 @@ public sealed class UpdateTarget
         executablePath, bundle: false, executablePath,
         stagedPath: executablePath + StagedSuffix,
         supersededPath: executablePath + SupersededSuffix,
-        partialPath: executablePath + ".new" + PartialSuffix,
+        partialPath: executablePath + StagedSuffix + PartialSuffix,
         markerPath: executablePath + MarkerSuffix);
 
     /// <summary>
