@@ -151,8 +151,8 @@ public static class AislingCompositor {
     /// </summary>
     private static void EmitPants(List<AislingLayerSpec> result, AislingDisplay? display) {
         // The pants colour is used as the dye value. The sprite id is always PantsSpriteId.
-        uint sprite = display?.PantsColor ?? 0;
-        if (sprite == 0) {
+        uint pantsColor = display?.PantsColor ?? 0;
+        if (pantsColor == 0) {
             // No pants colour: the pants layer is not drawn.
             return;
         }
@@ -163,7 +163,7 @@ public static class AislingCompositor {
             AislingLayerKind.Equipment,
             EquipmentLayer.Pants,
             PantsSpriteId,
-            sprite));
+            pantsColor));
     }
 
     private static void EmitHead(
