@@ -287,29 +287,29 @@ public static class AislingCompositor {
     private static void EmitAccessories(
         List<AislingLayerSpec> result,
         AislingDisplay? display,
-        EquipmentLayer letter) {
+        EquipmentLayer layer) {
         if (display is null) {
             return;
         }
 
         // Accessories are emitted in slot order 1, 2, 3. Each nonzero one goes on the layer passed
         // in, which is the back or front accessory layer.
-        TryEmitAccessory(result, display.Accessory1, letter);
-        TryEmitAccessory(result, display.Accessory2, letter);
-        TryEmitAccessory(result, display.Accessory3, letter);
+        TryEmitAccessory(result, display.Accessory1, layer);
+        TryEmitAccessory(result, display.Accessory2, layer);
+        TryEmitAccessory(result, display.Accessory3, layer);
     }
 
     private static void TryEmitAccessory(
         List<AislingLayerSpec> result,
         DyedSprite? accessory,
-        EquipmentLayer letter) {
+        EquipmentLayer layer) {
         if (accessory is null || accessory.SpriteId == 0) {
             return;
         }
 
         result.Add(new AislingLayerSpec(
             AislingLayerKind.Equipment,
-            letter,
+            layer,
             accessory.SpriteId,
             accessory.Color));
     }
