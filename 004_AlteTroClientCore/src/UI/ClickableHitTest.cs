@@ -27,16 +27,16 @@ public static class ClickableHitTest
     {
         // The own character starts at order zero, so any other entity on the tile with a positive
         // appearance order outranks it.
-        ClickableHit? selfHit = null;
-        long selfHitOrder = long.MinValue;
+        ClickableHit? best = null;
+        long bestOrder = long.MinValue;
         if (includeSelf
             && snap.CharacterId != 0
             && snap.X == tileX
             && snap.Y == tileY
             && eligible(EntityType.Aisling))
         {
-            selfHit = new ClickableHit(snap.CharacterId, EntityType.Aisling);
-            selfHitOrder = 0L;
+            best = new ClickableHit(snap.CharacterId, EntityType.Aisling);
+            bestOrder = 0L;
         }
 
         foreach (var (entityId, entity) in snap.VisibleEntities)
@@ -52,13 +52,13 @@ public static class ClickableHitTest
 
             // Strictly greater keeps the first entity seen when two share the same order, so a tie
             // never replaces the current pick.
-            if (selfHit == null || entity.AppearanceOrder > selfHitOrder)
+            if (best == null || entity.AppearanceOrder > bestOrder)
             {
-                selfHit = new ClickableHit(entityId, resolved);
-                selfHitOrder = entity.AppearanceOrder;
+                best = new ClickableHit(entityId, resolved);
+                bestOrder = entity.AppearanceOrder;
             }
         }
 
-        return selfHit;
+        return best;
     }
 }
