@@ -16,7 +16,7 @@ public static class GroupTabLogic
     public static GroupTabState Compute(IReadOnlyList<GroupMemberSnapshot> group, GroupSyncSnapshot sync)
     {
         // A group of 0 or 1 is locked out.
-        var cleared = group.Count <= 1;
+        var isSolo = group.Count <= 1;
         var selfIsLeader = group.Any(static m => m is not null && m.IsSelf && m.IsLeader);
 
         // The designee is looked up among the group to label the strip.
@@ -31,18 +31,18 @@ public static class GroupTabLogic
                 : new SyncStrip("On",
                     designee is null ? $"Synced to level {sync.Level}" : $"Synced to {designee.Name} · level {sync.Level}",
                     true)
-            : cleared
+            : isSolo
                 ? new SyncStrip("Off", "Needs a group of two or more.", false)
                 : new SyncStrip("Off", "Syncs everyone down to the lowest-level group member.", false);
 
         // The item is shown when the group is locked or the player leads it;
         // a locked group shows it but disabled.
-        var showItem = (!sync.Synced && (cleared || selfIsLeader))
-            || (sync.Synced && (cleared || selfIsLeader));
+        var showItem = (!sync.Synced && (isSolo || selfIsLeader))
+            || (sync.Synced && (isSolo || selfIsLeader));
         // Enabled only for a leader in a group of two or more, and not while a desync is pending.
-        var showItemEnabled = !cleared && selfIsLeader && !sync.DesyncPending;
+        var showItemEnabled = !isSolo && selfIsLeader && !sync.DesyncPending;
 
-        return new GroupTabState(cleared, showItem, showItemEnabled, strip);
+        return new GroupTabState(isSolo, showItem, showItemEnabled, strip);
     }
 
     /// <summary>
