@@ -23,12 +23,12 @@ public static class WorldDossierText
     /// </summary>
     public static string IdentityLine(CharacterClass cls, Specialization spec, MasteryStage stage, int level)
     {
-        string cls_display = ClassDisplay.Display(cls, spec);
+        string classDisplay = ClassDisplay.Display(cls, spec);
         string mark = MasteryMark(stage);
         // The mark and its separator are left out together, so no doubled dot appears.
         return mark.Length == 0
-            ? $"{cls_display} · Level {level}"
-            : $"{cls_display} · {mark} · Level {level}";
+            ? $"{classDisplay} · Level {level}"
+            : $"{classDisplay} · {mark} · Level {level}";
     }
 
     /// <summary>
