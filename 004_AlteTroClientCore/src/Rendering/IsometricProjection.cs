@@ -120,8 +120,8 @@ public static class IsometricProjection
         static (double TileX, double TileY) ProjectScreenToTile(double px, double py)
         {
             // 28 = HalfWidth (28), 14 = HalfHeight (14).
-            var halfPx = px / 28d;
-            var halfPy14 = py / 14d;
+            var halfPx = px / HalfWidth;
+            var halfPy14 = py / HalfHeight;
             var tileX = (halfPx + halfPy14) / 2d;
             var tileY = (halfPy14 - halfPx) / 2d;
             return (tileX, tileY);
