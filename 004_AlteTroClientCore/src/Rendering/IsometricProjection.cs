@@ -121,9 +121,9 @@ public static class IsometricProjection
         {
             // 28 = HalfWidth (28), 14 = HalfHeight (14).
             var halfPx = px / HalfWidth;
-            var halfPy14 = py / HalfHeight;
-            var tileX = (halfPx + halfPy14) / 2d;
-            var tileY = (halfPy14 - halfPx) / 2d;
+            var halfPy = py / HalfHeight;
+            var tileX = (halfPx + halfPy) / 2d;
+            var tileY = (halfPy - halfPx) / 2d;
             return (tileX, tileY);
         }
 
