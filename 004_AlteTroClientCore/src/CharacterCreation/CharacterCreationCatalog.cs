@@ -56,7 +56,7 @@ public static class CharacterCreationCatalog
         ArgumentNullException.ThrowIfNull(resolveRamp);
 
         // A ramp with fewer than three bytes is ignored and the swatch is used.
-        IReadOnlyList<byte>? ramp = resolveRamp((uint)option.DisplayColorOrdinal);
+        IReadOnlyList<byte>? ramp = resolveRamp(option.DisplayColorOrdinal);
         if (ramp is not null && ramp.Count >= 3)
         {
             return AlteTro.Client.Core.Rendering.DyeRamp.Average(ramp);
