@@ -45,7 +45,7 @@ internal static class DialogueHotkeys
         }
 
         // A duplicated printed number is not a key.
-        var declared = -1;
+        var match = -1;
         // The loop must scan to the end rather than stop at the first hit, or a later duplicate
         // number would go unnoticed.
         for (var i = 0; i < options.Count; i++)
@@ -54,15 +54,15 @@ internal static class DialogueHotkeys
             // index 0 prints 1, and another option that declares 1 makes that key ambiguous.
             if (NumberFor(options[i], i) == digit)
             {
-                if (declared >= 0)
+                if (match >= 0)
                 {
                     return -1; // ambiguous: more than one option carries this number
                 }
 
-                declared = i;
+                match = i;
             }
         }
 
-        return declared;
+        return match;
     }
 }
