@@ -6,11 +6,11 @@ using AlteTro.Networking.Protocol;
 namespace AlteTro.Client.Core.Dialogue;
 
 /// <summary>
-/// Selection state for the appearance picker (slice 6d-1), kept separate from the reboot
-/// control (rule 17.2): the view reads it and renders, but never owns what is true.
+/// Selection state for the appearance picker, kept separate from the reboot
+/// control: the view reads it and renders, but never owns what is true.
 /// </summary>
 /// <remarks>
-/// This is plumbing for the FUTURE picker. In the 6d-1 build no flow opens an APPEARANCE
+/// This is plumbing for the FUTURE picker. In the current build no flow opens an APPEARANCE
 /// step: every ported <c>SetAppearance</c> call site (DomainMenu cosmetics, RavarSmith,
 /// CasperTheCatClaws, RecomposingNyx, GihongGilgaeng, Sleeper) is dormant behind an
 /// operator gate the running server never sets, and <c>SwitchHair</c>/<c>SwitchBooth</c>
@@ -82,7 +82,7 @@ public sealed class AppearancePickerModel
 
     /// <summary>
     /// Styles in <see cref="CharacterCatalogs.DecodeAppearance"/> order (gender ascending,
-    /// stock beauties before the unlockable set — descriptor note 2.1) bucketed by their
+    /// stock beauties before the unlockable set) bucketed by their
     /// shared <see cref="StyleOption.Group"/>, one flat list per bucket.
     /// </summary>
     /// <remarks>
@@ -106,12 +106,12 @@ public sealed class AppearancePickerModel
     /// <summary>The currently selected hair style. NOT PRESELECTED: the client holds
     /// only the 0-6 KIND (the server's ledger does not persist the tier; <c>Lookface</c>
     /// decays the gender by 10), so the style ROW — a per-tier id — is a choice the player
-    /// makes, season-scoped as NPCs.md records. Null until a style is chosen, so a commit
+    /// makes, season-scoped. Null until a style is chosen, so a commit
     /// is always an explicit choice.</summary>
     public uint? SelectedStyleId { get; private set; }
 
     /// <summary>
-    /// Whether a finished selection may be SENT (descriptor note 2.4: a style is gameplay
+    /// Whether a finished selection may be SENT (a style is gameplay
     /// input, so a client that may not send it must not render a pickable row).
     /// </summary>
     public bool CanCommit => SelectedStyleId.HasValue && (SelectedSwatch?.HasRamp ?? false);
@@ -158,18 +158,18 @@ public sealed class AppearancePickerModel
 
     /// <summary>
     /// The color CHARGE of the staged selection: a ramp other than the one already worn.
-    /// Color prices are currency-tagged too (rule 21.3 — the picker line names the wallet).
+    /// Color prices are currency-tagged too (the picker line names the wallet).
     /// </summary>
     public uint ColorCharge
         => SelectedColorOrdinal == CurrentColorOrdinal ? 0 : SelectedSwatch?.Price ?? 0;
 
     /// <summary>The charge the player is steering toward — <see cref="StyleCharge"/> plus
     /// <see cref="ColorCharge"/> — and therefore the itemized commit line's amount when
-    /// non-zero (design note 5).</summary>
+    /// non-zero.</summary>
     public uint PendingCharge => StyleCharge + ColorCharge;
 
     /// <summary>The wallet a non-zero <see cref="PendingCharge"/> is denominated in — the
-    /// currency the player is steering toward (design note 5: the commit line names it).
+    /// currency the player is steering toward (the commit line names it).
     /// Null when the charge is zero, and also when the NPC prices style and color in
     /// DIFFERENT wallets and both are charged, since the commit line has one currency slot.</summary>
     public CurrencyType? PendingCurrency
@@ -248,7 +248,7 @@ public sealed class AppearancePickerModel
     /// ascending). Which hues appear is the server's data: every hair hue is offered ACROSS
     /// the lightness ramp, and lightness and saturation are one axis not three — the stock
     /// numbering simply places every neutral on the far end of that axis, so "grey" is the
-    /// low-saturation zone of the same spectrum (descriptor note 2.2). The wheel is built as
+    /// low-saturation zone of the same spectrum. The wheel is built as
     /// AISLES, one per hue band, each a top-to-bottom light→dark column; reading the grid
     /// rows across crosses every aisle at the same shade, and in the stock set every cross
     /// is a near-grey — the wheel's centre line — which is why the picker shows them as a
