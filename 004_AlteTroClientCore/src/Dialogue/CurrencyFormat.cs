@@ -4,10 +4,10 @@ using AlteTro.Networking.Protocol;
 namespace AlteTro.Client.Core.Dialogue;
 
 /// <summary>
-/// Wallet display names and amount formatting (rule 21.3: currencies are distinct wallets).
-/// Codex candidates (design note 5 — aisling.codex.json is NEVER guessed at from here):
+/// Wallet display names and amount formatting (currencies are distinct wallets).
+/// Codex candidates (aisling.codex.json is NEVER guessed at from here):
 /// the unit names below mirror the screenplay's WRITER's names (InterReward.WarpTabMenu's
-/// <c>RewardType</c>) and the design note's own "per WRP"/"per FRP".
+/// <c>RewardType</c>) and the "per WRP"/"per FRP" price wording.
 /// </summary>
 public static class CurrencyFormat
 {
