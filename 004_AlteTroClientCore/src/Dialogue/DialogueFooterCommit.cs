@@ -3,11 +3,11 @@ using AlteTro.Networking.Protocol;
 namespace AlteTro.Client.Core.Dialogue;
 
 /// <summary>
-/// Which halves of the dialogue FOOTER (the slot under the chrome bar — slice 6e) commit
-/// the CURRENT screenplay node. The footer was click-only since 6b; slices 6c-1 added the
-/// number INPUT, 6d-1 the appearance input, and this adds the keyboard — so Enter (and
+/// Which halves of the dialogue FOOTER (the slot under the chrome bar) commit
+/// the CURRENT screenplay node. The footer was click-only at first; the number INPUT and
+/// the appearance input came next, and this adds the keyboard — so Enter (and
 /// Escape) act on the staged chrome button, the one trivially-true case of the session
-/// hand roots being chrome + current-node (u131). Pure naming logic; the wiring reads it.
+/// hand roots being chrome + current-node. Pure naming logic; the wiring reads it.
 /// </summary>
 internal static class DialogueFooterCommit
 {
@@ -18,7 +18,7 @@ internal static class DialogueFooterCommit
         None,
 
         /// <summary>A selectable list: the STAGED option row activates (the same path a
-        /// click takes) — list-first persists on BOTH surfaces (u131 product decision).</summary>
+        /// click takes) — list-first persists on BOTH surfaces (a product decision).</summary>
         ListSelection,
 
         /// <summary>The INPUT half: the number field submits its bounded value.</summary>
@@ -27,14 +27,14 @@ internal static class DialogueFooterCommit
         /// <summary>The INPUT half: the text field submits its bounded value.</summary>
         TextSubmit,
 
-        /// <summary>The picker half: the staged selection submits (6d-1; prices validated
-        /// at 6d-2 — the merchant direction's hard gate).</summary>
+        /// <summary>The picker half: the staged selection submits (prices are validated
+        /// separately — the merchant direction's hard gate).</summary>
         AppearanceSelect,
     }
 
     /// <summary>
     /// What the footer's Next button or Enter COMMITS on the CURRENT node. Every selectable
-    /// list commits its STAGED row (≥1 option declared, always — REVIEW_FIRST §3); a
+    /// list commits its STAGED row (≥1 option declared, always); a
     /// screenplay PROMPT (text / number / text+buttons) holds no selection, so its commit is
     /// its own half. Input halves carry no meaning while their half is hidden, so a kind is
     /// named for the half the payload fills.
