@@ -4,7 +4,7 @@ using AlteTro.Networking.Protocol;
 namespace AlteTro.Client.Core.Dialogue;
 
 /// <summary>
-/// Option hotkeys (interfaces-legacy-dialogs §2, slice 6e): the CALLER's printed number
+/// Option hotkeys: the CALLER's printed number
 /// beside each selectable row, and the KeyDigit mapping the legacy OPTION_GRAPHIC client
 /// used. Raw numbers only — prompts, navigation, chrome, footer and list rows carry
 /// none. Beyond-nine numbers print NO key, and a duplicated number selects nothing.
