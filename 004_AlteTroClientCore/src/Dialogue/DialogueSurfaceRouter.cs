@@ -3,7 +3,7 @@ using AlteTro.Networking.Protocol;
 namespace AlteTro.Client.Core.Dialogue;
 
 /// <summary>
-/// Pure content→surface rules (slice 6c-3): which surface a dialogue payload renders in —
+/// Pure content→surface rules: which surface a dialogue payload renders in —
 /// the bottom-left hand (<see cref="DialogueSurface.Hud"/>) or <see cref="DialogueSurface.Modal"/>.
 /// </summary>
 public static class DialogueSurfaceRouter
