@@ -14,7 +14,7 @@ public static class DialogueVerbs
     public static ClientMessage Open(uint npcSerial)
         => new() { OpenDialogue = new OpenDialogue { NpcSerial = npcSerial } };
 
-    /// <summary>Opens one NAMED virtual dialogue — the panel-dispatched kinds (slice 6a-4):
+    /// <summary>Opens one NAMED virtual dialogue — the panel-dispatched kinds:
     /// no sprite exchange at all.</summary>
     public static ClientMessage OpenVirtual(VirtualDialogueKind kind)
         => new() { OpenVirtualDialogue = new OpenVirtualDialogue { Kind = kind } };
@@ -60,8 +60,7 @@ public static class DialogueVerbs
     public static ClientMessage Number(uint screenToken, uint npcSerial, ulong conversationId, uint value)
         => Response(screenToken, npcSerial, conversationId, r => r.NumberValue = value);
 
-    /// <summary>A chosen appearance (hair) — a PAIR of catalog ordinals (descriptor spec
-    /// 2.3; interfaces-legacy-dialogs §3.3).</summary>
+    /// <summary>A chosen appearance (hair) — a PAIR of catalog ordinals.</summary>
     public static ClientMessage Appearance(uint screenToken, uint npcSerial, ulong conversationId, uint styleId, uint colorOrdinal)
         => Response(screenToken, npcSerial, conversationId, r => r.Appearance = new AppearanceSelection { StyleId = styleId, ColorOrdinal = colorOrdinal });
 
