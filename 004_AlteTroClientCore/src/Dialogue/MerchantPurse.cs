@@ -6,7 +6,7 @@ namespace AlteTro.Client.Core.Dialogue;
 public readonly record struct PurseReadout(string Label, string Text);
 
 /// <summary>
-/// The purse READOUT the BUY page shows (design notes 4 and 5): the player's balance of
+/// The purse READOUT the BUY page shows: the player's balance of
 /// the shop's marked wallet, read from the live attributes the server streams
 /// (<see cref="AttributesSnapshot"/>). A display convenience — the server revalidates the
 /// wallet balance at commit, so a stale readout can mislead but never
@@ -74,7 +74,7 @@ public static class MerchantPurse
     }
 
     /// <summary>
-    /// Whether unit <paramref name="unitPrice"/> fits the balance — design note 5's cap and
+    /// Whether unit <paramref name="unitPrice"/> fits the balance — the cap and
     /// insufficient rows look BUT do not answer commit. True when the balance is unknown:
     /// the server stays the verdict.
     /// </summary>
