@@ -93,7 +93,7 @@ public static class EventSignalRouter
             ServerEvent.PayloadOneofCase.AchievementUnlocked
                 => [UiSignalEmission.Of(UiSignal.AchievementUnlockedReceived, evt.AchievementUnlocked.Achievement ?? string.Empty, evt.AchievementUnlocked.Detail ?? string.Empty, (int)Math.Min(evt.AchievementUnlocked.TtlMs, int.MaxValue))],
             ServerEvent.PayloadOneofCase.CommandRejected
-                => PayloadDialogueRejectedVerb(evt.CommandRejected.Verb)
+                => RoutesToDialogueRejected(evt.CommandRejected.Verb)
                     ? [UiSignalEmission.Of(UiSignal.DialogueRejected, (int)evt.CommandRejected.Verb, (int)evt.CommandRejected.Reason, evt.CommandRejected.Detail ?? string.Empty)]
                     : evt.CommandRejected.Verb is CommandRejected.Types.VerbTag.Attack or CommandRejected.Types.VerbTag.SetFacing
                         ? StateChangedOnly
@@ -112,7 +112,7 @@ public static class EventSignalRouter
     /// These verbs come from screens that wait on the server's answer, so their rejection must
     /// reach that screen as DialogueRejected.
     /// </summary>
-    private static bool PayloadDialogueRejectedVerb(CommandRejected.Types.VerbTag verb) => verb
+    private static bool RoutesToDialogueRejected(CommandRejected.Types.VerbTag verb) => verb
         is CommandRejected.Types.VerbTag.ReplyCreateCharacter
         or CommandRejected.Types.VerbTag.ReplyLogin
         or CommandRejected.Types.VerbTag.DialogueChoice;
