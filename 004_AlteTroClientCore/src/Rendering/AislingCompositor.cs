@@ -151,8 +151,8 @@ public static class AislingCompositor {
     /// </summary>
     private static void EmitPants(List<AislingLayerSpec> result, AislingDisplay? display) {
         // The pants colour is used as the dye value. The sprite id is always PantsSpriteId.
-        uint sprite = display?.PantsColor ?? 0;
-        if (sprite == 0) {
+        uint pantsColor = display?.PantsColor ?? 0;
+        if (pantsColor == 0) {
             // No pants colour: the pants layer is not drawn.
             return;
         }
@@ -163,7 +163,7 @@ public static class AislingCompositor {
             AislingLayerKind.Equipment,
             EquipmentLayer.Pants,
             PantsSpriteId,
-            sprite));
+            pantsColor));
     }
 
     private static void EmitHead(
@@ -287,29 +287,29 @@ public static class AislingCompositor {
     private static void EmitAccessories(
         List<AislingLayerSpec> result,
         AislingDisplay? display,
-        EquipmentLayer letter) {
+        EquipmentLayer layer) {
         if (display is null) {
             return;
         }
 
         // Accessories are emitted in slot order 1, 2, 3. Each nonzero one goes on the layer passed
         // in, which is the back or front accessory layer.
-        TryEmitAccessory(result, display.Accessory1, letter);
-        TryEmitAccessory(result, display.Accessory2, letter);
-        TryEmitAccessory(result, display.Accessory3, letter);
+        TryEmitAccessory(result, display.Accessory1, layer);
+        TryEmitAccessory(result, display.Accessory2, layer);
+        TryEmitAccessory(result, display.Accessory3, layer);
     }
 
     private static void TryEmitAccessory(
         List<AislingLayerSpec> result,
         DyedSprite? accessory,
-        EquipmentLayer letter) {
+        EquipmentLayer layer) {
         if (accessory is null || accessory.SpriteId == 0) {
             return;
         }
 
         result.Add(new AislingLayerSpec(
             AislingLayerKind.Equipment,
-            letter,
+            layer,
             accessory.SpriteId,
             accessory.Color));
     }
