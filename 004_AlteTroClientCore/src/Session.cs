@@ -23,7 +23,7 @@ public sealed class Session : IAsyncDisposable
     private readonly EventLog? _eventLog;
     private readonly WireLog? _wireLog;
     private readonly IClock _clock;
-    // LEGENDS-56: one ServerClock per session (there's exactly one server per Session). Its wall clock is the local
+    // One ServerClock per session (there's exactly one server per Session). Its wall clock is the local
     // UTC time shifted by the connection's measured server offset.
     private readonly ServerClock _serverClock;
 
@@ -170,7 +170,7 @@ public sealed class Session : IAsyncDisposable
             // after the reader loop tears down the UI sees "Connected=False"
             // on the very next read.
             copy.Connected = _connectionState == SessionState.Open;
-            // LEGENDS-56: stamp the status-bar countdowns onto the copy so they derive at read time.
+            // Stamp the status-bar countdowns onto the copy so they derive at read time.
             StampCooldownsRemaining(copy);
             // Recompute the self roster's derived health/mana the same way.
             StampSelfRosterVitals(copy);
@@ -208,10 +208,10 @@ public sealed class Session : IAsyncDisposable
         }
     }
 
-    /// <summary>LEGENDS-56: stamp the self roster rows in <paramref name="copy"/> with their derived health and mana.</summary>
+    /// <summary>Stamp the self roster rows in <paramref name="copy"/> with their derived health and mana.</summary>
     private static void StampSelfRosterVitals(GameState copy) => ClientView.StampSelfRosterVitals(copy);
 
-    /// <summary>LEGENDS-56: stamp the copy's skill/spell rows with their live remaining cooldown, read off the
+    /// <summary>Stamp the copy's skill/spell rows with their live remaining cooldown, read off the
     /// session's server clock.</summary>
     private void StampCooldownsRemaining(GameState copy) =>
         ClientView.StampRemaining(copy, _serverClock.NowMs);
@@ -230,7 +230,7 @@ public sealed class Session : IAsyncDisposable
     /// <summary>How many view-seq gaps this session has observed since connect.</summary>
     public long GapsObserved { get { lock (_stateLock) return _gapsObserved; } }
 
-    /// <summary>Count of exceptions caught while applying a ServerEvent (LEGENDS-62). One reducer bug must not kill the
+    /// <summary>Count of exceptions caught while applying a ServerEvent. One reducer bug must not kill the
     /// reader loop and forfeit the connection — the bug still surfaces here and in the log, but the session keeps
     /// serving.</summary>
     public long ApplyFaults { get { lock (_stateLock) return _applyFaults; } }
@@ -430,8 +430,8 @@ public sealed class Session : IAsyncDisposable
                 }
                 catch (Exception applyEx)
                 {
-                    // Faults outside the reducer's own containment must not abort the reader loop
-                    // (LEGENDS-62): log, count, continue.
+                    // Faults outside the reducer's own containment must not abort the reader loop:
+                    // log, count, continue.
                     Console.Error.WriteLine($"[Session] apply preamble threw for {evt.PayloadCase}: {applyEx}");
                     lock (_stateLock)
                     {
@@ -624,8 +624,8 @@ public sealed class Session : IAsyncDisposable
             }
             catch (Exception ex)
             {
-                // One reducer bug must not escape to the reader loop and kill it
-                // (LEGENDS-62). Contain the fault to this event: the bug still surfaces (stderr + the counter),
+                // One reducer bug must not escape to the reader loop and kill it.
+                // Contain the fault to this event: the bug still surfaces (stderr + the counter),
                 // and a targeted re-snapshot recovers the affected view.
                 Console.Error.WriteLine($"[Session] reducer threw applying {evt.PayloadCase} " +
                     $"(view {evt.ViewKind}/{evt.ViewSeq}): {ex}");
