@@ -8,7 +8,6 @@ using AlteTro.Client.Core.Assets;
 using AlteTro.Client.Core.Rendering;
 using AlteTro.Networking;
 using AlteTro.Networking.Protocol;
-using ClientTcp = System.Net.Sockets.TcpClient;
 
 namespace AlteTro.Client.Core;
 
@@ -119,7 +118,7 @@ public sealed class Session : IAsyncDisposable
         bool useTls = false,
         WireLog? wireLog = null)
     {
-        var tcp = new ClientTcp();
+        var tcp = new TcpClient();
         Stream? stream = null;
         try
         {
