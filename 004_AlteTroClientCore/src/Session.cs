@@ -549,10 +549,9 @@ public sealed class Session : IAsyncDisposable
             bool dropped = false;
             // Kinds at 0 or beyond the array length skip gap and reorder tracking entirely, and
             // the event still reaches the reducer undropped.
-            var vk = (int)evt.ViewKind;
-            if (vk > 0 && vk < _lastViewSeq.Length)
+            var kind = (int)evt.ViewKind;
+            if (kind > 0 && kind < _lastViewSeq.Length)
             {
-                var kind = (int)evt.ViewKind;
                 var last = _lastViewSeq[kind];
                 // A gap needs a previous mark: with last == 0 the first frame of a kind is
                 // accepted whatever its sequence, so a session joining mid-stream does not count a
