@@ -95,7 +95,7 @@ public sealed class CombatPolicy
         long spellCast = state.LastSpellCastMs;
         // Set once a spell press (channel resolve or fresh cast) is emitted this tick; it
         // blocks any further spell press in the rotation walk below.
-        bool movedThisTick = false;
+        bool spellPressedThisTick = false;
 
         // (a) Channel resolution — time-gated only, never a spell-completion event.
         if (channel is not null && nowMs >= channel.EndsAtMs)
@@ -105,11 +105,11 @@ public sealed class CombatPolicy
             presses.Add(new UseSpellPress(channel.AbilityId, channel.TargetSerial));
             spellCast = nowMs;
             channel = null;
-            movedThisTick = true;
+            spellPressedThisTick = true;
         }
 
         // Computed after resolution, so a channel that resolved this tick no longer blocks assail
-        // or skills, while movedThisTick still blocks further spells.
+        // or skills, while spellPressedThisTick still blocks further spells.
         bool channeling = channel is not null;
 
         // (b) Assail — pressed whenever rotation.Assail is on, no channel is in flight, and
@@ -165,7 +165,7 @@ public sealed class CombatPolicy
             // Spell branch: at most ONE spell press (in-flight OR fresh begin) per tick. An
             // in-flight channel or a spell dispatch already this tick blocks the rest of the
             // walk outright (continue).
-            if (channeling || movedThisTick)
+            if (channeling || spellPressedThisTick)
             {
                 continue;
             }
@@ -200,7 +200,7 @@ public sealed class CombatPolicy
                 dispatchedTargets[key] = target;
                 presses.Add(new UseSpellPress(entry.AbilityId, targetSerial));
                 spellCast = nowMs;
-                movedThisTick = true;
+                spellPressedThisTick = true;
             }
             else
             {
@@ -217,7 +217,7 @@ public sealed class CombatPolicy
                     entry.AbilityId,
                     targetSerial,
                     nowMs + (plan.CastLines * 1000L));
-                movedThisTick = true;
+                spellPressedThisTick = true;
             }
         }
 
