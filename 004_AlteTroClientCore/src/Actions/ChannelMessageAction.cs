@@ -3,7 +3,7 @@ using AlteTro.Networking.Protocol;
 namespace AlteTro.Client.Core.Actions;
 
 /// <summary>
-/// <c>channel-message</c>: speak on a chat <b>channel</b>. Sends a single loc-034
+/// <c>channel-message</c>: speak on a chat <b>channel</b>. Sends a single
 /// verb envelope and waits for the gateway's echo, projecting refusals, rate
 /// limits and notices the same way <see cref="ChatAction"/> does.
 /// </summary>

@@ -4,7 +4,7 @@ namespace AlteTro.Client.Core.Actions;
 
 /// <summary>
 /// <c>add-to-group</c>: ask the gateway to add the player at the supplied serial to
-/// the caller's group. Sends a single <c>AddToGroup</c> loc-034 verb envelope and
+/// the caller's group. Sends a single <c>AddToGroup</c> verb envelope and
 /// waits for the gateway's answer.
 /// </summary>
 /// <remarks>

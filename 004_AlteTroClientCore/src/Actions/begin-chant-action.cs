@@ -4,7 +4,7 @@ namespace AlteTro.Client.Core.Actions;
 
 /// <summary>
 /// <c>begin-chant</c>: open a multi-line chant beat — the caster holds still for the
-/// next <c>line_count</c> lines, each sent via <c>chant</c>. Sends a single loc-034
+/// next <c>line_count</c> lines, each sent via <c>chant</c>. Sends a single
 /// verb envelope and waits for either a <c>BeginChantResult</c> event (success) or a
 /// <c>CommandRejected</c>.
 /// </summary>

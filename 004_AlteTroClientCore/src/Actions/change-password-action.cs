@@ -4,7 +4,7 @@ using AlteTro.Networking.Protocol;
 namespace AlteTro.Client.Core.Actions;
 
 /// <summary>
-/// <c>change-password</c> (loc-035 #10): send a <see cref="ChangePassword"/>
+/// <c>change-password</c>: send a <see cref="ChangePassword"/>
 /// envelope to the gateway and park for its
 /// <see cref="ChangePasswordResult"/>. The gateway checks
 /// <paramref name="currentPassword"/> before writing

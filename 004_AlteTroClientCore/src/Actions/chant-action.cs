@@ -4,7 +4,7 @@ namespace AlteTro.Client.Core.Actions;
 
 /// <summary>
 /// <c>chant</c>: speak a chant line — on its own or as a line of an open
-/// <see cref="BeginChantAction"/> beat. Sends a single loc-034 <c>Chant</c> verb
+/// <see cref="BeginChantAction"/> beat. Sends a single <c>Chant</c> verb
 /// envelope; the gateway's <c>ChatReceived</c> echo resolves it.
 /// </summary>
 public static class ChantAction

@@ -3,7 +3,7 @@ using AlteTro.Networking.Protocol;
 namespace AlteTro.Client.Core.Actions;
 
 /// <summary>
-/// <c>chat</c>: speak publicly via loc-034, or shout. Sends a single loc-034 verb
+/// <c>chat</c>: speak publicly, or shout. Sends a single verb
 /// envelope and waits for either a <c>ChatReceived</c> echo (the gateway's
 /// broadcast back to everyone in earshot, including the speaker), a
 /// <c>CommandRejected</c> or a <c>ServerNotice</c>:
