@@ -19,7 +19,7 @@ internal static class GameStateReducer
     {
         // Without a clock, expiries are computed against ServerClock.Unanchored, so callers that
         // care about countdown accuracy should pass the anchored clock.
-        var expiry = clock ?? ServerClock.Unanchored;
+        var serverClock = clock ?? ServerClock.Unanchored;
         string? newResumeToken = null;
 
         switch (evt.PayloadCase)
@@ -80,7 +80,7 @@ internal static class GameStateReducer
                         if (entry.Color == 0) continue;
                         // Keyed by icon, so two entries with the same icon leave only the last
                         // one.
-                        rebuilt[entry.Icon] = EffectSlotFrom(entry, expiry);
+                        rebuilt[entry.Icon] = EffectSlotFrom(entry, serverClock);
                     }
                     state.ActiveEffects = rebuilt;
                 }
@@ -115,7 +115,7 @@ internal static class GameStateReducer
                 break;
             case ServerEvent.PayloadOneofCase.GroupState:
                 if (!isStaleViewEvent)
-                    ApplyGroupState(state, evt.GroupState, expiry);
+                    ApplyGroupState(state, evt.GroupState, serverClock);
                 break;
             case ServerEvent.PayloadOneofCase.GameSettingsState:
                 if (!isStaleViewEvent)
@@ -123,13 +123,13 @@ internal static class GameStateReducer
                 break;
             case ServerEvent.PayloadOneofCase.StatusIndicators:
                 if (!isStaleViewEvent)
-                    ApplyStatusIndicators(state, evt.StatusIndicators, expiry);
+                    ApplyStatusIndicators(state, evt.StatusIndicators, serverClock);
                 break;
             case ServerEvent.PayloadOneofCase.PanelsSnapshot:
                 if (!isStaleViewEvent) ApplyPanels(state, evt.PanelsSnapshot);
                 break;
             case ServerEvent.PayloadOneofCase.QuestLog:
-                if (!isStaleViewEvent) ApplyQuests(state, evt.QuestLog, expiry);
+                if (!isStaleViewEvent) ApplyQuests(state, evt.QuestLog, serverClock);
                 break;
             case ServerEvent.PayloadOneofCase.Disconnected:
                 state.DisconnectReason = evt.Disconnected.Reason;
@@ -271,7 +271,7 @@ internal static class GameStateReducer
                 if (e.Color == 0)
                     state.ActiveEffects.Remove(e.Icon);
                 else
-                    state.ActiveEffects[e.Icon] = EffectSlotFrom(e, expiry);
+                    state.ActiveEffects[e.Icon] = EffectSlotFrom(e, serverClock);
                 break;
             }
             case ServerEvent.PayloadOneofCase.InventorySlotAdded:
@@ -307,14 +307,14 @@ internal static class GameStateReducer
             {
                 var m = evt.SkillCooldown;
                 if (state.Skills.TryGetValue(m.AbilityId, out var skill))
-                    skill.CooldownExpiresAtMs = expiry.ExpiryFromRemaining(m.CooldownMs);
+                    skill.CooldownExpiresAtMs = serverClock.ExpiryFromRemaining(m.CooldownMs);
                 break;
             }
             case ServerEvent.PayloadOneofCase.SpellCooldown:
             {
                 var m = evt.SpellCooldown;
                 if (state.Spells.TryGetValue(m.AbilityId, out var spell))
-                    spell.CooldownExpiresAtMs = expiry.ExpiryFromRemaining(m.CooldownMs);
+                    spell.CooldownExpiresAtMs = serverClock.ExpiryFromRemaining(m.CooldownMs);
                 break;
             }
             case ServerEvent.PayloadOneofCase.Attributes:
@@ -690,7 +690,7 @@ internal static class GameStateReducer
     /// Replaces the whole group list. Member effect expiries are converted from server Unix
     /// deadlines to client clock time.
     /// </summary>
-    private static void ApplyGroupState(GameState state, GroupState gs, ServerClock expiry)
+    private static void ApplyGroupState(GameState state, GroupState gs, ServerClock clock)
     {
         var members = new List<GroupMemberSnapshot>(gs.Members.Count);
         foreach (var m in gs.Members)
@@ -718,7 +718,7 @@ internal static class GameStateReducer
                     IsDebuff = e.IsDebuff,
                     IsSkulled = e.IsSkulled,
                     DurationSecs = e.DurationSecs,
-                    ExpiresAtMs = expiry.ExpiryFromDeadline(e.ExpiresAtUnixMs),
+                    ExpiresAtMs = clock.ExpiryFromDeadline(e.ExpiresAtUnixMs),
                 }).ToList(),
             });
         state.Group = members;
