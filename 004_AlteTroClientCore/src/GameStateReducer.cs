@@ -424,8 +424,8 @@ internal static class GameStateReducer
                     {
                         DestinationAreaId = n.DestinationAreaId,
                         Name = n.Name,
-                        ScreenX = (int)n.ScreenX,
-                        ScreenY = (int)n.ScreenY,
+                        ScreenX = n.ScreenX,
+                        ScreenY = n.ScreenY,
                     });
                 state.WorldMap = snapshot;
                 break;
