@@ -1,4 +1,5 @@
 using System.Diagnostics.CodeAnalysis;
+using AlteTro.Networking;
 using AlteTro.Networking.Protocol;
 
 namespace AlteTro.Client.Core.Actions;
@@ -193,7 +194,7 @@ public sealed class CombatPolicy
             if (plan.CastLines == 0)
             {
                 // Instant cast: a bare use-spell, at least 0.3s after the previous spell press.
-                if (nowMs - spellCast < 300 || !Gate(dispatched, key, nowMs))
+                if (nowMs - spellCast < CombatPacing.SpellCastGapMs || !Gate(dispatched, key, nowMs))
                 {
                     continue;
                 }
