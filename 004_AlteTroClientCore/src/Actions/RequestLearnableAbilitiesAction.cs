@@ -17,7 +17,7 @@ public static class RequestLearnableAbilitiesAction
     {
         // Only a LearnableAbilitiesResponse completes the call; any other event makes the
         // predicate return null so waiting continues. A CommandRejected goes through
-        // rejectionShape instead.
+        // onRejected instead.
         return VerbRunner.RunAsync(
             session,
             new ClientMessage { RequestLearnableAbilities = new RequestLearnableAbilities() },
