@@ -14,6 +14,6 @@ public static class WireTypeNames
     /// </summary>
     private static readonly JsonNamingPolicy Policy = JsonNamingPolicy.SnakeCaseLower;
 
-    public static string Of(ClientMessage.PayloadOneofCase kase)
-        => kase == ClientMessage.PayloadOneofCase.None ? "unknown" : Policy.ConvertName(kase.ToString());
+    public static string Of(ClientMessage.PayloadOneofCase payloadCase)
+        => payloadCase == ClientMessage.PayloadOneofCase.None ? "unknown" : Policy.ConvertName(payloadCase.ToString());
 }
