@@ -4,7 +4,7 @@ using System.IO;
 namespace AlteTro.AssetArchive.Format;
 
 /// <summary>
-/// Payload layout for <see cref="AssetKinds.AnchoredSprite"/> (per CATALOG_PLAN.md).
+/// Payload layout for <see cref="AssetKinds.AnchoredSprite"/>.
 /// Plain multi-pixel sprite with an anchor offset.
 ///
 /// Layout:

@@ -4,8 +4,8 @@ using System.IO;
 namespace AlteTro.AssetArchive.Format;
 
 /// <summary>
-/// Payload layout for <see cref="AssetKinds.DyeColorTable"/> (per
-/// CATALOG_PLAN.md). Maps dye color indices (0..255) to a set of packed
+/// Payload layout for <see cref="AssetKinds.DyeColorTable"/>.
+/// Maps dye color indices (0..255) to a set of packed
 /// RGB triples; lookups go through <see cref="TryGetEntry"/>.
 ///
 /// Layout:

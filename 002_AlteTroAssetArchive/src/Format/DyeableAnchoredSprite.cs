@@ -4,8 +4,8 @@ using System.IO;
 namespace AlteTro.AssetArchive.Format;
 
 /// <summary>
-/// Payload layout for <see cref="AssetKinds.DyeableAnchoredSprite"/> (per
-/// CATALOG_PLAN.md). An <see cref="AnchoredSprite"/> with an optional
+/// Payload layout for <see cref="AssetKinds.DyeableAnchoredSprite"/>.
+/// An <see cref="AnchoredSprite"/> with an optional
 /// parallel per-pixel dye mask.
 ///
 /// Layout:

@@ -4,8 +4,7 @@ using System.IO;
 namespace AlteTro.AssetArchive.Format;
 
 /// <summary>
-/// Payload layout for <see cref="AssetKinds.ForegroundTile"/> (per
-/// CATALOG_PLAN.md):
+/// Payload layout for <see cref="AssetKinds.ForegroundTile"/>:
 ///
 ///   [0]    u8 screenBlend (0 or 1)
 ///   [1..]  the <see cref="RgbaImage"/> payload.
