@@ -6,8 +6,7 @@ using AlteTro.Networking.Protocol;
 namespace AlteTro.AssetArchive.Format;
 
 /// <summary>
-/// Composite asset key — the unit of identity on the wire and in the cache. See
-/// docs/component-design-notes/asset-archive-v1.0.md §4.5.
+/// Composite asset key — the unit of identity on the wire and in the cache.
 ///
 /// 16-byte fixed encoding (big-endian):
 ///   byte  0        : AssetFamily (1)
@@ -22,7 +21,7 @@ namespace AlteTro.AssetArchive.Format;
 ///   byte  12       : Phase
 ///   bytes 13..15   : reserved
 ///
-/// Per-family wire shape per §4.5.3 — fields not definitional to a given family stay at their defaults.
+/// Per-family wire shape: fields not definitional to a given family stay at their defaults.
 /// </summary>
 public readonly record struct AssetKey
 {

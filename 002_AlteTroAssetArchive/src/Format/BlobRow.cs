@@ -1,7 +1,7 @@
 namespace AlteTro.AssetArchive.Format;
 
 /// <summary>
-/// Per-blob bookkeeping. See docs/component-design-notes/asset-archive-v1.0.md §4.2.
+/// Per-blob bookkeeping.
 /// Backed by BLAKE3 content hashing for blob identity.
 /// </summary>
 /// <param name="PayloadOffset">Byte offset into MAIN.bin (relative to payload region start).</param>

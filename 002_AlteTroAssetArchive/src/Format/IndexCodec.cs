@@ -5,7 +5,7 @@ using AlteTro.Assets.WorkingFormat;
 namespace AlteTro.AssetArchive.Format;
 
 /// <summary>
-/// Pure encoder/decoder of the Index Blob (spec §5.4 / §7.12.3): a 8-byte prefix, a dense,
+/// Pure encoder/decoder of the Index Blob: a 8-byte prefix, a dense,
 /// ascending-payload-offset <c>blobCount × 48</c> B blob table, then an <c>entryCount × 20</c> B
 /// entry table sorted by byte-wise unsigned comparison of the 16-byte encoded key. No I/O, no
 /// encryption. Slice-based random access (<see cref="ReadLayout"/>, <see cref="ReadBlobRow"/>,
@@ -14,7 +14,7 @@ namespace AlteTro.AssetArchive.Format;
 /// </summary>
 public static class IndexCodec
 {
-    /// <summary>Parsed base offsets of the Index Blob's two fixed-stride tables (spec §5.4).</summary>
+    /// <summary>Parsed base offsets of the Index Blob's two fixed-stride tables.</summary>
     /// <param name="BlobCount">Number of blob rows.</param>
     /// <param name="EntryCount">Number of entry rows.</param>
     /// <param name="BlobTableStart">Absolute Index-Blob offset of blob row 0 (always 8).</param>
@@ -22,14 +22,14 @@ public static class IndexCodec
     public readonly record struct TableLayout(
         int BlobCount, int EntryCount, int BlobTableStart, int EntryTableStart);
 
-    /// <summary>Absolute Index-Blob offset of the blob table's first row (always 8, spec §5.1).</summary>
+    /// <summary>Absolute Index-Blob offset of the blob table's first row (always 8).</summary>
     public const int BlobTableOffset = 8;
 
     /// <summary>
     /// Reads the 8-byte prefix, validates the exact total length, and returns the derived table
     /// bounds (blob table at offset 8; entry table directly after it). Never materialises rows.
     /// Throws <see cref="InvalidDataException"/> if the length does not match
-    /// <c>8 + blobCount·48 + entryCount·20</c> exactly (spec §7.12.3 #1).
+    /// <c>8 + blobCount·48 + entryCount·20</c> exactly.
     /// </summary>
     public static TableLayout ReadLayout(ReadOnlySpan<byte> index)
     {

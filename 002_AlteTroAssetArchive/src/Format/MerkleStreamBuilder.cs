@@ -3,7 +3,7 @@ using Blake3;
 namespace AlteTro.AssetArchive.Format;
 
 /// <summary>
-/// Incremental <see cref="MerkleTree"/> construction for streamed hashing (spec §7.4.0).
+/// Incremental <see cref="MerkleTree"/> construction for streamed hashing.
 /// Bytes are accepted contiguously in arrival order and cut into leaves of the configured size
 /// regardless of call boundaries. Only per-leaf 32-byte BLAKE3 hashes persist;
 /// <see cref="Build"/> returns a tree bit-identical to <see cref="MerkleTree.Build"/> over the

@@ -3,7 +3,7 @@ using Blake3;
 namespace AlteTro.AssetArchive.Format;
 
 /// <summary>
-/// BLAKE3 payload Merkle tree of the asset archive container (spec §5.7 / §7.4).
+/// BLAKE3 payload Merkle tree of the asset archive container.
 /// Leaves are the payload split into fixed, unaligned <see cref="Magic.MerkleLeafSize"/>
 /// (64 KiB) chunks, in payload order (leaf <c>i</c> covers <c>[i·64 KiB, min(+64 KiB, P))</c>);
 /// only the last leaf may be short, and no trailing empty leaf exists. Every node is a 32-byte
@@ -19,7 +19,7 @@ public sealed class MerkleTree
     public int LeafCount { get; }
 
     /// <summary>
-    /// The 32-byte Merkle root — also the <c>payloadRoot</c> of the whole archive (spec §5.7).
+    /// The 32-byte Merkle root — also the <c>payloadRoot</c> of the whole archive.
     /// A 32-byte zero value for an empty payload (<c>LeafCount == 0</c>).
     /// </summary>
     public ReadOnlySpan<byte> Root =>
@@ -97,7 +97,7 @@ public sealed class MerkleTree
     /// <summary>
     /// Builds the tree from a completed leaf-hash level — shared by
     /// <see cref="Build"/> (whole payload) and <see cref="MerkleStreamBuilder.Build"/>
-    /// (streamed; bit-identical for the same leaf placement, §7.4.0).
+    /// (streamed; bit-identical for the same leaf placement).
     /// </summary>
     internal static MerkleTree BuildFromLeaves(byte[] leaves, int leafCount)
     {
