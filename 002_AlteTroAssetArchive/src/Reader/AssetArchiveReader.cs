@@ -10,14 +10,14 @@ using Protocol = AlteTro.Networking.Protocol;
 namespace AlteTro.AssetArchive.Reader;
 
 /// <summary>
-/// Public consumer surface (spec §D Q36): random-access, no-decompress-everything,
+/// Public consumer surface: random-access, no-decompress-everything,
 /// BLAKE3-verify-on-read. Opens the file; parses header, index table, Merkle tree;
-/// exposes typed accessors per spec §4.7.
+/// exposes typed accessors.
 /// </summary>
 public sealed class AssetArchiveReader : IDisposable
 {
     /// <summary>
-    /// Spec §12.5/§12.7 positional-read seam. Only the 256-byte header, the index region and the
+    /// Positional-read seam. Only the 256-byte header, the index region and the
     /// Merkle region are read at open; thereafter each lazy blob fault does a positional read of
     /// exactly the bytes it needs, so the payload is never held in memory as a whole.
     /// </summary>
@@ -36,7 +36,7 @@ public sealed class AssetArchiveReader : IDisposable
     public uint ContentVersion => _header.ContentVersion;
     public int EntryCount => _layout.EntryCount;
 
-    /// <summary>Kind declared in the archive header (spec §6.4 header.Kind).</summary>
+    /// <summary>Kind declared in the archive header.</summary>
     public ArchiveKind Kind => _header.Kind;
 
     /// <summary>
@@ -73,8 +73,8 @@ public sealed class AssetArchiveReader : IDisposable
         catch { handle.Dispose(); throw; }
     }
 
-    /// <summary>Open an archive whose entire file content is already resident in memory (spec
-    /// §12.5 Phase C). Lazy blob decompression still happens per <see cref="GetBlob"/> call.
+    /// <summary>Open an archive whose entire file content is already resident in memory.
+    /// Lazy blob decompression still happens per <see cref="GetBlob"/> call.
     /// The bytes are NOT copied before the reader takes ownership — the caller must not mutate
     /// them afterwards.</summary>
     public static AssetArchiveReader OpenFromBytes(byte[] fileBytes)
@@ -98,7 +98,7 @@ public sealed class AssetArchiveReader : IDisposable
             source.Read(0, headerBytes);
             var header = ArchiveHeader.ReadFrom(headerBytes);
 
-            // K44 forward-compat gate (spec §6.4): reject archives whose declared content version
+            // Forward-compat gate: reject archives whose declared content version
             // is below our minimum supported reader version.
             if (header.ContentVersion < 5u)
             {
@@ -126,19 +126,19 @@ public sealed class AssetArchiveReader : IDisposable
             }
 
             // Only the small index table is materialized — the reader holds the index bytes but
-            // NEVER the payload (random-access via GetBlob into the file, spec §12.5 Phase C).
+            // NEVER the payload (random-access via GetBlob into the file).
             byte[] indexBytes = source.ReadArray((long)header.IndexOffset, checked((int)header.IndexLength));
             // The whole index is hashed before any row is parsed, so the blob and entry checks
             // below run only on an index that matches the header.
             byte[] computedIndexHash = Hasher.Hash(indexBytes).AsSpan().ToArray();
             if (!computedIndexHash.AsSpan().SequenceEqual(header.IndexHash))
             {
-                // K51: message calls out the header-vs-region mismatch as a corrupt-index signal.
+                // The message calls out the header-vs-region mismatch as a corrupt-index signal.
                 throw new InvalidDataException(
                     ".lrar index hash mismatch (header vs index region) — index corrupt or tampered.");
             }
 
-            // Spec §6.4 K47 zero-length prohibition: walk the blob table; any zero onDiskLength
+            // Zero-length prohibition: walk the blob table; any zero onDiskLength
             // is corrupt.
             var layout = IndexCodec.ReadLayout(indexBytes);
             // Every blob row is checked once here so that GetBlob can skip its own range
@@ -198,7 +198,7 @@ public sealed class AssetArchiveReader : IDisposable
         }
     }
 
-    // ===== IndexCodec helpers (spec §4.2) =====
+    // ===== IndexCodec helpers =====
 
     /// <summary>
     /// Resolve a key → blob row via the packed 16-byte key search (IndexCodec).
@@ -222,7 +222,7 @@ public sealed class AssetArchiveReader : IDisposable
         long blobStart = (long)(_header.PayloadOffset + row.PayloadOffset);
         int onDiskLength = checked((int)row.OnDiskLength);
 
-        // Spec §12.7: RENTED read buffer (pooled rental instead of a fresh GC buffer per cold load).
+        // RENTED read buffer (pooled rental instead of a fresh GC buffer per cold load).
         // Returned in the finally below.
         byte[] rental = ArrayPool<byte>.Shared.Rent(onDiskLength);
         try
@@ -231,11 +231,11 @@ public sealed class AssetArchiveReader : IDisposable
             // through this exact-length slice and never through the whole rental.
             var compressedSpan = rental.AsSpan(0, onDiskLength); // exact slice of the rental
             _source.Read(blobStart, compressedSpan);             // positional bounded fault
-            // The blob's ON-DISK byte range must pass BLAKE3 leaf verification (spec §7.4) BEFORE
+            // The blob's ON-DISK byte range must pass BLAKE3 leaf verification BEFORE
             // the bytes are zstd-decompressed — covering the compressed byte ranges.
             VerifyChunkRange(row.PayloadOffset, row.OnDiskLength);
 
-            // K47 decompression symmetry: read onDiskLength bytes; decompress if
+            // Decompression symmetry: read onDiskLength bytes; decompress if
             // IsCompressed; return UncompressedLength bytes.
             byte[] result;
             if (row.IsCompressed)
@@ -273,7 +273,7 @@ public sealed class AssetArchiveReader : IDisposable
     }
 
     /// <summary>
-    /// Enumerate all keys in the archive (spec §6.5). Decodes the packed entry keys straight out of the index (lazy — no array).
+    /// Enumerate all keys in the archive. Decodes the packed entry keys straight out of the index (lazy — no array).
     /// </summary>
     public IEnumerable<AssetKey> Keys
     {
@@ -300,17 +300,17 @@ public sealed class AssetArchiveReader : IDisposable
         return Keys.Where(k => k.Family == family);
     }
 
-    // ===== Merkle leaf verification (spec §7.4) =====
+    // ===== Merkle leaf verification =====
 
     /// <summary>
-    /// Spec §12.5/§12.7 BLAKE3-verify-on-read: verify only the Merkle leaves that overlap the
+    /// BLAKE3-verify-on-read: verify only the Merkle leaves that overlap the
     /// blob's ON-DISK payload byte range, remembering verified leaves so each is checked once.
     /// Covers the compressed byte ranges, not just the decompressed output.
     /// </summary>
     private void VerifyChunkRange(ulong payloadRelativeOffset, uint length)
     {
         int leafSize = (int)_header.MerkleLeafSize;
-        // Leaf indexing relative to payload section start per spec §7.3 K49.
+        // Leaf indexing is relative to the payload section start.
         var leafFrom = checked((int)(payloadRelativeOffset / (ulong)leafSize));
         // The end is inclusive, so a range that crosses a boundary spans two leaves. For example,
         // offset 65530 with length 10 and a leaf size of 65536 gives leafFrom 0 and leafTo 65539 /
@@ -367,12 +367,12 @@ public sealed class AssetArchiveReader : IDisposable
         }
     }
 
-    // ===== Convenience typed accessors (spec §4.7) =====
+    // ===== Convenience typed accessors =====
 
-    /// <summary>Map background tile (spec §4.2).</summary>
+    /// <summary>Map background tile.</summary>
     public RgbaImage GetBackgroundTile(uint tileId) => RgbaImage.ReadFrom(GetBlob(AssetKey.BackgroundTile(tileId)));
 
-    /// <summary>Foreground tile (spec §4.2).</summary>
+    /// <summary>Foreground tile.</summary>
     public ForegroundTilePayload GetForegroundTile(uint tileId) => ForegroundTilePayload.ReadFrom(GetBlob(AssetKey.ForegroundTile(tileId)));
 
     public AnchoredSprite GetAislingBody(uint bodyId, Sex sex,
@@ -401,7 +401,7 @@ public sealed class AssetArchiveReader : IDisposable
     public RgbaImage GetIcon(uint id)
         => RgbaImage.ReadFrom(GetBlob(AssetKey.Icon(id)));
 
-    /// <summary>HUD chrome panel bitmap (spec §14.1.2 / §4.2 HUD family).</summary>
+    /// <summary>HUD chrome panel bitmap.</summary>
     public RgbaImage GetHud(Client.Core.Assets.HudElement element, byte theme)
         => RgbaImage.ReadFrom(GetBlob(AssetKey.Hud(element, theme)));
 
@@ -450,27 +450,27 @@ public sealed class AssetArchiveReader : IDisposable
 
     public bool HasDyeColorTable() => ContainsKey(AssetKey.DyeColorTable());
 
-    /// <summary>Map data (spec §14.1.5).</summary>
+    /// <summary>Map data.</summary>
     public Format.Map GetMap(uint mapId)
         => Format.Map.ReadFrom(GetBlob(AssetKey.Map(mapId)));
 
-    /// <summary>Monster metadata (spec §14.1.5).</summary>
+    /// <summary>Monster metadata.</summary>
     public MonsterMeta GetMonsterMeta(uint spriteId)
         => MonsterMeta.ReadFrom(GetBlob(AssetKey.MonsterMeta(spriteId)));
 
-    /// <summary>Tile animation for a tile id and layer (spec §4.2 / §14.1.5).</summary>
+    /// <summary>Tile animation for a tile id and layer.</summary>
     public TileAnimationPayload GetTileAnimation(uint tileId, TileLayer layer)
         => TileAnimationPayload.ReadFrom(GetBlob(AssetKey.TileAnimation(tileId, layer)));
 
-    /// <summary>Music/BGM (spec §4.6 / §14.1.9). Opaque <see cref="AudioPayload"/>.</summary>
+    /// <summary>Music/BGM. Opaque <see cref="AudioPayload"/>.</summary>
     public AudioPayload GetMusic(uint trackId)
         => AudioPayload.ReadFrom(GetBlob(AssetKey.Music(trackId)));
 
-    /// <summary>Sound effect (spec §4.6 / §14.1.9). Opaque <see cref="AudioPayload"/>.</summary>
+    /// <summary>Sound effect. Opaque <see cref="AudioPayload"/>.</summary>
     public AudioPayload GetSoundEffect(uint soundId)
         => AudioPayload.ReadFrom(GetBlob(AssetKey.SoundEffect(soundId)));
 
-    /// <summary>Spell effect animation (spec §4.2 / §14.1.5).</summary>
+    /// <summary>Spell effect animation.</summary>
     public EffectPayload GetEffect(uint effectId)
         => EffectPayload.ReadFrom(GetBlob(AssetKey.Effect(effectId)));
 
