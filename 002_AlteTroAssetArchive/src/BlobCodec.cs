@@ -6,7 +6,7 @@ namespace AlteTro.AssetArchive;
 
 /// <summary>
 /// Thin zstd wrapper used by both the <c>lrar</c> COMPILE path and the game
-/// client boot path. Compression level matches the plan (default 6).
+/// client boot path. Compression level is 6.
 /// Decompression is size-capped: blobs read out of the archive are already
 /// BLAKE3-verified, but the cap is defense-in-depth against a hash collision
 /// or a future producer bug sending us an unbounded payload.
