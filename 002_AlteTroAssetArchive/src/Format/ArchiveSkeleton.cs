@@ -49,7 +49,7 @@ public sealed class ArchiveSkeleton
     /// Total length the on-disk .skel should have: header (256) + index
     /// region + merkle region.
     /// </summary>
-    public long SkelFileSize => 256L + checked((long)(Header.IndexLength + Header.MerkleLength));
+    public long SkelFileSize => Magic.HeaderSize + checked((long)(Header.IndexLength + Header.MerkleLength));
 
     private ArchiveSkeleton(
         byte[] headerBytes,
@@ -77,15 +77,15 @@ public sealed class ArchiveSkeleton
     {
         // Anything shorter than the fixed 256-byte header cannot be decoded at all, so this check
         // runs before the header is read.
-        if (skelBytes.Length < 256)
+        if (skelBytes.Length < Magic.HeaderSize)
             throw new InvalidDataException(".skel byte buffer too short for header.");
-        var headerBytes = skelBytes.Slice(0, 256).ToArray();
+        var headerBytes = skelBytes.Slice(0, Magic.HeaderSize).ToArray();
         var header = ArchiveHeader.ReadFrom(headerBytes);
 
         // The header alone fixes the expected length, so a full .lrar, which also carries the data
         // region, fails here. For example, IndexLength 1000 and MerkleLength 96 require exactly
         // 1352 bytes.
-        long expectedSize = checked(256L + (long)header.IndexLength + (long)header.MerkleLength);
+        long expectedSize = checked(Magic.HeaderSize + (long)header.IndexLength + (long)header.MerkleLength);
         if (skelBytes.Length != expectedSize)
         {
             throw new InvalidDataException(
@@ -97,10 +97,10 @@ public sealed class ArchiveSkeleton
         // OverflowException rather than InvalidDataException.
         int indexLen = checked((int)header.IndexLength);
         int merkleLen = checked((int)header.MerkleLength);
-        var indexBytes = skelBytes.Slice(256, indexLen).ToArray();
+        var indexBytes = skelBytes.Slice(Magic.HeaderSize, indexLen).ToArray();
         // The merkle region starts right after the index in a .skel, so its offset depends on the
         // index length and not on header.MerkleOffset.
-        var merkleBytes = skelBytes.Slice(256 + indexLen, merkleLen).ToArray();
+        var merkleBytes = skelBytes.Slice(Magic.HeaderSize + indexLen, merkleLen).ToArray();
 
         return Build(headerBytes, indexBytes, merkleBytes, header);
     }
@@ -113,7 +113,7 @@ public sealed class ArchiveSkeleton
     {
         using var fs = new FileStream(path, FileMode.Open, FileAccess.Read, FileShare.Read, 4096, useAsync: false);
 
-        var headerBytes = new byte[256];
+        var headerBytes = new byte[Magic.HeaderSize];
         ReadExact(fs, headerBytes, ".lrar header");
         var header = ArchiveHeader.ReadFrom(headerBytes);
 
@@ -160,7 +160,7 @@ public sealed class ArchiveSkeleton
         ArchiveHeader header)
     {
         // ContentVersion floor: archives older than version 5 are rejected.
-        if (header.ContentVersion < 5u)
+        if (header.ContentVersion < Magic.MinimumSupportedContentVersion)
         {
             throw new InvalidDataException(
                 $"Skeleton ContentVersion={header.ContentVersion} is below the " +
