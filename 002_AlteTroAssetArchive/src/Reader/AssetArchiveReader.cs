@@ -89,18 +89,18 @@ public sealed class AssetArchiveReader : IDisposable
         {
             // The fixed 256-byte header is the minimum size for a file. The region extents are
             // checked only after the header has been parsed.
-            if (source.Length < 256)
+            if (source.Length < Magic.HeaderSize)
             {
                 throw new InvalidDataException(".lrar file too short for header.");
             }
 
-            Span<byte> headerBytes = stackalloc byte[256];
+            Span<byte> headerBytes = stackalloc byte[Magic.HeaderSize];
             source.Read(0, headerBytes);
             var header = ArchiveHeader.ReadFrom(headerBytes);
 
             // Forward-compat gate: reject archives whose declared content version
             // is below our minimum supported reader version.
-            if (header.ContentVersion < 5u)
+            if (header.ContentVersion < Magic.MinimumSupportedContentVersion)
             {
                 throw new InvalidDataException(
                     $".lrar archive ContentVersion={header.ContentVersion} is below the " +
@@ -205,7 +205,7 @@ public sealed class AssetArchiveReader : IDisposable
     /// </summary>
     private BlobRow? Resolve(AssetKey key)
     {
-        Span<byte> packedKey = stackalloc byte[16];
+        Span<byte> packedKey = stackalloc byte[AssetKey.EncodedLength];
         key.EncodeTo(packedKey);
         // A negative ordinal means the key is absent, and callers turn that into null or false.
         int ordinal = IndexCodec.FindOrdinal(_indexBytes, _layout, packedKey);
@@ -267,7 +267,7 @@ public sealed class AssetArchiveReader : IDisposable
     /// <summary>Whether the archive holds an entry for the key.</summary>
     public bool ContainsKey(AssetKey key)
     {
-        Span<byte> packedKey = stackalloc byte[16];
+        Span<byte> packedKey = stackalloc byte[AssetKey.EncodedLength];
         key.EncodeTo(packedKey);
         return IndexCodec.FindOrdinal(_indexBytes, _layout, packedKey) >= 0;
     }
