@@ -154,7 +154,7 @@ public sealed class AssetArchiveReader : IDisposable
                 // Hardening: a tampered index naming a range outside the payload region would otherwise
                 // reach GetBlob as an unchecked read range — reject at open.
                 if (row.PayloadOffset > header.PayloadLength ||
-                    (ulong)row.OnDiskLength > header.PayloadLength - row.PayloadOffset)
+                    row.OnDiskLength > header.PayloadLength - row.PayloadOffset)
                 {
                     throw new InvalidDataException(
                         $"Blob {i} payload range exceeds the payload region.");
@@ -339,7 +339,7 @@ public sealed class AssetArchiveReader : IDisposable
                 {
                     continue;
                 }
-                ulong leafStartAbs = (ulong)_header.PayloadOffset + ((ulong)leaf * (ulong)leafSize);
+                ulong leafStartAbs = _header.PayloadOffset + ((ulong)leaf * (ulong)leafSize);
                 ulong payloadEnd = _header.PayloadOffset + _header.PayloadLength;
                 // The last leaf is cut short at the end of the payload. For example, with a leaf
                 // size of 65536 and a payload length of 150000, leaves 0 and 1 are full and leaf 2
