@@ -82,7 +82,7 @@ public static class IndexCodec
     {
         // No range check on i here; an out-of-range row surfaces as an exception from Slice.
         int o = checked(layout.EntryTableStart + i * Magic.EntryRowSize);
-        return index.Slice(o, 16);
+        return index.Slice(o, AssetKey.EncodedLength);
     }
 
     /// <summary>The blob ordinal stored at entry-table row <paramref name="i"/> (key offset 16).</summary>
@@ -91,7 +91,7 @@ public static class IndexCodec
         int o = checked(layout.EntryTableStart + i * Magic.EntryRowSize);
         // An ordinal above int.MaxValue throws OverflowException; range against blobCount is left
         // to callers.
-        return checked((int)BinaryPrimitives.ReadUInt32LittleEndian(index.Slice(o + 16, 4)));
+        return checked((int)BinaryPrimitives.ReadUInt32LittleEndian(index.Slice(o + AssetKey.EncodedLength, 4)));
     }
 
     /// <summary>
@@ -204,7 +204,7 @@ public static class IndexCodec
         int entryCount = sortedEncodedKeys.Count;
         // Size uses int arithmetic, so very large counts can overflow here before the checked
         // casts below.
-        byte[] buf = new byte[8 + blobCount * Magic.BlobRowSize + entryCount * Magic.EntryRowSize];
+        byte[] buf = new byte[BlobTableOffset + blobCount * Magic.BlobRowSize + entryCount * Magic.EntryRowSize];
         System.Span<byte> s = buf.AsSpan();
         // Same prefix ReadLayout parses: blob count at 0, entry count at 4.
         BinaryPrimitives.WriteUInt32LittleEndian(s, checked((uint)blobCount));
@@ -225,9 +225,9 @@ public static class IndexCodec
         {
             System.Span<byte> r = s.Slice(p, Magic.EntryRowSize);
             // Only the first 16 bytes are copied; a shorter key throws, a longer one is truncated.
-            sortedEncodedKeys[i].AsSpan(0, 16).CopyTo(r);
+            sortedEncodedKeys[i].AsSpan(0, AssetKey.EncodedLength).CopyTo(r);
             // A negative ordinal throws OverflowException from the checked cast.
-            BinaryPrimitives.WriteUInt32LittleEndian(r[16..], checked((uint)blobOrdinalPerKey[i]));
+            BinaryPrimitives.WriteUInt32LittleEndian(r[AssetKey.EncodedLength..], checked((uint)blobOrdinalPerKey[i]));
             p += Magic.EntryRowSize;
         }
         return buf;
