@@ -25,7 +25,7 @@ public sealed class AssetArchiveWriter
 
     public AssetArchiveWriter(
         string outputPath,
-        int zstdLevel = 6,
+        int zstdLevel = BlobCodec.ZstdLevel,
         uint? contentVersion = null,
         ArchiveKind kind = ArchiveKind.Base)
     {
@@ -253,7 +253,7 @@ public sealed class AssetArchiveWriter
         var encoded = new byte[keys.Length][];
         for (int i = 0; i < keys.Length; i++)
         {
-            byte[] b = new byte[16];
+            byte[] b = new byte[AssetKey.EncodedLength];
             keys[i].EncodeTo(b);
             encoded[i] = b;
         }
@@ -309,13 +309,13 @@ public sealed class AssetArchiveWriter
         var payload = payloadBuf.GetBuffer().AsMemory(0, (int)payloadBuf.Length);
         // The leaf size must equal the MerkleLeafSize written into the header, or verification
         // will split the payload differently.
-        var tree = MerkleTree.BuildParallel(payload, 65536);
+        var tree = MerkleTree.BuildParallel(payload, Magic.MerkleLeafSize);
         var merkleBytes = tree.Serialize();
 
         // The layout is header, index, payload, then Merkle tree, each section directly after the
         // previous one. For example, a 1000-byte index and a 5000-byte payload give PayloadOffset
         // 1256 and MerkleOffset 6256.
-        const ulong headerSize = 256;
+        const ulong headerSize = Magic.HeaderSize;
         ulong indexOff   = headerSize;
         ulong indexLen   = (ulong)indexBytes.Length;
         ulong payloadOff = indexOff + indexLen;
@@ -329,7 +329,7 @@ public sealed class AssetArchiveWriter
             IndexOffset    = indexOff,   IndexLength   = indexLen,
             PayloadOffset  = payloadOff, PayloadLength = payloadLen,
             MerkleOffset   = merkleOff,  MerkleLength  = merkleLen,
-            MerkleLeafSize = 65536u,
+            MerkleLeafSize = Magic.MerkleLeafSize,
             MerkleRoot     = tree.Root.ToArray(),
             IndexHash      = indexHashBytes,
             Kind           = _kind,
@@ -337,7 +337,7 @@ public sealed class AssetArchiveWriter
 
         // This buffer size must match headerSize, because the index offset assumes exactly 256
         // header bytes.
-        byte[] headerBytes = new byte[256];
+        byte[] headerBytes = new byte[Magic.HeaderSize];
         header.WriteTo(headerBytes);
 
         await using (var fs = new FileStream(_outputPath, FileMode.Create, FileAccess.Write, FileShare.None))
