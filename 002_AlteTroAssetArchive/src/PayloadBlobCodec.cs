@@ -9,7 +9,7 @@ public static class PayloadBlobCodec
 {
     /// <param name="decompressed">Decompressed asset bytes.</param>
     /// <param name="zstdLevel">Zstd compression level.</param>
-    public static Encoded Encode(byte[] decompressed, int zstdLevel = 6)
+    public static Encoded Encode(byte[] decompressed, int zstdLevel = BlobCodec.ZstdLevel)
     {
         using var compressor = new Compressor(zstdLevel);
         byte[] compressed = compressor.Wrap(decompressed).ToArray();

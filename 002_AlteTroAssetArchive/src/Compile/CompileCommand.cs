@@ -8,7 +8,7 @@ public static class CompileCommand
         string? mapsDir = null;
         string? outputPath = null;
         // Defaults apply when the flag is absent: zstd level 6 and content version 5.
-        int zstdLevel = 6;
+        int zstdLevel = BlobCodec.ZstdLevel;
         uint contentVersion = 5;
 
         for (int i = 0; i < args.Length; i++)

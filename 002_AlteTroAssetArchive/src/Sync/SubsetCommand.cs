@@ -18,7 +18,7 @@ public static class SubsetCommand
     public static int Run(string[] args)
     {
         string? input = null, keyFile = null, output = null;
-        int zstdLevel = 6;
+        int zstdLevel = BlobCodec.ZstdLevel;
         uint? contentVersion = null;
         bool allowMissing = false;
 
