@@ -303,8 +303,8 @@ public sealed class IncrementalArchiveBuilder : IAsyncDisposable
         using var fs = new FileStream(_partPath, FileMode.Open, FileAccess.Read, FileShare.Read);
         // Reads only the first 256 bytes. The SequenceEqual test succeeds only if the skeleton's
         // header bytes are exactly 256 long.
-        Span<byte> header = stackalloc byte[256];
-        if (fs.Read(header) != 256) return false;
+        Span<byte> header = stackalloc byte[Magic.HeaderSize];
+        if (fs.Read(header) != Magic.HeaderSize) return false;
         return header.SequenceEqual(_plan.Target.HeaderBytes.Span);
     }
 
