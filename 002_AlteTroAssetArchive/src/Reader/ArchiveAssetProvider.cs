@@ -84,8 +84,8 @@ public sealed class ArchiveAssetProvider : IAssetProvider, IDisposable
             {
                 MapLight l = map.Lights[i];
                 lights[i] = new MapLightSource(
-                    TileX: (int)l.TileX,
-                    TileY: (int)l.TileY,
+                    TileX: l.TileX,
+                    TileY: l.TileY,
                     RadiusTiles: l.RadiusTiles,
                     ColorR: l.ColorR,
                     ColorG: l.ColorG,
@@ -98,7 +98,7 @@ public sealed class ArchiveAssetProvider : IAssetProvider, IDisposable
             {
                 MapWall w = map.Walls[i];
                 walls[i] = new MapWallSegment(
-                    Ax: (int)w.Ax, Ay: (int)w.Ay, Bx: (int)w.Bx, By: (int)w.By);
+                    Ax: w.Ax, Ay: w.Ay, Bx: w.Bx, By: w.By);
             }
             return Task.FromResult(new MapData(map.Width, map.Height, bg, left, right, isWall, isTransparent)
             {
@@ -433,7 +433,7 @@ public sealed class ArchiveAssetProvider : IAssetProvider, IDisposable
         if (kind == MpfAnimationKind.Walking)
         {
             // The walk count comes from the stored metadata, not from probing the frames.
-            return Task.FromResult((int)_archive.GetMonsterMeta(spriteId).WalkFrameCount);
+            return Task.FromResult(_archive.GetMonsterMeta(spriteId).WalkFrameCount);
         }
         MonsterAnim anim = MapKind(kind);
         if (kind == MpfAnimationKind.Standing)
