@@ -47,8 +47,8 @@ internal static class BodyShiftAnchors
         if (shiftMode is not HorizontalShiftMode.None) return group;
         // The same 27 px as LayerOffsetPadding; both sides move right together, so the width stays
         // the same. A Left of 10 and a Right of 40 become 37 and 67.
-        int hp = 27;
-        return group with { Left = group.Left + hp, Right = group.Right + hp };
+        int padding = CompilerPixelOps.LayerOffsetPadding;
+        return group with { Left = group.Left + padding, Right = group.Right + padding };
     }
 
     /// <summary>
