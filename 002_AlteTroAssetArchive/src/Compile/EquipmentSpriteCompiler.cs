@@ -101,7 +101,7 @@ public static class EquipmentSpriteCompiler
             var anchorOverride = bodyAnchor.HasValue ? BodyShiftAnchors.AnchorFor(bodyAnchor.Value, dir, shiftMode) : null;
 
             // Five phases: 0 is idle frame 0, and 1 to 4 are walk frames 0 to 3, as for the body.
-            for (var phase = 0; phase < 5; phase++)
+            for (var phase = 0; phase < AislingBodyCompiler.WalkPhases; phase++)
             {
                 if (!TryResolveFrame(piece, idle, walk, phase, shiftMode, anchorOverride,
                         out var composite, out var flip))
