@@ -60,7 +60,7 @@ public static class AislingBodyAnimationCompiler
                         var bounds = loaded.Frames[frameIndex].Bounds;
                         // The fallback height is at least 85 rows so a placeholder never
                         // collapses; a rendered frame takes the composite's height instead.
-                        int actionHeight = Math.Max(85, bounds.Bottom);
+                        int actionHeight = Math.Max(CompilerPixelOps.CanvasHeight, bounds.Bottom);
 
                         byte[] rgba;
                         if (SpritePieceLoader.FrameIsRenderable(bounds))
@@ -76,12 +76,13 @@ public static class AislingBodyAnimationCompiler
                         else
                         {
                             // An omitted frame: a transparent placeholder keeps the cycle's fixed length.
-                            rgba = new byte[111 * actionHeight * 4];
+                            rgba = new byte[CompilerPixelOps.CanvasWidth * actionHeight * 4];
                         }
                         // Every phase emits an entry, including placeholders, so phase numbers
                         // stay contiguous 0..Count-1.
                         writer.AddAislingBodyAnimation(pieceId, sex, pose.Anim, direction, phase,
-                            new AnchoredSprite(111, actionHeight, 55, 70, rgba));
+                            new AnchoredSprite(CompilerPixelOps.CanvasWidth, actionHeight,
+                                CompilerPixelOps.CanvasAnchorX, CompilerPixelOps.CanvasAnchorY, rgba));
                         workerAdded++;
                     }
                 }
