@@ -60,7 +60,7 @@ public static class EmoteOverlayCompiler
                 var frame = piece.Frames[index];
                 // Unrenderable frames still get a blank record, at least 85 rows tall, so every
                 // frame index exists for each sex and facing.
-                var existingHeight = Math.Max(85, frame.Bounds.Bottom);
+                var existingHeight = Math.Max(CompilerPixelOps.CanvasHeight, frame.Bounds.Bottom);
                 byte[] rgba;
                 var height = existingHeight;
 
@@ -76,20 +76,22 @@ public static class EmoteOverlayCompiler
                 {
                     // Blank fully transparent canvas, 111 pixels wide, the same width as rendered
                     // frames.
-                    rgba = new byte[111 * height * 4];
+                    rgba = new byte[CompilerPixelOps.CanvasWidth * height * 4];
                 }
 
                 // Cloned so that mirroring the west copy leaves the east pixels unchanged.
                 var right = (byte[])rgba.Clone();
-                CompilerPixelOps.MirrorHorizontallyInPlace(right, 111, height);
+                CompilerPixelOps.MirrorHorizontallyInPlace(right, CompilerPixelOps.CanvasWidth, height);
 
                 writer.AddEmoteOverlay(
                     (uint)index, sex, Direction.East,
-                    new AnchoredSprite(111, height, 55, 70, rgba));
+                    new AnchoredSprite(CompilerPixelOps.CanvasWidth, height,
+                        CompilerPixelOps.CanvasAnchorX, CompilerPixelOps.CanvasAnchorY, rgba));
 
                 writer.AddEmoteOverlay(
                     (uint)index, sex, Direction.West,
-                    new AnchoredSprite(111, height, 55, 70, right));
+                    new AnchoredSprite(CompilerPixelOps.CanvasWidth, height,
+                        CompilerPixelOps.CanvasAnchorX, CompilerPixelOps.CanvasAnchorY, right));
 
                 // Two records per frame and sex: east as composited, west mirrored.
                 anchored += 2;
