@@ -60,9 +60,8 @@ public static class EmoteOverlayCompiler
                 var frame = piece.Frames[index];
                 // Unrenderable frames still get a blank record, at least 85 rows tall, so every
                 // frame index exists for each sex and facing.
-                var existingHeight = Math.Max(CompilerPixelOps.CanvasHeight, frame.Bounds.Bottom);
+                var height = Math.Max(CompilerPixelOps.CanvasHeight, frame.Bounds.Bottom);
                 byte[] rgba;
-                var height = existingHeight;
 
                 if (SpritePieceLoader.FrameIsRenderable(frame.Bounds))
                 {
