@@ -79,8 +79,8 @@ public static class EmoteOverlayCompiler
                 }
 
                 // Cloned so that mirroring the west copy leaves the east pixels unchanged.
-                var right = (byte[])rgba.Clone();
-                CompilerPixelOps.MirrorHorizontallyInPlace(right, CompilerPixelOps.CanvasWidth, height);
+                var west = (byte[])rgba.Clone();
+                CompilerPixelOps.MirrorHorizontallyInPlace(west, CompilerPixelOps.CanvasWidth, height);
 
                 writer.AddEmoteOverlay(
                     (uint)index, sex, Direction.East,
@@ -90,7 +90,7 @@ public static class EmoteOverlayCompiler
                 writer.AddEmoteOverlay(
                     (uint)index, sex, Direction.West,
                     new AnchoredSprite(CompilerPixelOps.CanvasWidth, height,
-                        CompilerPixelOps.CanvasAnchorX, CompilerPixelOps.CanvasAnchorY, right));
+                        CompilerPixelOps.CanvasAnchorX, CompilerPixelOps.CanvasAnchorY, west));
 
                 // Two records per frame and sex: east as composited, west mirrored.
                 anchored += 2;
