@@ -40,7 +40,7 @@ public static class EmoteOverlayCompiler
         }
 
         var bodyAnchors = BodyShiftAnchors.Load(sourceDir);
-        var anchored = 0;
+        var added = 0;
         var sexes = new[] { Sex.Male, Sex.Female };
 
         foreach (var sex in sexes)
@@ -93,10 +93,10 @@ public static class EmoteOverlayCompiler
                         CompilerPixelOps.CanvasAnchorX, CompilerPixelOps.CanvasAnchorY, west));
 
                 // Two records per frame and sex: east as composited, west mirrored.
-                anchored += 2;
+                added += 2;
             }
         }
 
-        return (anchored, Array.Empty<ConformanceViolation>());
+        return (added, Array.Empty<ConformanceViolation>());
     }
 }
