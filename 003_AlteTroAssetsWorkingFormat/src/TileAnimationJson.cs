@@ -39,9 +39,9 @@ public static class TileAnimationJson
         // deserializes to null and is caught here.
         if (set is null)
             throw new InvalidDataException("tile-anim file deserialized to null (empty document?).");
-        if (set.Version != 2)
+        if (set.Version != TileAnimationSet.CurrentVersion)
             throw new InvalidDataException(
-                $"tile-anim version {set.Version}; expected {2}.");
+                $"tile-anim version {set.Version}; expected {TileAnimationSet.CurrentVersion}.");
 
         // Missing arrays are normalized to empty ones so callers never see null Animations or
         // TileIds.
