@@ -133,9 +133,9 @@ public static class SpritePieceValidator
 
     private static void ValidateVersion(SpritePieceManifest manifest, List<WorkingFormatViolation> violations)
     {
-        if (manifest.Version != 2)
+        if (manifest.Version != SpritePieceManifest.CurrentVersion)
             violations.Add(new WorkingFormatViolation("version-unsupported", "version",
-                $"version {manifest.Version} is not supported (expected {2})."));
+                $"version {manifest.Version} is not supported (expected {SpritePieceManifest.CurrentVersion})."));
     }
 
     private static void ValidateCanvas(SpritePieceManifest manifest, SpritePieceConstraints? constraints,
