@@ -57,7 +57,7 @@ public static class SpritePieceAtlas {
         // No atlas is written when nothing has pixels, and Atlas is cleared so the manifest does
         // not claim a zero-sized image.
         if (atlasHeight == 0)   // every frame empty: nothing to pack
-            return new Packed(manifest with { Version = 2, Atlas = null, Frames = frames },
+            return new Packed(manifest with { Version = SpritePieceManifest.CurrentVersion, Atlas = null, Frames = frames },
                               null, null);
 
         var atlas = new byte[atlasWidth * atlasHeight * FrameBytesPerPixel];
@@ -79,7 +79,7 @@ public static class SpritePieceAtlas {
                      maskBytes, atlasWidth, packed.AtlasX, y, MaskBytesPerPixel);
         }
         return new Packed(
-            manifest with { Version = 2, Atlas = new AtlasSize(atlasWidth, atlasHeight), Frames = frames },
+            manifest with { Version = SpritePieceManifest.CurrentVersion, Atlas = new AtlasSize(atlasWidth, atlasHeight), Frames = frames },
             new FrameImage(atlasWidth, atlasHeight, atlas),
             maskBytes is null ? null : new MaskImage(atlasWidth, atlasHeight, maskBytes));
     }
