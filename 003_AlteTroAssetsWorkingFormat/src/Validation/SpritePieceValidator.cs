@@ -101,11 +101,11 @@ public static class SpritePieceValidator
         var frames = new Dictionary<int, FrameImage>();
         var masks = new Dictionary<int, MaskImage>();
 
-        if (!File.Exists(Path.Combine(pieceDir, "sprite.json")))
+        if (!File.Exists(Path.Combine(pieceDir, SpritePieceIO.ManifestFileName)))
             return (new[]
             {
-                new WorkingFormatViolation("manifest-missing", "sprite.json",
-                    $"piece directory '{pieceDir}' has no {"sprite.json"}.")
+                new WorkingFormatViolation("manifest-missing", SpritePieceIO.ManifestFileName,
+                    $"piece directory '{pieceDir}' has no {SpritePieceIO.ManifestFileName}.")
             }, null);
 
         SpritePieceManifest manifest;
@@ -116,7 +116,7 @@ public static class SpritePieceValidator
         catch (InvalidDataException e)
         {
             return (new[]
-                    { new WorkingFormatViolation("manifest-unreadable", "sprite.json", e.Message) },
+                    { new WorkingFormatViolation("manifest-unreadable", SpritePieceIO.ManifestFileName, e.Message) },
                 null);
         }
 
