@@ -5,7 +5,7 @@ using AlteTro.Assets.WorkingFormat;
 namespace AlteTro.AssetArchive.Format;
 
 /// <summary>
-/// Pure encoder/decoder of the Index Blob (spec §5.4 / §7.12.3): a 8-byte prefix, a dense,
+/// Pure encoder/decoder of the Index Blob: a 8-byte prefix, a dense,
 /// ascending-payload-offset <c>blobCount × 48</c> B blob table, then an <c>entryCount × 20</c> B
 /// entry table sorted by byte-wise unsigned comparison of the 16-byte encoded key. No I/O, no
 /// encryption. Slice-based random access (<see cref="ReadLayout"/>, <see cref="ReadBlobRow"/>,
@@ -14,7 +14,7 @@ namespace AlteTro.AssetArchive.Format;
 /// </summary>
 public static class IndexCodec
 {
-    /// <summary>Parsed base offsets of the Index Blob's two fixed-stride tables (spec §5.4).</summary>
+    /// <summary>Parsed base offsets of the Index Blob's two fixed-stride tables.</summary>
     /// <param name="BlobCount">Number of blob rows.</param>
     /// <param name="EntryCount">Number of entry rows.</param>
     /// <param name="BlobTableStart">Absolute Index-Blob offset of blob row 0 (always 8).</param>
@@ -22,14 +22,14 @@ public static class IndexCodec
     public readonly record struct TableLayout(
         int BlobCount, int EntryCount, int BlobTableStart, int EntryTableStart);
 
-    /// <summary>Absolute Index-Blob offset of the blob table's first row (always 8, spec §5.1).</summary>
+    /// <summary>Absolute Index-Blob offset of the blob table's first row (always 8).</summary>
     public const int BlobTableOffset = 8;
 
     /// <summary>
     /// Reads the 8-byte prefix, validates the exact total length, and returns the derived table
     /// bounds (blob table at offset 8; entry table directly after it). Never materialises rows.
     /// Throws <see cref="InvalidDataException"/> if the length does not match
-    /// <c>8 + blobCount·48 + entryCount·20</c> exactly (spec §7.12.3 #1).
+    /// <c>8 + blobCount·48 + entryCount·20</c> exactly.
     /// </summary>
     public static TableLayout ReadLayout(ReadOnlySpan<byte> index)
     {
@@ -82,7 +82,7 @@ public static class IndexCodec
     {
         // No range check on i here; an out-of-range row surfaces as an exception from Slice.
         int o = checked(layout.EntryTableStart + i * Magic.EntryRowSize);
-        return index.Slice(o, 16);
+        return index.Slice(o, AssetKey.EncodedLength);
     }
 
     /// <summary>The blob ordinal stored at entry-table row <paramref name="i"/> (key offset 16).</summary>
@@ -91,7 +91,7 @@ public static class IndexCodec
         int o = checked(layout.EntryTableStart + i * Magic.EntryRowSize);
         // An ordinal above int.MaxValue throws OverflowException; range against blobCount is left
         // to callers.
-        return checked((int)BinaryPrimitives.ReadUInt32LittleEndian(index.Slice(o + 16, 4)));
+        return checked((int)BinaryPrimitives.ReadUInt32LittleEndian(index.Slice(o + AssetKey.EncodedLength, 4)));
     }
 
     /// <summary>
@@ -204,7 +204,7 @@ public static class IndexCodec
         int entryCount = sortedEncodedKeys.Count;
         // Size uses int arithmetic, so very large counts can overflow here before the checked
         // casts below.
-        byte[] buf = new byte[8 + blobCount * Magic.BlobRowSize + entryCount * Magic.EntryRowSize];
+        byte[] buf = new byte[BlobTableOffset + blobCount * Magic.BlobRowSize + entryCount * Magic.EntryRowSize];
         System.Span<byte> s = buf.AsSpan();
         // Same prefix ReadLayout parses: blob count at 0, entry count at 4.
         BinaryPrimitives.WriteUInt32LittleEndian(s, checked((uint)blobCount));
@@ -225,9 +225,9 @@ public static class IndexCodec
         {
             System.Span<byte> r = s.Slice(p, Magic.EntryRowSize);
             // Only the first 16 bytes are copied; a shorter key throws, a longer one is truncated.
-            sortedEncodedKeys[i].AsSpan(0, 16).CopyTo(r);
+            sortedEncodedKeys[i].AsSpan(0, AssetKey.EncodedLength).CopyTo(r);
             // A negative ordinal throws OverflowException from the checked cast.
-            BinaryPrimitives.WriteUInt32LittleEndian(r[16..], checked((uint)blobOrdinalPerKey[i]));
+            BinaryPrimitives.WriteUInt32LittleEndian(r[AssetKey.EncodedLength..], checked((uint)blobOrdinalPerKey[i]));
             p += Magic.EntryRowSize;
         }
         return buf;
