@@ -9,6 +9,6 @@ public partial class ElixirTheme : Styles
     public ElixirTheme()
     {
         AvaloniaXamlLoader.Load(this);
-        CompiledAvaloniaXaml.ElixirThemeStyles.Populate(null!, this);
+        ElixirThemeStyles.Populate(null!, this);
     }
 }

@@ -10,7 +10,7 @@ using Avalonia.Media;
 using Avalonia.Media.Immutable;
 using Avalonia.Styling;
 
-namespace CompiledAvaloniaXaml
+namespace AlteTro.Launcher.Resources
 {
     public partial class ElixirThemeStyles
     {
