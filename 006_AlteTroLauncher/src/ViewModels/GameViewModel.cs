@@ -301,13 +301,25 @@ namespace AlteTro.Launcher.ViewModels
         public string LinkUsername
         {
             get => _linkUsername;
-            set => SetProperty(ref _linkUsername, value);
+            set
+            {
+                if (SetProperty(ref _linkUsername, value))
+                {
+                    OnPropertyChanged(nameof(CanVerifyCredentials));
+                }
+            }
         }
 
         public string LinkPassword
         {
             get => _linkPassword;
-            set => SetProperty(ref _linkPassword, value);
+            set
+            {
+                if (SetProperty(ref _linkPassword, value))
+                {
+                    OnPropertyChanged(nameof(CanVerifyCredentials));
+                }
+            }
         }
 
         public string LinkStatusMessage
@@ -575,7 +587,7 @@ namespace AlteTro.Launcher.ViewModels
 
         private void FilterAchievements()
         {
-            var db2Filtered = SortAchievements(
+            var filtered = SortAchievements(
                 Achievements.Where(achievement =>
                 {
                     // Apply search filter if there's any search text
@@ -588,7 +600,7 @@ namespace AlteTro.Launcher.ViewModels
                     return true;
                 }));
 
-            var newFilteredList = db2Filtered.ToList();
+            var newFilteredList = filtered.ToList();
             var currentIds = FilteredAchievements.Select(a => a.Id).ToList();
             var newIds = newFilteredList.Select(a => a.Id).ToList();
 
