@@ -148,7 +148,7 @@ public sealed class Session : IAsyncDisposable
                 PingTimeout = TimeSpan.FromSeconds(45),
                 HelloTimeout = TimeSpan.FromSeconds(5),
             }, ct);
-            return new Session(conn, eventLog, clock, wireLog);
+            return new Session(conn, eventLog, clock ?? SystemClock.Instance, wireLog);
         }
         catch
         {

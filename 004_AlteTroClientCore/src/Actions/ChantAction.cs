@@ -5,7 +5,7 @@ namespace AlteTro.Client.Core.Actions;
 /// <summary>
 /// <c>chant</c>: speak a chant line — on its own or as a line of an open
 /// <see cref="BeginChantAction"/> beat. Sends a single <c>Chant</c> verb
-/// envelope; the gateway's <c>ChatReceived</c> echo resolves it.
+/// envelope; the gateway's <c>ChatReceived</c> echo, sent in reply to it, resolves it.
 /// </summary>
 public static class ChantAction
 {
@@ -13,8 +13,8 @@ public static class ChantAction
     /// Runs one chant round-trip.
     /// <list type="number">
     ///   <item><description>Sends <c>ClientMessage.Chant{text}</c>.</description></item>
-    ///   <item><description>On the gateway's <c>ChatReceived</c> echo, the result is
-    ///   <c>Spoken=true</c>.</description></item>
+    ///   <item><description>On the gateway's <c>ChatReceived</c> echo in reply to this request,
+    ///   the result is <c>Spoken=true</c>; another speaker's line does not end the wait.</description></item>
     ///   <item><description>On a <c>CommandRejected</c>, projects into a refusal with
     ///   the reason code and the gateway's wording.</description></item>
     /// </list>
@@ -27,7 +27,7 @@ public static class ChantAction
             verb: "ChatReceived",
             onEvent: static (evt, s) => evt.PayloadCase switch
             {
-                ServerEvent.PayloadOneofCase.ChatReceived =>
+                ServerEvent.PayloadOneofCase.ChatReceived when evt.InReplyTo != 0 =>
                     new ChantActionResult { Spoken = true, GameState = s.Snapshot() },
                 _ => null,
             },

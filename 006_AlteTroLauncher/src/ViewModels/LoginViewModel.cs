@@ -55,6 +55,9 @@ namespace AlteTro.Launcher.ViewModels
 
         private Func<Task>? onLogin;
 
+        // How long one sign-in waits for the browser before the button can be pressed again.
+        private static readonly TimeSpan SignInTimeout = TimeSpan.FromMinutes(10);
+
         // The Discord application the account service authorises.
         private const string DiscordClientId = "YOUR_DISCORD_CLIENT_ID";
 
@@ -105,11 +108,13 @@ namespace AlteTro.Launcher.ViewModels
 
                 // Poll every two seconds until a check returns true; that ends the wait. A check
                 // returns true on success and on any handled failure. A non-OK response returns
-                // false and keeps the loop polling, with no other limit on how long it waits.
+                // false and keeps the loop polling, until SignInTimeout has passed (the player
+                // closed the browser without finishing), so the sign-in button works again.
                 await Observable.Interval(TimeSpan.FromSeconds(2))
                     .Select(_ => Observable.FromAsync(() => CheckAuthStatus(state)))
                     .Concat()
                     .TakeUntil(result => result)
+                    .Take(SignInTimeout)
                     .LastOrDefaultAsync();
             }
             finally

@@ -76,6 +76,19 @@ public class SessionTests
     }
 
     [Fact]
+    public async Task Chant_is_not_resolved_by_another_speakers_line()
+    {
+        await using var peer = new FramedPeer();
+        await using var session = await Session.ConnectAsync("127.0.0.1", peer.Port);
+
+        var chant = ChantAction.RunAsync(session, "one", CancellationToken.None);
+        var msg = await peer.NextAsync();
+        await peer.SendAsync(new ServerEvent { ChatReceived = new ChatReceived { FromCharacter = "Other", Text = "hi" } });
+        await peer.SendAsync(new ServerEvent { InReplyTo = msg.RequestId, CommandRejected = new CommandRejected { Reason = CommandRejected.Types.Reason.OnCooldown } });
+        Assert.False((await chant).Spoken);
+    }
+
+    [Fact]
     public async Task View_seq_gaps_trigger_one_snapshot_request_per_kind()
     {
         await using var peer = new FramedPeer();
